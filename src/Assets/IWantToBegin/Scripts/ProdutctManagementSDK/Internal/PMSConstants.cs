@@ -1,0 +1,6 @@
+namespace ProductManagementSDK.Internal
+{
+    public class PMSConstants
+    {
+    }
+}

@@ -1,0 +1,192 @@
+public class kMasterPrefs
+{
+    #region GLOBAL_VARIABLES
+    public const int INT_NOT_INITIALIZED = -1;
+    public const int INT_ZERO_VALUE = 0;
+    public const int INT_ONE_VALUE = 1;
+    public const int INT_MAX_VALUE = 2147483647;
+    public const double DOUBLE_NOT_INITIALIZED = -1;
+    public const double DOUBLE_ZERO_VALUE = 0;
+    public const double DOUBLE_ONE_VALUE = 1;
+    public const string STRING_NOT_INITIALIZED = "STRING_NOT_INITIALIZED";
+    public const bool BOOL_DEFAULT_VALUE = false;
+    #endregion
+
+    #region PLAYER_MANAGERS_COUNT
+    public const string PLAYER_MANAGERSCOUNT_KEY_COUNT = "PLAYER_MANAGERSCOUNT_KEY_COUNT";
+    public const string PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT = "PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT";
+    public const string PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT = "PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT";
+    public const string PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT = "PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT";
+    public const string PLAYER_MANAGERSCOUNT_KEY_CONTINENT_REGION_ID = "PLAYER_MANAGERSCOUNT_KEY_CONTINENT_REGION_ID";
+    #endregion
+
+    #region PLAYER_MANAGER
+    public const string PLAYER_KEY_NEXT_MANAGER_ID = "PLAYER_KEY_NEXT_MANAGER_ID";
+    public const string PLAYER_MANAGER_KEY_ID = "PLAYER_MANAGER_KEY_ID";
+    public const string PLAYER_MANAGER_KEY_NAME = "PLAYER_MANAGER_KEY_NAME";
+    public const string PLAYER_MANAGER_KEY_RANK = "PLAYER_MANAGER_KEY_RANK";
+    public const string PLAYER_MANAGER_KEY_TYPE = "PLAYER_MANAGER_KEY_TYPE";
+    public const string PLAYER_MANAGER_KEY_IS_ASSIGNED = "PLAYER_MANAGER_KEY_IS_ASSIGNED";
+    public const string PLAYER_MANAGER_KEY_PURCHASE_COST = "PLAYER_MANAGER_KEY_PURCHASE_COST";
+    public const string PLAYER_MANAGER_KEY_BOOST_TYPE = "PLAYER_MANAGER_KEY_BOOST_TYPE";
+    public const string PLAYER_MANAGER_KEY_BOOST_TIME = "PLAYER_MANAGER_KEY_BOOST_TIME";
+    public const string PLAYER_MANAGER_KEY_READY_TIME = "PLAYER_MANAGER_KEY_READY_TIME";
+    public const string PLAYER_MANAGER_KEY_CONTINENT_ID = "PLAYER_MANAGER_KEY_CONTINENT_ID";
+    public const string PLAYER_MANAGER_KEY_REGION_ID = "PLAYER_MANAGER_KEY_REGION_ID";
+    #endregion
+
+    #region KEY_MANAGER_GENERIC
+    public const string PLAYER_MANAGER_KEY_COUNT = "PLAYER_MANAGER_KEY_COUNT";
+    #endregion
+
+
+    #region CASH_REWARD
+    public const string CASH_REWARD_AD_TIME = "CASH_REWARD_AD_TIME";
+    public const string BOOST_2X_REWARD_AD_TIME = "BOOST_2X_REWARD_AD_TIME";
+    #endregion
+
+    #region MANAGER_BOOSTED
+    public const string FIRST_TIME_MANAGERS_BOOSTED = "FIRST_TIME_MANAGERS_BOOSTED";
+    #endregion
+
+    #region PLAYER
+    public const string PLAYER_KEY_SUPER_CASH = "PLAYER_KEY_SUPER_CASH";
+    public const string PLAYER_CURRENT_SELECTED_CONTINENT = "PLAYER_CURRENT_SELECTED_CONTINENT";
+    public const string PLAYER_CURRENT_SELECTED_REGION = "PLAYER_CURRENT_SELECTED_REGION";
+    public const string PLAYER_KEY_NEWSPAPER_INDEX = "PLAYER_KEY_NEWSPAPER_INDEX";
+    public const string PLAYER_KEY_SESSION_COUNT = "PLAYER_KEY_SESSION_COUNT";
+    public const string PLAYER_KEY_HUD_UNLOCKS = "PLAYER_KEY_HUD_UNLOCKS";
+    public const string PLAYER_KEY_DAILY_BONUS_CLAIM_TIME = "PLAYER_KEY_DAILY_BONUS_CLAIM_TIME";
+    public const string PLAYER_KEY_DAILY_BONUS_CLAIM_DAY = "PLAYER_KEY_DAILY_BONUS_CLAIM_DAY";
+    public const string PLAYER_RATE_US_COMPLETE = "PLAYER_RATE_US_COMPLETE";
+    public const string PLAYER_RATE_US_SHOW_COUNT = "PLAYER_RATE_US_SHOW_COUNT";
+    #endregion
+
+    #region PLAYER_CONTINENT
+    public const string PLAYER_CONTINENT_KEY_CASH = "PLAYER_CONTINENT_KEY_CASH";
+    public const string PLAYER_CONTINENT_KEY_NAME = "PLAYER_CONTINENT_KEY_NAME";
+    public const string PLAYER_CONTINENT_KEY_COUNT = "PLAYER_CONTINENT_KEY_COUNT";
+    public const string PLAYER_CONTINENT_REGION_KEY_COUNT = "PLAYER_CONTINENT_REGION_KEY_COUNT";
+    #endregion
+
+    #region PLAYER_REGION
+    public const string PLAYER_REGION_KEY_CASH = "PLAYER_REGION_KEY_CASH";
+    public const string PLAYER_REGION_KEY_NAME = "PLAYER_REGION_KEY_NAME";
+    public const string PLAYER_REGION_TRACTOR_KEY_LEVEL = "PLAYER_REGION_TRACTOR_KEY_LEVEL";
+    public const string PLAYER_REGION_TRACTOR_KEY_MANAGER_ID = "PLAYER_REGION_TRACTOR_KEY_MANAGER_ID";
+    public const string PLAYER_REGION_MINI_VAN_KEY_LEVEL = "PLAYER_REGION_MINI_VAN_KEY_LEVEL";
+    public const string PLAYER_REGION_MINI_VAN_KEY_MANAGER_ID = "PLAYER_REGION_MINI_VAN_KEY_MANAGER_ID";
+    public const string PLAYER_REGION_KEY_IDLE_CASH_PER_SECOND = "PLAYER_REGION_KEY_IDLE_CASH_PER_SECOND";
+    public const string PLAYER_REGION_KEY_FARM_COUNT = "PLAYER_REGION_KEY_FARM_COUNT";
+    public const string PLAYER_REGION_KEY_REGION_MULTIPLIER = "PLAYER_REGION_KEY_REGION_MULTIPLIER";
+    public const string PLAYER_REGION_KEY_REGION_PRESTIGE_INDEX = "PLAYER_REGION_KEY_REGION_PRESTIGE_INDEX";
+    #endregion
+
+    #region PLAYER_FARM
+    public const string PLAYER_KEY_FARM_LEVEL = "PLAYER_KEY_FARM_LEVEL";
+    public const string PLAYER_KEY_FARM_NUMBER = "PLAYER_KEY_FARM_NUMBER";
+    public const string PLAYER_KEY_FARM_MANAGER_ID = "PLAYER_KEY_FARM_MANAGER_ID";
+    #endregion
+
+    #region PLAYER_BARRIER
+    public const string PLAYER_KEY_BARRIER_UNLOCK = "PLAYER_KEY_BARRIER_UNLOCK";
+    public const string PLAYER_KEY_IS_BARRIER_UNLOCKED = "PLAYER_KEY_IS_BARRIER_UNLOCKED";
+    public const string PLAYER_KEY_BARRIER_AD_COOLDOWN = "PLAYER_KEY_BARRIER_AD_COOLDOWN";
+    #endregion
+
+    #region PLAYER_BOOST
+    public const string PLAYER_KEY_BOOST_MULTIPLIER = "PLAYER_KEY_BOOST_MULTIPLIER";
+    public const string PLAYER_KEY_BOOST_END_TIME = "PLAYER_KEY_BOOST_END_TIME";
+    #endregion
+
+    #region STARTER_PACK
+    public const string PLAYER_STARTER_PACK_START_TIME = "PLAYER_STARTER_PACK_START_TIME";
+    public const string PLAYER_STARTER_PACK_COMPLETE = "PLAYER_STARTER_PACK_COMPLETE";
+    #endregion
+
+    #region BRIDGE
+    public const string PLAYER_KEY_LAST_GAME_PLAY_TIME = "PLAYER_KEY_LAST_GAME_PLAY_TIME";
+    public const string PLAYER_KEY_BRIDGE_UNLOCK_DELTA_TIME = "PLAYER_KEY_BRIDGE_UNLOCK_DELTA_TIME";
+    #endregion
+
+    #region SETTINGS_VIEW
+    public const string PLAYER_KEY_SOUNDS_ON = "PLAYER_KEY_SOUNDS_ON";
+    public const string PLAYER_KEY_MUSIC_ON = "PLAYER_KEY_MUSIC_ON";
+    public const string PLAYER_KEY_NOTIFICATION_ON = "PLAYER_KEY_NOTIFICATION_ON";
+    #endregion
+
+    #region PENDING_PURCHASE
+    public const string KEY_PENDING_PURCHASE_COUNT = "KEY_PENDING_PURCHASE_COUNT";
+    public const string KEY_PENDING_PURCHASE_AVAILABLE = "KEY_PENDING_PURCHASE_AVAILABLE";
+    public const string KEY_RECIPT_IAP = "KEY_RECIPT_IAP";
+    public const string KEY_SIGNATURE_IAP = "KEY_SIGNATURE_IAP";
+    public const string KEY_CURRENCY_CODE_IAP = "KEY_CURRENCY_CODE_IAP";
+    public const string KEY_PURCHASE_PRICE_IAP = "KEY_PURCHASE_PRICE_IAP";
+    public const string KEY_PRODUCT_ID_IAP = "KEY_PRODUCT_ID_IAP";
+    #endregion
+
+    #region GENERAL_GAME_DATA
+    public const string IS_TUTORIAL_COMPLETE = "IS_TUTORIAL_COMPLETE";
+    public const string STORY_SEEN = "STORY_SEEN";
+    public const string IS_DATA_CLEARED = "IS_DATA_CLEARED";
+    #endregion
+
+
+    #region PREMIUM_BOOST
+    public const string PREMIUM_BOOST_INVENTORY_COUNT = "PREMIUM_BOOST_INVENTORY_COUNT";
+    public const string PREMIUM_BOOST_ID = "PREMIUM_BOOST_ID";
+    public const string PREMIUM_BOOST_TYPE = "PREMIUM_BOOST_TYPE";
+    public const string PREMIUM_BOOST_MULTIPLIER = "PREMIUM_BOOST_MULTIPLIER";
+    public const string PREMIUM_BOOST_TIME = "PREMIUM_BOOST_TIME";
+    public const string PREMIUM_BOOST_COUNT = "PREMIUM_BOOST_COUNT";
+    #endregion
+
+    #region PLAYER_PREMIUM_BOOST
+    public const string PLAYER_PREMIUM_BOOST_INVENTORY_COUNT = "PLAYER_PREMIUM_BOOST_INVENTORY_COUNT";
+
+    public const string PLAYER_PREMIUM_BOOST_MULTIPLIER = "PLAYER_PREMIUM_BOOST_MULTIPLIER";
+    public const string PLAYER_PREMIUM_BOOST_END_TIME = "PLAYER_PREMIUM_BOOST_END_TIME";
+    #endregion
+
+
+    #region PLAYER_DATA_KEYS
+    public const string PLAYER_KEY_GEMS_PURCHASE_COUNT = "PLAYER_KEY_GEMS_PURCHASE_COUNT";
+    public const string PLAYER_KEY_COINS_PURCHASE_COUNT = "PLAYER_KEY_COINS_PURCHASE_COUNT";
+    #endregion
+
+    #region ANALYTICS
+    public const string PLAYER_KEY_GA_INITIAL_SOURCE_SENT = "PLAYER_KEY_GA_INITIAL_SOURCE_SENT";
+
+    public const string PMS_ANALYTICS_DEV_URL = "PMS_ANALYTICS_DEV_URL";
+    public const string PMS_ANALYTICS_LIVE_URL = "PMS_ANALYTICS_LIVE_URL";
+    public const string PMS_ANALYTICS_ENABLE = "PMS_ANALYTICS_ENABLE";
+    #endregion
+
+    #region INTERSTATIALS
+    public const string INTERSTATIALS_ENABLE = "INTERSTATIALS_ENABLE";
+    #endregion
+
+    #region SPIN_WHEEL
+    public const string LAST_SPIN_WHEEL_TIME = "LAST_SPIN_WHEEL_TIME";
+    public const string SPIN_WHEEL_COOLDOWN_TIME = "SPIN_WHEEL_COOLDOWN_TIME";
+    #endregion
+
+    #region MYSTERY_BIRD
+    public const string BIRD_MIN_SPAWN_INTERVAL = "BIRD_MIN_SPAWN_INTERVAL";
+    public const string BIRD_MAX_SPAWN_INTERVAL = "BIRD_MAX_SPAWN_INTERVAL";
+    #endregion
+
+    #region GIFT
+    public const string GIFT_MIN_SPAWN_INTERVAL = "GIFT_MIN_SPAWN_INTERVAL";
+    public const string GIFT_MAX_SPAWN_INTERVAL = "GIFT_MAX_SPAWN_INTERVAL";
+    #endregion
+
+    #region MISSION_STUFF
+    public const string PLAYER_CURRENT_MISSION_BAR_STATE = "PLAYER_CURRENT_MISSION_BAR_STATE";
+    public const string PLAYER_CURRENT_MISSION_ID = "PLAYER_CURRENT_MISSION_ID";
+
+    public const string PLAYER_MISSION_CURRENT_VALUE = "PLAYER_MISSION_CURRENT_VALUE";
+    public const string PLAYER_MISSION_COMPLETED = "PLAYER_MISSION_COMPLETED";
+    public const string PLAYER_MISSION_CLAIMED = "PLAYER_MISSION_CLAIMED";
+    #endregion
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class mFarmHouse : object {
+	public mFarmHouse()
+		: base()
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class rLoading : MonoBehaviour
+{
+    public Image Bg, logo, tractor;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class eFarmerAnimation : MonoBehaviour
+{
+    public Farmer farmer;
+
+    public void PlayHarvestingEffect()
+    {
+        farmer.PlayHarvestingEffect();
+    }
+}
