@@ -49,7 +49,7 @@ public class rFarmPatch : MonoBehaviour
     public Image coinImg;
     public void UpgradeButtonClicked()
     {
-        Singleton<cHUD>.Instance.RemoveTutorialStep(HUD.TutorialSteps.FieldUpgrade);
+        Singleton<cHUD>.Instance.RemoveTutorialStep((int)kTutorialStep.UpgradeFarm);
         farmPatchView.RemoveUpgradeTutorialArrow();
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.ButtonClick);
         Singleton<cUpgrade>.Instance.Open(ManagerType.Farmer, farmPatchView, Singleton<cGameplay>.Instance.FarmSelectionUpgrade);

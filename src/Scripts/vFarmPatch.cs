@@ -102,7 +102,7 @@ public class vFarmPatch {
 			// Show popup for the first farmer:
 			ContinentID continentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
 			RegionID currentRegion = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-			if(continentID == ContinentID.Asia && currentRegion == RegionID.India && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(continentID, currentRegion) == 0){
+			if(continentID == ContinentID.Crops && currentRegion == RegionID.Corn && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(continentID, currentRegion) == 0){
 				Singleton<cHUD>.Instance.ShowTutorialStep(3);
 			}
 		}
@@ -206,7 +206,7 @@ public class vFarmPatch {
 			// Show popup for the first tractor:
 			ContinentID continentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
 			RegionID currentRegion = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-			if(continentID == ContinentID.Asia && currentRegion == RegionID.India && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(continentID, currentRegion) == 0){
+			if(continentID == ContinentID.Crops && currentRegion == RegionID.Corn && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(continentID, currentRegion) == 0){
 				Singleton<cHUD>.Instance.ShowTutorialStep(4);
 			}
 		}
@@ -232,7 +232,7 @@ public class vFarmPatch {
 				{
 					ContinentID currentContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
 					RegionID currentRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-					if(currentContinentID == ContinentID.Asia && currentRegionID == RegionID.India){
+					if(currentContinentID == ContinentID.Crops && currentRegionID == RegionID.Corn){
 						Singleton<cAnalytics>.Instance.SendEvent("ActivatedUser");
 						Singleton<cGameAnalytics>.Instance.SendDesignEvent("ActivatedUser");
 					}

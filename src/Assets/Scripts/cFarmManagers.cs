@@ -16,7 +16,7 @@ public class cFarmManagers : Singleton<cFarmManagers> {
 		farmManagers.Open (type, playerFarmModel);
 		_type = type;
 		_playerFarmModel = playerFarmModel;
-		if (type == ManagerType.Farm) {
+		if (type == ManagerType.Farmer) {
 			string assignedString = "unassigned";
 			if (playerFarmModel.playerManager != null) {
 				ManagerRank rank = playerFarmModel.playerManager.Rank;
@@ -49,7 +49,7 @@ public class cFarmManagers : Singleton<cFarmManagers> {
 	/// </summary>
 	public void Close() {
 		if(farmManagers != null) {
-			if (_type == ManagerType.Farm) {
+			if (_type == ManagerType.Farmer) {
 				string assignedString = "Unassigned";
 				if (_playerFarmModel.playerManager != null) {
 					ManagerRank rank = _playerFarmModel.playerManager.Rank;

@@ -89,7 +89,7 @@ public class vUpgrade {
 		double upgradeCost = 0;
 		double coins = Singleton<cPlayer>.Instance.GetTotalCoins();
 
-		if(currentSelectedUpgrade != SelectedUpgrade.none) {
+		if(currentSelectedUpgrade != SelectedUpgrade.MAX) {
 			_upgradeNextLevel = (int)currentSelectedUpgrade;
 			upgradeCost = Singleton<cFarm>.Instance.GetUpgradeCost(level, _upgradeNextLevel, farmNumber, _farmPatchView.GetUpgradeCostFactor());
 		} else {
@@ -164,7 +164,7 @@ public class vUpgrade {
 		double upgradeCost = 0;
 		double coins = Singleton<cPlayer>.Instance.GetTotalCoins();
 
-		if(currentSelectedUpgrade != SelectedUpgrade.none) {
+		if(currentSelectedUpgrade != SelectedUpgrade.MAX) {
 			_upgradeNextLevel = (int)currentSelectedUpgrade;
 			upgradeCost = Singleton<cTractor>.Instance.GetUpgradeCost(level, _upgradeNextLevel, Singleton<cGameplay>.Instance.GetTractorUpgradeBoostMultiplier());
 		} else {
@@ -263,7 +263,7 @@ public class vUpgrade {
 		_upgradeNextLevel = 0;
 		double coins = Singleton<cPlayer>.Instance.GetTotalCoins();
 
-		if(currentSelectedUpgrade != SelectedUpgrade.none) {
+		if(currentSelectedUpgrade != SelectedUpgrade.MAX) {
 			_upgradeNextLevel = (int)currentSelectedUpgrade;
 			upgradeCost = Singleton<cMiniVan>.Instance.GetUpgradeCost(level, _upgradeNextLevel, Singleton<cGameplay>.Instance.GetMinivanUpgradeBoostMultiplier());
 		} else {

@@ -226,7 +226,7 @@ public class cHUD : Singleton<cHUD> {
     // Tutorial
     public void ShowTutorialStep(int stepNumber, bool shouldUseBlocker = false, bool shouldAnimate = false, System.Action<int> callback = null) {
         // Only show the tutorial for the first continent, because else it may block interaction because top and bottom HUD are hidden
-        if (Singleton<cGameplay>.Instance.CurrentContinentID == ContinentID.Farm&&Singleton<cGameplay>.Instance.CurrentRegionID == RegionID.Farm) {
+        if (Singleton<cGameplay>.Instance.CurrentContinentID == ContinentID.Crops&&Singleton<cGameplay>.Instance.CurrentRegionID == RegionID.Corn) {
             GameObject tutorialDialog = Singleton<cViewStack>.Instance.CreateView("TutorialDialog", GameState.HUD, null, ViewScreenType.Dialog, Layer.Top, true);
             tutorialRef = tutorialDialog.GetComponent<rTutorial>();
             tutorialRef.SetTutorialPanel(stepNumber, shouldUseBlocker, shouldAnimate, callback);

@@ -167,7 +167,7 @@ public class cGameplay : Singleton<cGameplay> {
         unlockFarmPatchView.AddTutorialArrow();
         ContinentID currentSelectedContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
         RegionID currentSelectedRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-        if (currentSelectedContinentID == ContinentID.TheAmericas && currentSelectedRegionID == RegionID.Corn
+        if (currentSelectedContinentID == ContinentID.Crops && currentSelectedRegionID == RegionID.Corn
             && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(currentSelectedContinentID, currentSelectedRegionID) == 0) {
             Singleton<cHUD>.Instance.ShowTutorialStep((int)kTutorialStep.UnlockFarm, false, false, null);
         }
@@ -404,7 +404,7 @@ public class cGameplay : Singleton<cGameplay> {
             farmPatchViews[0].AddUpgradeTutorialArrow();
             ContinentID currentSelectedContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
             RegionID currentSelectedRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-            if (currentSelectedContinentID == ContinentID.TheAmericas && currentSelectedRegionID == RegionID.Corn
+            if (currentSelectedContinentID == ContinentID.Crops && currentSelectedRegionID == RegionID.Corn
             && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(currentSelectedContinentID, currentSelectedRegionID) == 0) {
                 Singleton<cHUD>.Instance.ShowTutorialStep((int)kTutorialStep.UpgradeFarm, false, false, null);
             }
@@ -473,7 +473,7 @@ public class cGameplay : Singleton<cGameplay> {
 
     public bool IsCornUnlocked() {
         cPlayer player = Singleton<cPlayer>.Instance;
-        return player.CurrentSelectedContinentID > ContinentID.TheAmericas
+        return player.CurrentSelectedContinentID > ContinentID.Crops
                 || player.CurrentSelectedRegionID > RegionID.Corn
                 || player.GetRegionPrestigeIndex() > 0;
     }
@@ -687,7 +687,7 @@ public class cGameplay : Singleton<cGameplay> {
             AddMiniVanTutorialArrow();
             ContinentID currentSelectedContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
             RegionID currentSelectedRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-            if (currentSelectedContinentID == ContinentID.TheAmericas && currentSelectedRegionID == RegionID.Corn
+            if (currentSelectedContinentID == ContinentID.Crops && currentSelectedRegionID == RegionID.Corn
             && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(currentSelectedContinentID, currentSelectedRegionID) == 0) {
                 Singleton<cHUD>.Instance.ShowTutorialStep((int)kTutorialStep.MiniVanUnlockedDialog, false, false, null);
             }
@@ -1261,7 +1261,7 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public void GiveBirdKillReward(Vector3 position) {
-        Singleton<cVideoAds>.Instance.ShowVideoAdView(VideoRewardType.OnlyVideoReward);
+        Singleton<cVideoAds>.Instance.ShowVideoAdView(VideoRewardType.VideoSingleReward);
         eMissionEvents.UpdateBirdTapMission(1);
     }
 

@@ -8,7 +8,7 @@ public class cCommonDialog : Singleton<cCommonDialog>
     private rCommonDialog commonDialogReference = null;
     private rFloater floaterView = null;
 
-    public void ShowCommonDialog(string title, string body, Sprite iconImage, string yesBtnText, CallBackDelegate closeBtnCallBack, CallBackDelegate yesBtnCallBack)
+    public void ShowCommonDialog(string title, string body, Sprite iconImage = null, string yesBtnText = "OK", CallBackDelegate closeBtnCallBack = null, CallBackDelegate yesBtnCallBack = null)
     {
         if (commonDialog != null)
         {

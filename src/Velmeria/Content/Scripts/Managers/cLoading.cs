@@ -115,8 +115,8 @@ public class cLoading : Singleton<cLoading> {
         ContinentID continent = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
         RegionID region = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
         if (Singleton<cPlayer>.Instance.GetPlayerFarms(continent, region).Count == 0
-            && continent == ContinentID.America
-            && region == RegionID.Midwest
+            && continent == ContinentID.Crops
+            && region == RegionID.Corn
             && Singleton<cPlayer>.Instance.GetRegionPrestigeIndex(continent, region) == 0) {
 
             PMSServerController.SharedInstance().SendEvent(PMSEventName.login);

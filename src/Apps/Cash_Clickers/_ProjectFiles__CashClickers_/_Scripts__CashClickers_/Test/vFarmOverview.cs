@@ -147,7 +147,7 @@ public class vFarmOverview
         string boostDetails;
         float boostFactor = cManager.Singleton.GetManagerBoostFactor(managerModel.Type, managerModel.Rank, managerModel.BoostType);
         int intValue = (int) boostFactor;
-        if(managerModel.BoostType == ManagerBoostType.Profit)
+        if(managerModel.BoostType == ManagerBoostType.UpgradeCost)
         {
             boostDetails =  "-" + intValue + "% Upgrade Cost";
         }

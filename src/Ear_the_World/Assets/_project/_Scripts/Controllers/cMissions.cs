@@ -158,7 +158,7 @@ public class cMissions : Singleton<cMissions>
         foreach (mMission mission in missionsList)
         {
             if (!mission.State.Completed && mission.Data.SecondaryTargetValue == secondaryValue &&
-                (mission.Data.Type == MissionCategory.NONE || mission.ID == CurrentMissionID))
+                (mission.Data.Type == MissionType.NONE || mission.ID == CurrentMissionID))
             {
                 if (incremental)
                 {

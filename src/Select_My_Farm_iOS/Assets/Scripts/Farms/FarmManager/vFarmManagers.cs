@@ -252,7 +252,7 @@ public class vFarmManagers
         int boostInPercentage = (int)(boostFactor);
         switch (managerModel.BoostType)
         {
-            case ManagerBoostType.Cost:
+            case ManagerBoostType.UpgradeCost:
                 //Upgrade cost
                 managerRowObject.boostTypeTxt.text="-" + boostInPercentage + "% Upgrade Cost";
                 break;

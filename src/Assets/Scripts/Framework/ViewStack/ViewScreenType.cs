@@ -1,0 +1,8 @@
+/// <summary>
+/// How a view created by cViewStack covers the screen
+/// </summary>
+public enum ViewScreenType
+{
+    FullScreenMenu,
+    Dialog
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// What a manager's boost improves. Saved by name.
+/// </summary>
+public enum ManagerBoostType
+{
+    UpgradeCost,
+    WorkingSpeed,
+    MovementSpeed,
+    LoadExpansion
+}

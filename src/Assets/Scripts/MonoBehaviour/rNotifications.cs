@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class rNotifications : MonoBehaviour
+{
+    public RectTransform notificationsContainer;
+}

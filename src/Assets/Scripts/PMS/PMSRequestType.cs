@@ -1,0 +1,5 @@
+namespace ProductManagementSDK {
+    public enum PMSRequestType {
+        Post
+    }
+}

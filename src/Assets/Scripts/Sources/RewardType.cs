@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of reward given (cHUD.AnimateReward, spin wheel slots)
+/// </summary>
+public enum RewardType
+{
+    Cash,
+    SuperCash,
+    Multiplier
+}
