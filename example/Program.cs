@@ -49,7 +49,8 @@ public static class Host
 		return "no active button " + name;
 	}
 
-	/// <summary>The open views (the active objects made from prefabs, outermost first) and every visible text.</summary>
+	/// <summary>The open views (the active objects made from prefabs, outermost first), every visible text and the art
+	/// that the game put on visible images.</summary>
 	public static string Screen()
 	{
 		var lines = new System.Text.StringBuilder();
@@ -58,15 +59,18 @@ public static class Host
 		lines.AppendLine("views: " + string.Join(", ", views));
 		foreach (GameObject go in Headless.SceneObjects())
 		{
-			if (!go.activeInHierarchy) continue;
+			if (!go.activeInHierarchy || go.transform.lossyScale.x == 0f || go.transform.lossyScale.y == 0f) continue;
+			string path = PathOf(go.transform);
 			foreach (Text text in go.GetComponents<Text>())
 			{
-				if (text.enabled && text.text.Length > 0) lines.AppendLine(PathOf(go.transform) + ": " + text.text.Replace("\n", "\\n"));
+				if (text.enabled && text.text.Length > 0) lines.AppendLine(path + ": " + text.text.Replace("\n", "\\n"));
 			}
 			foreach (TMPro.TextMeshProUGUI text in go.GetComponents<TMPro.TextMeshProUGUI>())
 			{
-				if (text.enabled && text.text.Length > 0) lines.AppendLine(PathOf(go.transform) + ": " + text.text.Replace("\n", "\\n"));
+				if (text.enabled && text.text.Length > 0) lines.AppendLine(path + ": " + text.text.Replace("\n", "\\n"));
 			}
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.enabled && image.sprite != null) lines.AppendLine(path + ": [" + image.sprite.name + "]");
 		}
 		return lines.ToString().TrimEnd();
 	}

@@ -1,4 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 // The game is full of statics: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game started as the example starts it (the same scene), on a fresh data folder, with frames run by the test.
+/// </summary>
+public sealed class Game : IDisposable
+{
+	readonly string dataPath = Path.Combine(Path.GetTempPath(), "idlefarm-tests", Guid.NewGuid().ToString("N"));
+
+	public Game()
+	{
+		Headless.Reset();
+		Application.persistentDataPath = dataPath;
+		GamePlayScene.Start();
+	}
+
+	public void Run(float seconds) { Headless.Run(seconds); }
+
+	public string Tap(string name) { return Host.Tap(name); }
+
+	public string Screen() { return Host.Screen(); }
+
+	public void Dispose()
+	{
+		Headless.Reset();
+		try { Directory.Delete(dataPath, true); } catch (IOException) { }
+	}
+}

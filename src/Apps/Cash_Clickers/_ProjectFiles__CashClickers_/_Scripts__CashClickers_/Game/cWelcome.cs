@@ -6,18 +6,18 @@ using UnityEngine;
 /// </summary>
 public class cWelcome : Singleton<cWelcome> {
 
-	/// <summary>
-	/// Shorter absences (a quick switch to another app) do not call for a welcome
-	/// </summary>
-	private const int kMinOfflineTime = 60;
-
 	private double _offlineGeneration;
 
 	public void Open() {
+		// Unity also reports a resume as the app starts: nothing is loaded before the loading screen is done
+		if (!cLoading.Singleton.loadingCompleted) {
+			return;
+		}
+
 		int offlineTime = cGame.Singleton.GetOfflineTime();
 		double offlineGeneration = cGame.Singleton.GetOfflineGeneration();
 
-		if (offlineTime < kMinOfflineTime || offlineGeneration <= 0) {
+		if (offlineGeneration <= 0) {
 			return;
 		}
 

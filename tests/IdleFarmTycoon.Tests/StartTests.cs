@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void NewPlayerReachesTheFarmWithTheHudAndTheFirstTutorialStep()
+	{
+		using (Game game = new Game())
+		{
+			game.Run(10f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.True(cLoading.Instance.loadingCompleted);
+			string screen = game.Screen();
+			Assert.Contains("Canvas/Lower/Gameplay(Clone)", screen);
+			Assert.Contains("Hud(Clone)/topPanel/cashPanel/cashText: 10", screen);
+			Assert.Contains("UnlockFarmPatch(Clone)/unlockFarmPatchButton/costText: 10", screen);
+			Assert.Contains("TutorialDialog(Clone)/TextImage: [tutorial_text_1]", screen);
+		}
+	}
+}
