@@ -43,7 +43,13 @@ public static class Host
 			if (path != name && !path.EndsWith("/" + name)) continue;
 			Button button = go.GetComponent<Button>();
 			if (button == null || !button.IsInteractable()) continue;
-			button.onClick.Invoke();
+			try { button.onClick.Invoke(); }
+			catch (Exception e)
+			{
+				// as Unity's event system does: the exception is logged and the game goes on
+				Headless.Exceptions.Add(e);
+				UnityEngine.Debug.LogException(e);
+			}
 			return "tapped " + path;
 		}
 		return "no active button " + name;

@@ -8,10 +8,30 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+	/// <summary>A call stored in the scene or prefab (set up in Unity's inspector): a method of a target object.</summary>
+	[Serializable]
+	public sealed class PersistentCall
+	{
+		public Object target;
+		public string methodName;
+
+		internal void Invoke()
+		{
+			if (target == null) return;
+			System.Reflection.MethodInfo m = target.GetType().GetMethod(methodName, Type.EmptyTypes);
+			try { m.Invoke(target, null); }
+			catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+		}
+	}
+
 	[Serializable]
 	public abstract class UnityEventBase
 	{
-		public int GetPersistentEventCount() { return 0; }
+		internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
+
+		public int GetPersistentEventCount() { return persistentCalls.Count; }
+
+		protected void InvokePersistentCalls() { foreach (PersistentCall call in persistentCalls.ToArray()) call.Invoke(); }
 	}
 
 	[Serializable]
@@ -25,7 +45,11 @@ namespace UnityEngine.Events
 
 		public void RemoveAllListeners() { listeners.Clear(); }
 
-		public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+		public void Invoke()
+		{
+			InvokePersistentCalls();
+			foreach (UnityAction call in listeners.ToArray()) call();
+		}
 	}
 
 	[Serializable]
@@ -39,6 +63,10 @@ namespace UnityEngine.Events
 
 		public void RemoveAllListeners() { listeners.Clear(); }
 
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+		public void Invoke(T0 arg0)
+		{
+			InvokePersistentCalls();
+			foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
+		}
 	}
 }

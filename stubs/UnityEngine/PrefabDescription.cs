@@ -10,7 +10,8 @@
 // [r, g, b, a] for colours; for a Unity object field a string is the path of an object in the prefab (relative to
 // its root; "" is the root) or, for art, the asset's name; a JSON array gives an array or list element by element;
 // {"length": N} gives N fresh blank objects; {"template": {description}} builds a separate hierarchy that is not in
-// the view (a prefab the code only copies from).
+// the view (a prefab the code only copies from); for an event (a Button's onClick) a JSON array of the calls stored in
+// the prefab, [{"target": path, "component": type, "method": name}], each a parameterless method of that component.
 // Every serialized Unity-object field of a game component that the description leaves empty is filled with a fresh
 // blank child named after the field, carrying that component (art: a blank placeholder named after the field).
 using System;
@@ -123,6 +124,20 @@ namespace UnityEngine
 		static object ReadValue(Type type, JsonElement v, GameObject root, GameObject owner, string fieldName)
 		{
 			if (v.ValueKind == JsonValueKind.Null) return null;
+			if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
+			{
+				Events.UnityEventBase unityEvent = (Events.UnityEventBase)Activator.CreateInstance(type);
+				foreach (JsonElement call in v.EnumerateArray())
+				{
+					GameObject target = (GameObject)ReadValue(typeof(GameObject), call.GetProperty("target"), root, owner, fieldName);
+					unityEvent.persistentCalls.Add(new Events.PersistentCall
+					{
+						target = target.GetComponent(ResolveType(call.GetProperty("component").GetString())),
+						methodName = call.GetProperty("method").GetString()
+					});
+				}
+				return unityEvent;
+			}
 			if (type.IsArray || IsList(type))
 			{
 				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
@@ -278,7 +293,13 @@ namespace UnityEngine
 					Object mapped;
 					return map.TryGetValue(o, out mapped) ? mapped : o;
 				case string _: return value;
-				case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
+				case Events.UnityEventBase e:
+					Events.UnityEventBase newEvent = (Events.UnityEventBase)Activator.CreateInstance(e.GetType());
+					foreach (Events.PersistentCall call in e.persistentCalls)
+					{
+						newEvent.persistentCalls.Add(new Events.PersistentCall { target = (Object)Copy(call.target, map, standIn), methodName = call.methodName });
+					}
+					return newEvent;
 				case Array array:
 					Array copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
 					for (int i = 0; i < array.Length; i++) copy.SetValue(Copy(array.GetValue(i), map, standIn), i);

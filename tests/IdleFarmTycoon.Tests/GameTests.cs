@@ -13,7 +13,10 @@ public sealed class Game : IDisposable
 {
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "idlefarm-tests", Guid.NewGuid().ToString("N"));
 
-	public Game()
+	public Game() { Start(); }
+
+	/// <summary>Quits and starts the game again on the same data folder.</summary>
+	public void Start()
 	{
 		Headless.Reset();
 		Application.persistentDataPath = dataPath;

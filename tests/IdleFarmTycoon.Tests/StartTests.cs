@@ -19,4 +19,24 @@ public class StartTests
 			Assert.Contains("TutorialDialog(Clone)/TextImage: [tutorial_text_1]", screen);
 		}
 	}
+
+	[Fact]
+	public void WhileTheTutorialIsUnfinishedEveryStartBeginsAfresh()
+	{
+		using (Game game = new Game())
+		{
+			game.Run(10f);
+			game.Tap("unlockFarmPatchButton");
+			game.Run(1f);
+			Assert.Equal(1, cPlayer.Instance.GetPlayerFarms(ContinentID.Crops, RegionID.Corn).Count);
+			Headless.SendApplicationPause(true);
+
+			game.Start();
+			game.Run(10f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Empty(cPlayer.Instance.GetPlayerFarms(ContinentID.Crops, RegionID.Corn));
+			Assert.Contains("cashText: 10", game.Screen());
+		}
+	}
 }
