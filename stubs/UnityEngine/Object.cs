@@ -295,7 +295,9 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return Headless.StartCoroutine(this, (IEnumerator)Headless.Call(this, methodName));
+			Coroutine c = Headless.StartCoroutine(this, (IEnumerator)Headless.Call(this, methodName));
+			if (c != null) c.methodName = methodName;
+			return c;
 		}
 
 		public void StopCoroutine(Coroutine routine) { Headless.StopCoroutines(this, c => c == routine); }

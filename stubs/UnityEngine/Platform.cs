@@ -162,7 +162,7 @@ namespace UnityEngine
 			bool first = true;
 			foreach (FieldInfo f in obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsNotSerialized) continue;
+				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 				if (!first) sb.Append(',');
 				first = false;
 				sb.Append(System.Text.Json.JsonSerializer.Serialize(f.Name)).Append(':');

@@ -263,7 +263,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
 					if (IsStandIn(t) || f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) list.Add(f);
 				}
 			}
@@ -315,7 +315,7 @@ namespace UnityEngine
 			object clone = Activator.CreateInstance(type);
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (f.IsNotSerialized || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+				if (f.IsDefined(typeof(NonSerializedAttribute), false) || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 				object v = Copy(f.GetValue(value), map, false);
 				if (v != Skip) f.SetValue(clone, v);
 			}

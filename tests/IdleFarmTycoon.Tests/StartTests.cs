@@ -28,7 +28,7 @@ public class StartTests
 			game.Run(10f);
 			game.Tap("unlockFarmPatchButton");
 			game.Run(1f);
-			Assert.Equal(1, cPlayer.Instance.GetPlayerFarms(ContinentID.Crops, RegionID.Corn).Count);
+			Assert.Single(cPlayer.Instance.GetPlayerFarms(ContinentID.Crops, RegionID.Corn));
 			Headless.SendApplicationPause(true);
 
 			game.Start();
