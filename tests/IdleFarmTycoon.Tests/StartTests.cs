@@ -39,4 +39,28 @@ public class StartTests
 			Assert.Contains("cashText: 10", game.Screen());
 		}
 	}
+
+	[Fact]
+	public void AfterTheTutorialAStartKeepsTheFarmAndShowsNoTutorial()
+	{
+		using (Game game = new Game())
+		{
+			game.Run(8f);
+			foreach (string step in new[] { "TextBgImage", "unlockFarmPatchButton", "farmButton", "tractorButton", "miniVanButton",
+				"FarmPatch(Clone)/upgradeButton", "upgradeBtn", "crossBtn", "TutorialDialog(Clone)/blockerButton" })
+			{
+				Assert.StartsWith("tapped", game.Tap(step));
+				game.Run(25f);
+			}
+			Assert.True(cMasterPrefs.Instance.IsTutorialComplete);
+			Headless.SendApplicationPause(true);
+
+			game.Start();
+			game.Run(8f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(2, cPlayer.Instance.GetPlayerFarms(ContinentID.Crops, RegionID.Corn)[0].Level);
+			Assert.DoesNotContain("TutorialDialog", game.Screen());
+		}
+	}
 }
