@@ -12,16 +12,8 @@ namespace OutsideServices
 {
 	public static class AnalyticsReceiver
 	{
-		static readonly object gate = new object();
-		static readonly List<string> received = new List<string>();
 		static HttpListener listener;
 		static bool tried;
-
-		/// <summary>The bodies of the requests received so far, in order.</summary>
-		public static string[] Received()
-		{
-			lock (gate) return received.ToArray();
-		}
 
 		/// <summary>Starts the receiver for the first analytics URL of the title data that points at 127.0.0.1.</summary>
 		internal static void StartFor(Dictionary<string, string> titleData)
@@ -67,7 +59,6 @@ namespace OutsideServices
 				catch (Exception) { return; }
 				string body;
 				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-				lock (gate) received.Add(body);
 				Console.WriteLine("[PMS] " + Describe(body));
 				byte[] answer = Encoding.UTF8.GetBytes("{\"status\":\"ok\"}");
 				context.Response.StatusCode = 200;

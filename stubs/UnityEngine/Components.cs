@@ -16,10 +16,6 @@ namespace UnityEngine
 		public void Play(string stateName, int layer) { state = stateName; }
 
 		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-
-		public void SetTrigger(string name) { }
-
-		public void SetBool(string name, bool value) { }
 	}
 
 	public class Animation : Behaviour, IEnumerable<AnimationState>
@@ -81,7 +77,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool mute;
 		public bool loop;
 		[NonSerialized] bool playing;
@@ -123,11 +118,6 @@ namespace UnityEngine
 		public AnimationCurve() : this(new Keyframe(0f, 0f), new Keyframe(1f, 1f)) { }
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
 
 		public float Evaluate(float time)
 		{

@@ -54,8 +54,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -83,14 +81,5 @@ namespace UnityEngine
 		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
 
 		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-
-		public override bool keepWaiting { get { return predicate(); } }
 	}
 }

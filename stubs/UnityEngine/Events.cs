@@ -29,8 +29,6 @@ namespace UnityEngine.Events
 	{
 		internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
-		public int GetPersistentEventCount() { return persistentCalls.Count; }
-
 		protected void InvokePersistentCalls() { foreach (PersistentCall call in persistentCalls.ToArray()) call.Invoke(); }
 	}
 
@@ -42,8 +40,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 
 		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke()
 		{
@@ -60,8 +56,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 
 		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{

@@ -425,11 +425,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			return invokes.Any(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-		}
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry entry in invokes.ToList())

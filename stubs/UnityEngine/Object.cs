@@ -151,8 +151,6 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public void SetActive(bool value)
 		{
 			if (activeSelfState == value) return;
@@ -214,13 +212,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInParent<T>()
-		{
-			List<T> found = new List<T>();
-			for (Transform t = transformComponent; t != null; t = t.parent) found.AddRange(t.gameObject.GetComponents<T>());
-			return found.ToArray();
-		}
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Headless.SceneObjects())
@@ -230,8 +221,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public void SendMessage(string methodName) { foreach (Component c in components.ToArray()) Headless.Call(c, methodName); }
 	}
 
 	public class Component : Object
@@ -243,10 +232,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObjectRef?.transform; } }
 
 		public override string name { get { return gameObjectRef != null ? gameObjectRef.name : base.name; } set { if (gameObjectRef != null) gameObjectRef.name = value; else base.name = value; } }
-
-		public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-
-		public bool CompareTag(string t) { return gameObjectRef.CompareTag(t); }
 
 		public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
 
@@ -264,9 +249,6 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
 
-		public T[] GetComponentsInParent<T>() { return gameObjectRef.GetComponentsInParent<T>(); }
-
-		public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
 	}
 
 	public class Behaviour : Component
@@ -315,10 +297,6 @@ namespace UnityEngine
 		public void CancelInvoke() { Headless.CancelInvokes(this, null); }
 
 		public void CancelInvoke(string methodName) { Headless.CancelInvokes(this, methodName); }
-
-		public bool IsInvoking(string methodName) { return Headless.IsInvoking(this, methodName); }
-
-		public bool IsInvoking() { return Headless.IsInvoking(this, null); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

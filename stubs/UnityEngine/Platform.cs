@@ -90,7 +90,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 
-		public static void Quit() { }
 	}
 
 	public static class SleepTimeout
@@ -146,10 +145,7 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("[Error] " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("[Exception] " + exception); }
-		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 	}
 
 	/// <summary>Unity's JsonUtility: the public fields (and [SerializeField] ones) of a plain object as JSON.</summary>
@@ -184,12 +180,6 @@ namespace UnityEngine
 	public sealed class HeaderAttribute : Attribute
 	{
 		public HeaderAttribute(string header) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute
-	{
-		public RangeAttribute(float min, float max) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Resources and its assets. Files under the Resources folder beside the built game:
 // text files (.txt, .tsv, .json, .csv) load as TextAssets; a prefab is a JSON description NAME.prefab.json
-// (see PrefabDescription); art (Sprite, AudioClip, Material, Shader, Texture) is a blank placeholder carrying the
+// (see PrefabDescription); art (Sprite, AudioClip, Material, Shader) is a blank placeholder carrying the
 // requested name; anything else missing is null, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -68,8 +67,6 @@ namespace UnityEngine
 
 		public string text { get { return content; } }
 
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
-
 		public override string ToString() { return content; }
 	}
 
@@ -80,8 +77,7 @@ namespace UnityEngine
 
 		internal static bool IsArt(Type type)
 		{
-			return type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material) || type == typeof(Shader)
-				|| type == typeof(Texture) || type == typeof(Texture2D) || type == typeof(Font);
+			return type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material) || type == typeof(Shader);
 		}
 
 		internal static Object Get(Type type, string name)
@@ -98,21 +94,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object
-	{
-		public int width { get { return 0; } }
-		public int height { get { return 0; } }
-	}
-
-	public class Texture2D : Texture { }
-
-	public class Sprite : Object
-	{
-		public Texture2D texture { get { return null; } }
-		public Rect rect { get { return new Rect(0f, 0f, 0f, 0f); } }
-	}
-
-	public class Font : Object { }
+	public class Sprite : Object { }
 
 	public class AudioClip : Object
 	{
@@ -129,8 +111,6 @@ namespace UnityEngine
 		public Material() { }
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-
-		public Material(Material source) : this(source.shader) { color = source.color; }
 
 		public Shader shader { get; set; }
 		public Color color { get; set; } = Color.white;

@@ -5,8 +5,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-
-		public bool isLoaded { get { return true; } }
 	}
 
 	public static class SceneManager

@@ -81,8 +81,6 @@ namespace UnityEngine
 			return new Vector3(Divide(local.x, scale.x), Divide(local.y, scale.y), Divide(local.z, scale.z));
 		}
 
-		public void Translate(Vector3 translation) { position += translation; }
-
 		public int GetSiblingIndex() { return parentTransform == null ? Headless.RootIndex(this) : parentTransform.children.IndexOf(this); }
 
 		public void SetSiblingIndex(int index)
@@ -97,12 +95,6 @@ namespace UnityEngine
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true;
-			return false;
-		}
-
 		public Transform Find(string path)
 		{
 			Transform current = this;
@@ -114,13 +106,6 @@ namespace UnityEngine
 				current = next;
 			}
 			return current;
-		}
-
-		public Transform FindChild(string path) { return Find(path); }
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray()) child.SetParent(null);
 		}
 
 		internal string GetPath() { return parentTransform == null ? name : parentTransform.GetPath() + "/" + name; }
@@ -138,8 +123,6 @@ namespace UnityEngine
 			get { return new Vector2(localPosition.x, localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
-
-		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 
 		public Vector2 offsetMin
 		{
@@ -171,17 +154,6 @@ namespace UnityEngine
 				Vector2 size = Vector2.Scale(parentSize, anchorMax - anchorMin) + sizeDelta;
 				return new Rect(-size.x * pivot.x, -size.y * pivot.y, size.x, size.y);
 			}
-		}
-
-		public enum Axis { Horizontal, Vertical }
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 parentSize = parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
-			Vector2 s = sizeDelta;
-			if (axis == Axis.Horizontal) s.x = size - parentSize.x * (anchorMax.x - anchorMin.x);
-			else s.y = size - parentSize.y * (anchorMax.y - anchorMin.y);
-			sizeDelta = s;
 		}
 	}
 }
