@@ -38,10 +38,7 @@ public class cAnimation : Singleton<cAnimation>
         }
 
         tween.SetEase(Ease.Linear);
-        if (onComplete != null)
-        {
-            tween.OnComplete(() => onComplete());
-        }
+        WhenDone(tween, onComplete);
     }
     #endregion
 
@@ -67,10 +64,7 @@ public class cAnimation : Singleton<cAnimation>
     private void PlayPunchAnimation(Transform target, float time, float strength, Action onComplete)
     {
         Tweener tween = target.DOPunchScale(Vector3.one * strength, time, 1, 0.5f);
-        if (onComplete != null)
-        {
-            tween.OnComplete(() => onComplete());
-        }
+        WhenDone(tween, onComplete);
     }
     #endregion
 
@@ -110,10 +104,7 @@ public class cAnimation : Singleton<cAnimation>
     public void PlayRotateAnimation(Transform target, float time, Vector3 euler, Action onComplete)
     {
         Tweener tween = target.DOLocalRotate(euler, time).SetEase(Ease.Linear);
-        if (onComplete != null)
-        {
-            tween.OnComplete(() => onComplete());
-        }
+        WhenDone(tween, onComplete);
     }
     #endregion
 
@@ -121,10 +112,7 @@ public class cAnimation : Singleton<cAnimation>
     public void PlayShakeAnimation(RectTransform target, int intensity, float time, float delay, Action onComplete)
     {
         Tweener tween = target.DOShakeAnchorPos(time, intensity).SetDelay(delay);
-        if (onComplete != null)
-        {
-            tween.OnComplete(() => onComplete());
-        }
+        WhenDone(tween, onComplete);
     }
 
     /// <summary>
@@ -137,13 +125,7 @@ public class cAnimation : Singleton<cAnimation>
         floater.localScale = Vector3.zero;
 
         floater.DOScale(Vector3.one, 0.2f).SetEase(Ease.OutBack);
-        floater.DOAnchorPosY(100f, 1.2f).SetDelay(0.2f).SetEase(Ease.Linear).OnComplete(() =>
-        {
-            if (onComplete != null)
-            {
-                onComplete();
-            }
-        });
+        WhenDone(floater.DOAnchorPosY(100f, 1.2f).SetDelay(0.2f).SetEase(Ease.Linear), onComplete);
     }
 
     /// <summary>
@@ -174,4 +156,12 @@ public class cAnimation : Singleton<cAnimation>
             .OnComplete(() => text.text = Singleton<cUtils>.Instance.GetUICurrency(to));
     }
     #endregion
+
+    private static void WhenDone(Tween tween, Action onComplete)
+    {
+        if (onComplete != null)
+        {
+            tween.OnComplete(() => onComplete());
+        }
+    }
 }
