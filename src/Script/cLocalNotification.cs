@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Diagnostics;
 using Debug = UnityEngine.Debug;
+using Unity.Notifications.Android;
 
 public class kLocalNotification
 {
@@ -14,6 +15,7 @@ public class cLocalNotification : Singleton<cLocalNotification>
 
     public void Open()
     {
+        RegisterNotifications();
         CancelNotifications();
     }
 
@@ -35,10 +37,12 @@ public class cLocalNotification : Singleton<cLocalNotification>
 
     public void CancelNotifications()
     {
+        AndroidNotificationCenter.CancelAllNotifications();
     }
 
     public void RegisterNotifications()
     {
+        AndroidNotificationCenter.RegisterNotificationChannel(new AndroidNotificationChannel("default", Application.productName, "Reminders", Importance.Default));
     }
 
     void CreateDay0Notification()
@@ -202,6 +206,6 @@ public class cLocalNotification : Singleton<cLocalNotification>
 
     private void CreateAndroidNotification(int id, string title, string msg, double seconds)
     {
-
+        AndroidNotificationCenter.SendNotificationWithExplicitID(new AndroidNotification(title, msg, System.DateTime.Now.AddSeconds(seconds)) { SmallIcon = kLocalNotification.SmallIconName, LargeIcon = kLocalNotification.LargeIconName }, "default", id);
     }
 }

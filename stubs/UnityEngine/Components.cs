@@ -1,5 +1,6 @@
 // Stand-in for Unity's Animator, Animation, ParticleSystem, AudioSource and AnimationCurve: plain state that the
-// game sets and reads back (nothing is animated, shown or heard; the AudioSource records what it was asked to play).
+// game sets and reads back (nothing is animated, shown or heard; the AudioSource records and prints what it was asked to
+// play, and its muting).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,24 +78,42 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool mute;
+		bool muted;
 		public bool loop;
 		[NonSerialized] bool playing;
 
-		/// <summary>Every clip this source was asked to play, in order.</summary>
+		/// <summary>Every clip this source was asked to play, in order (a muted source plays silently).</summary>
 		[NonSerialized] public readonly List<string> Played = new List<string>();
 
 		public bool isPlaying { get { return playing; } }
 
+		/// <summary>Printed as it changes ("[Audio] NAME muted").</summary>
+		public bool mute
+		{
+			get { return muted; }
+			set
+			{
+				if (value != muted) Console.WriteLine("[Audio] " + name + (value ? " muted" : " unmuted"));
+				muted = value;
+			}
+		}
+
 		public void Play()
 		{
 			playing = true;
-			Played.Add(clip != null ? clip.name : "");
+			Keep(clip);
 		}
 
 		public void Stop() { playing = false; }
 
-		public void PlayOneShot(AudioClip oneShot) { Played.Add(oneShot != null ? oneShot.name : ""); }
+		public void PlayOneShot(AudioClip oneShot) { Keep(oneShot); }
+
+		/// <summary>Keeps the clip and prints "[Audio] NAME plays CLIP".</summary>
+		void Keep(AudioClip played)
+		{
+			Played.Add(played != null ? played.name : "");
+			Console.WriteLine("[Audio] " + name + " plays " + (played != null ? played.name : "nothing") + (muted ? " (muted)" : ""));
+		}
 
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
 	}

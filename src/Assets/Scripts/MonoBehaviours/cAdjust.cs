@@ -1,3 +1,4 @@
+using com.adjust.sdk;
 using kGameModel;
 using UnityEngine;
 
@@ -139,5 +140,6 @@ public class cAdjust : Singleton<cAdjust>
     /// <param name="token">Token of the event as we get it from its view in the dashboard.</param>
     public void SendEvent(string token)
     {
+        Adjust.trackEvent(new AdjustEvent(token));
 	}
 }

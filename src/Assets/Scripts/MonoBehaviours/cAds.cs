@@ -145,11 +145,12 @@ public class cAds : Singleton<cAds>
 
     public void ShowBannerAd(Action<int, float> callback)
     {
-
+        Adunion4Unity.Instance.ShowBanner("7");
+        callback(0, GetBannerHeightInPixels);
     }
 
     public void HideBannerAd()
     {
-
+        Adunion4Unity.Instance.CloseBanner();
     }
 }

@@ -1,3 +1,5 @@
+using GameAnalyticsSDK;
+
 public class cGameAnalytics : Singleton<cGameAnalytics>
 {
     /// <summary>
@@ -20,14 +22,17 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
     // DESIGN EVENT
     public void SendDesignEvent(string eventName)
     {
+        GameAnalytics.NewDesignEvent(eventName);
     }
 
     public void SendDesignEvent(params string[] eventHierarchy)
     {
+        GameAnalytics.NewDesignEvent(string.Join(":", eventHierarchy));
     }
 
     public void SendDesignEvent(string eventName, float value)
     {
+        GameAnalytics.NewDesignEvent(eventName, value);
     }
 
     // RESOURCE EVENTS
@@ -40,6 +45,7 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
     /// <param name="itemId">The string representing detail of item type. Example: ""SpinwheelGift", "Bridge1" etc.</param>
     public void SendResourceSinkEvent(string currency, float amount, string itemType, string itemId)
     {
+        GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, currency, amount, itemType, itemId);
     }
 
     /// <summary>
@@ -67,6 +73,7 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
     /// <param name="itemId">The string representing detail of item type. Example: ""SpinwheelGift", "Bridge1" etc.</param>
     public void SendResourceSourceEvent(string currency, float amount, string itemType, string itemId)
     {
+        GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, currency, amount, itemType, itemId);
     }
 
     /// <summary>

@@ -2,9 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// "Welcome back": what the farms earned while the player was away (cGame.GetOfflineGeneration), credited when
-/// the player dismisses it. Shown only when there is something to credit.
+/// the player dismisses it. Shown only after an absence of a minute or more, when there is something to credit.
 /// </summary>
 public class cWelcome : Singleton<cWelcome> {
+
+	private const int kMinOfflineTime = 60;  // time in seconds
 
 	private double _offlineGeneration;
 
@@ -17,7 +19,7 @@ public class cWelcome : Singleton<cWelcome> {
 		int offlineTime = cGame.Singleton.GetOfflineTime();
 		double offlineGeneration = cGame.Singleton.GetOfflineGeneration();
 
-		if (offlineGeneration <= 0) {
+		if (offlineTime < kMinOfflineTime || offlineGeneration <= 0) {
 			return;
 		}
 
