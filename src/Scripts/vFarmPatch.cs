@@ -165,7 +165,7 @@ public class vFarmPatch {
 	{
 		SetMovementSpeed(1);
 		SetWorkingSpeed(1);
-		SetUpgradeCostFactor(1d);
+		SetUpgradeCostFactor(0d);
 	}
 
 	public void SetUpgradeButton()
