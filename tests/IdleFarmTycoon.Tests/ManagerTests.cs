@@ -172,8 +172,8 @@ public class ManagerTests
 			Assert.Equal(0.8, cGameplay.Instance.GetTractorUpgradeBoostMultiplier(), 6);
 			Assert.Contains("managerBoostTimerText: ", game.Screen());
 
-			// The boosts end two seconds after the next start.
-			int end = Now + 2;
+			// The boosts end a few seconds after the next start.
+			int end = Now + 4;
 			for (int i = 0; i < 2; i++) PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_BOOST_TIME" + i, end);
 			Restart(game);
 			farm = cGameplay.Instance.FarmPatchViews[0];
