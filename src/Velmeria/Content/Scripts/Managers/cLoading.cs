@@ -145,6 +145,8 @@ public class cLoading : Singleton<cLoading> {
 
         eMissionEvents.UpdateUnlockCropMission(Singleton<cPlayer>.Instance.CurrentSelectedContinentID, Singleton<cPlayer>.Instance.CurrentSelectedRegionID);
 
+        Singleton<cMissions>.Instance.CheckForUnclaimedMissions();
+
         Singleton<cHUD>.Instance.AdjustBottomPanelForBanner(Singleton<cAds>.Instance.IsShowingBanner, Singleton<cAds>.Instance.GetBannerHeightInPixels);
     }
 }
