@@ -249,7 +249,7 @@ public class HudTests
 			Assert.DoesNotContain("RateUs(Clone)", game.Screen());
 			Assert.True(cMasterPrefs.Instance.IsRateUsComplete);
 			cGameplay.Instance.CheckforRateUs(13);
-			game.Run(2f);
+			game.Run(10f);
 			Assert.DoesNotContain("RateUs(Clone)", game.Screen());
 			Assert.Empty(Headless.Exceptions);
 		}
