@@ -46,7 +46,7 @@ public class cPrestige : Singleton<cPrestige>
 
     public void RePopulateCropItems()
     {
-        prestigeView.PopulatePrestigeUI();
+        prestigeView?.PopulatePrestigeUI();
     }
     #endregion
 

@@ -373,7 +373,7 @@ public class cPlayer : Singleton<cPlayer>
 
 		if (OnPlayerCoinsChange != null) OnPlayerCoinsChange();
 		cHUD.Instance.UpdateTotalCash(curTotalCash);
-		SaveCoins(curTotalCash);
+		SaveCoins(continentsID, curTotalCash);
 		CheckForTomatoCropUnlock();
 	}
 
@@ -385,14 +385,14 @@ public class cPlayer : Singleton<cPlayer>
 
 		if (OnPlayerCoinsChange != null) OnPlayerCoinsChange();
 		cHUD.Instance.UpdateTotalCash(this._player.ContinentsList[index].Coins);
-		SaveCoins(curTotalCash);
+		SaveCoins(continentsID, curTotalCash);
 	}
 
-	public void SaveCoins(double coins)
+	public void SaveCoins(ContinentID continentsID, double coins)
 	{
-		int index = (int) CurrentSelectedContinentID;
+		int index = (int) continentsID;
 		string continentName = Player.ContinentsList[index].ContinentName;
-		cMasterPrefs.Instance.SaveContinentCoins(CurrentSelectedContinentID, coins);
+		cMasterPrefs.Instance.SaveContinentCoins(continentsID, coins);
 	}
 
 // COIN SECTION END

@@ -177,7 +177,7 @@ public class vMap {
             string key = mapRefereence.regions[j].continentID + "-" + mapRefereence.regions[j].regionID;
             mRegionUnlockInfo regionUnlockInfo = _regionInfoDictionary[key];
 
-            bool unlocked = Singleton<cPlayer>.Instance.CheckRegionUnlocked(continentsID, regionID);
+            bool unlocked = Singleton<cPlayer>.Instance.CheckRegionUnlocked(mapRefereence.regions[j].continentID, mapRefereence.regions[j].regionID);
 
             bool isOnGameplay = Singleton<cGameplay>.Instance.CurrentContinentID == mapRefereence.regions[j].continentID &&
                                 Singleton<cGameplay>.Instance.CurrentRegionID == mapRefereence.regions[j].regionID;
