@@ -207,7 +207,7 @@ public class vGameplay
 
 	public void SetTractorWorkScale (float scale)
 	{
-		if (!Mathf.Approximately (currentTractorSequence.timeScale, scale))
+		if (currentTractorSequence != null && !Mathf.Approximately (currentTractorSequence.timeScale, scale))
 		{
 			currentTractorSequence.timeScale = scale;
 		}
