@@ -24,6 +24,7 @@ public class cHUD : Singleton<cHUD> {
         CheckForInventoryView();
         UpdateHudMission ();
         UpdateForSpinwheelButtonState();
+        ShowStarterPack();
     }
 
     void OnEnable() {

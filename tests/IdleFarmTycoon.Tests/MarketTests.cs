@@ -1,0 +1,302 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The markets, premium boosts, starter pack, spin wheel and the ad rewards, reached as a player reaches them.
+/// </summary>
+public class MarketTests
+{
+	/// <summary>A returning player (tutorial done) with this many farms and gems; with managers the farm earns idle cash.</summary>
+	static Game Farmer(int farms, double gems, bool managers = false)
+	{
+		Game game = new Game();
+		game.Run(3f);
+		Headless.SendApplicationPause(true);
+		PlayerPrefs.SetInt("IS_TUTORIAL_COMPLETE", 1);
+		PlayerPrefs.SetInt("PLAYER_REGION_KEY_FARM_COUNTCorn", farms);
+		for (int i = 0; i < farms; i++)
+		{
+			PlayerPrefs.SetInt("PLAYER_KEY_FARM_NUMBERCorn" + i, i + 1);
+			PlayerPrefs.SetInt("PLAYER_KEY_FARM_LEVELCorn" + i, 2);
+		}
+		if (managers)
+		{
+			string[] types = { "Farmer", "Tractor", "MiniVan" };
+			for (int i = 0; i < 3; i++)
+			{
+				PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_ID" + i, i);
+				PlayerPrefs.SetString("PLAYER_MANAGER_KEY_TYPE" + i, types[i]);
+				PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_IS_ASSIGNED" + i, 1);
+			}
+			PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_COUNT", 3);
+			PlayerPrefs.SetInt("PLAYER_KEY_FARM_MANAGER_IDCorn0", 0);
+			PlayerPrefs.SetInt("PLAYER_REGION_TRACTOR_KEY_MANAGER_IDCrop0", 1);
+			PlayerPrefs.SetInt("PLAYER_REGION_MINI_VAN_KEY_MANAGER_IDCrop0", 2);
+		}
+		PlayerPrefs.SetString("PLAYER_KEY_SUPER_CASH", gems.ToString(CultureInfo.InvariantCulture));
+		PlayerPrefs.Save();
+		game.Start();
+		game.Run(5f);
+		return game;
+	}
+
+	static double Gems { get { return cPlayer.Instance.SuperCash; } }
+
+	static double Coins { get { return cPlayer.Instance.GetTotalCoins(); } }
+
+	static void Tap(Game game, params string[] names)
+	{
+		foreach (string name in names)
+		{
+			Assert.StartsWith("tapped", game.Tap(name));
+			game.Run(1f);
+		}
+	}
+
+	[Fact]
+	public void GemMarketShowsPacksAndBoostCostsAndTheFirstVisitGivesAFreeBoost()
+	{
+		using (Game game = Farmer(3, 0))
+		{
+			Tap(game, "superCashStoreBtn");
+			string screen = game.Screen();
+			Assert.Contains("supercashMarketItems[0]/cashAmountTxt: 80", screen);
+			Assert.Contains("supercashMarketItems[0]/priceTxt: $0.99", screen);
+			Assert.Contains("boosts/boost2/priceTxt: 120", screen);
+			Assert.Contains("freeBoostText: Free!", screen);
+
+			Tap(game, "boost0/marketBtn");
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(1, cPremiumBoosts.Instance.FindInventoryBoost(0).Count);
+			Assert.Equal(0, Gems);
+			Assert.True(cMasterPrefs.Instance.IsHudViewunLocked(HudUnlockButtonType.Market));
+			Assert.DoesNotContain("Market(Clone)", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void RealMoneyPurchasesStayUnpaidAndOnlyAValidatedReceiptCredits()
+	{
+		using (Game game = Farmer(3, 0))
+		{
+			Tap(game, "superCashStoreBtn", "supercashMarketItems[1]/marketBtn");
+			Assert.Contains("messageText: Purchase Failed!", game.Screen());
+			Assert.Equal(0, Gems);
+
+			// paid at the store (the test's own call), refused by the receipt validation: nothing credited or left pending
+			Store.PayNextPurchaseForTest("receipt");
+			Tap(game, "supercashMarketItems[1]/marketBtn");
+			Assert.Equal(0, Gems);
+			Assert.Empty(cMasterPrefs.Instance.PendingPurchase);
+
+			cInappHelper.Instance.PurchaseSuccess(new mStoreRecipt { ProductID = "com.idlefarmtycoon.gems500" });
+			game.Run(3f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(500, Gems);
+		}
+	}
+
+	[Fact]
+	public void ABoostBoughtWithGemsIsSavedInTheInventoryAndNotEnoughGemsBuysNothing()
+	{
+		using (Game game = Farmer(3, 100))
+		{
+			cMasterPrefs.Instance.UnLockHudView(HudUnlockButtonType.Market);
+			Tap(game, "superCashStoreBtn", "boost0/marketBtn");
+			Assert.Contains("bodyTxt: Are you sure you want to buy a 2x Earinng Boost for 1h 0m in all farms?", game.Screen());
+			Tap(game, "confirmBtn");
+			Assert.Equal(50, Gems);
+			Assert.Contains("messageText: Boost Added to Inventory!", game.Screen());
+
+			Tap(game, "boost2/marketBtn", "confirmBtn");
+			Assert.Contains("messageText: Not Enough Gems!", game.Screen());
+			Assert.Equal(50, Gems);
+
+			Headless.SendApplicationPause(true);
+			game.Start();
+			game.Run(5f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(50, Gems);
+			Assert.Equal(1, cPremiumBoosts.Instance.FindInventoryBoost(0).Count);
+			Assert.Null(cPremiumBoosts.Instance.FindInventoryBoost(2));
+		}
+	}
+
+	[Fact]
+	public void AnInventoryBoostMultipliesIncomeForItsTimeOrPaysItsCashAtOnce()
+	{
+		using (Game game = Farmer(3, 0, true))
+		{
+			cPremiumBoosts.Instance.RewardFreeBoost(2);
+			cPremiumBoosts.Instance.RewardFreeBoost(1);
+			double idle = cPlayer.Instance.GetIdleCash();
+			Assert.True(idle > 0);
+			Tap(game, "cashStoreBtn", "premiumBoostItemPrefab(Clone)/ItemButton");
+
+			Assert.Equal(2, cGameplay.Instance.BoostMultiplier);
+			Assert.Equal(2 * idle, cPlayer.Instance.GetIdleCash(), 6);
+			Assert.Equal(0, cPremiumBoosts.Instance.FindInventoryBoost(0).Count);
+			string screen = game.Screen();
+			Assert.Contains("coinBoostFactorText: x2", screen);
+			Assert.Contains("activePremiumBoostItemPrefab(Clone)/timerText: ", screen);
+
+			double coins = Coins;
+			Tap(game, "premiumBoostItemPrefab(Clone)/ItemButton");
+			game.Run(2f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.InRange(Coins - coins, 2 * idle * 3600, 2 * idle * 3600 + 50);
+			Assert.Equal(0, cPremiumBoosts.Instance.FindInventoryBoost(1).Count);
+		}
+	}
+
+	[Fact]
+	public void TheCoinMarketTradesGemsForCoinsOrSendsThePlayerToTheShop()
+	{
+		using (Game game = Farmer(3, 100))
+		{
+			cCoinMarket.Instance.Open();
+			game.Run(1f);
+			Assert.Contains("coins0/priceTxt: 20", game.Screen());
+			Tap(game, "coins0/marketBtn");
+			Assert.Contains("ConfirmPurchase(Clone)/amountTxt: 54K", game.Screen());
+			Tap(game, "confirmButton");
+			game.Run(2f);
+			Assert.Equal(80, Gems);
+			Assert.Equal(10 + 15 * 3600, Coins);
+
+			Tap(game, "coins2/marketBtn");
+			Assert.Contains("titleTxt: Not Enough Gems", game.Screen());
+			Tap(game, "confirmBtn");
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(80, Gems);
+			Assert.Contains("Medium/Market(Clone)", game.Screen());
+			Assert.DoesNotContain("CoinsMarket(Clone)", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheStarterPackShowsItsOfferAndGivesItsContentsOnlyForAValidatedPurchase()
+	{
+		using (Game game = Farmer(3, 0))
+		{
+			Tap(game, "starterPackBtn");
+			string screen = game.Screen();
+			Assert.Contains("StarterPack(Clone)/priceTxt: $4.99", screen);
+			Assert.Contains("x10MutliplierCountTxt: x2", screen);
+			Assert.Contains("x2MutliplierCountTxt: x5", screen);
+			Assert.Contains("superCashTxt: 500", screen);
+			Assert.Contains("coinTxt: 1T", screen);
+			Assert.Contains("remainingTimeText: 4", screen);
+			Tap(game, "buyBtn");
+			Assert.Contains("messageText: Purchase Failed!", game.Screen());
+			Assert.Equal(0, Gems);
+
+			cInappHelper.Instance.PurchaseSuccess(new mStoreRecipt { ProductID = "com.idlefarmtycoon.starterpack" });
+			game.Run(3f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(500, Gems);
+			Assert.Equal(1e12 + 10, Coins);
+			Assert.Equal(2, cPremiumBoosts.Instance.FindInventoryBoost(3).Count);
+			Assert.Equal(5, cPremiumBoosts.Instance.FindInventoryBoost(0).Count);
+			Assert.StartsWith("no active button", game.Tap("starterPackBtn"));
+		}
+	}
+
+	[Fact]
+	public void TheFirstSpinIsFreeAndLaterSpinsPayOnlyForAWatchedAd()
+	{
+		using (Game game = Farmer(3, 0))
+		{
+			Tap(game, "boostBtn");
+			Assert.Contains("boostButtonTxt: Free", game.Screen());
+			Tap(game, "boostAdButton");
+			game.Run(8f);
+			Assert.Equal(10 + 600 * 25, Coins);
+			Assert.Contains("boostButtonTxt: Next Spin in 2m 0s", game.Screen());
+			Assert.Contains("spinWheelBtnTimer: 2m 0s", game.Screen());
+
+			// the cooldown is over, as if two minutes had passed
+			PlayerPrefs.SetInt("LAST_SPIN_WHEEL_TIME", cUtils.Instance.GetSystemTimeNow() - 1);
+			Tap(game, "closeButton", "boostBtn");
+			Assert.Contains("boostButtonTxt: Watch Ad to Spin", game.Screen());
+			Adunion4Unity.VideoResult = 1;
+			Tap(game, "boostAdButton");
+			game.Run(8f);
+			Assert.Equal(10 + 600 * 25, Coins);
+			Assert.Equal(0, Gems);
+			Assert.Equal(1, cGameplay.Instance.BoostMultiplier);
+
+			Adunion4Unity.VideoResult = 0;
+			Tap(game, "closeButton", "boostBtn", "boostAdButton");
+			game.Run(9f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.True(Coins > 10 + 600 * 25 || Gems > 0 || cGameplay.Instance.BoostMultiplier > 1);
+			Assert.Contains("boostButtonTxt: Next Spin in", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheHudCashAdPaysAndTheSunBoostSpeedsTheFarmForItsTimeThenBothComeBackLater()
+	{
+		using (Game game = Farmer(4, 0))
+		{
+			int now = cUtils.Instance.GetSystemTimeNow();
+			PlayerPrefs.SetInt("CASH_REWARD_AD_TIME", now);
+			PlayerPrefs.SetInt("BOOST_2X_REWARD_AD_TIME", now);
+			game.Run(2f);
+			Assert.Contains("boostManagersText: Ads Get\\n500K", game.Screen());
+			Tap(game, "boostManagersBtn");
+			game.Run(2f);
+			Assert.Equal(500010, Coins);
+			Assert.InRange(PlayerPrefs.GetInt("CASH_REWARD_AD_TIME"), now + 120, now + 130);
+
+			Tap(game, "boost2XAdBtn", "confirmBtn");
+			game.Run(2f);
+			MiniVan van = Object.FindObjectsOfType<MiniVan>()[0];
+			Assert.Equal(5f, van._speedScaleGlobal);
+			game.Run(20f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.Equal(1f, van._speedScaleGlobal);
+			Assert.InRange(PlayerPrefs.GetInt("BOOST_2X_REWARD_AD_TIME"), now + 180, now + 210);
+		}
+	}
+
+	[Fact]
+	public void TheBirdAndTheGiftOfferAVideoWhoseRewardIsCollectedAfterWatching()
+	{
+		using (Game game = Farmer(4, 0))
+		{
+			game.Run(87f);
+			Tap(game, "Bird1(Clone)");
+			Assert.Contains("VideoAd(Clone)/watchVideoText: Watch Video For", game.Screen());
+			Tap(game, "watchAdButton");
+			game.Run(2f);
+			Tap(game, "collectButton");
+			game.Run(2f);
+			Assert.True(Coins == 500010 || Gems > 0);
+			double coins = Coins, gems = Gems;
+
+			game.Run(60f);
+			Tap(game, "NotificationVideoAd/notificationButton");
+			Assert.Contains("watchVideoText: A Gift for You", game.Screen());
+			Tap(game, "watchAdButton");
+			game.Run(2f);
+			Assert.Contains("VideoAd(Clone)/headerText: Reward!", game.Screen());
+			Tap(game, "collectButton");
+			game.Run(2f);
+
+			Assert.Empty(Headless.Exceptions);
+			Assert.True(Coins > coins || Gems > gems);
+			Assert.DoesNotContain("VideoAd(Clone)", game.Screen());
+		}
+	}
+}
