@@ -9,11 +9,12 @@
 // Field values: numbers, booleans and strings for numbers, enums (by name) and strings; [x, y(, z)] for vectors and
 // [r, g, b, a] for colours; for a Unity object field a string is the path of an object in the prefab (relative to
 // its root; "" is the root) or, for art, the asset's name; a JSON array gives an array or list element by element;
-// {"length": N} gives N fresh blank objects (a [Serializable] class: N default ones); {"template": {description}} builds a separate hierarchy that is not in
+// {"length": N} gives N fresh blank objects; {"template": {description}} builds a separate hierarchy that is not in
 // the view (a prefab the code only copies from); for an event (a Button's onClick) a JSON array of the calls stored in
 // the prefab, [{"target": path, "component": type, "method": name}], each a parameterless method of that component.
 // Every serialized Unity-object field of a game component that the description leaves empty is filled with a fresh
 // blank child named after the field, carrying that component (art: a blank placeholder named after the field).
+// {"length": N} of a [Serializable] class (an AnimationCurve) gives N new ones.
 using System;
 using System.Collections;
 using System.Collections.Generic;
