@@ -14,6 +14,7 @@
 // the prefab, [{"target": path, "component": type, "method": name}], each a parameterless method of that component.
 // Every serialized Unity-object field of a game component that the description leaves empty is filled with a fresh
 // blank child named after the field, carrying that component (art: a blank placeholder named after the field).
+// {"length": N} of a [Serializable] class (an AnimationCurve) gives N new ones.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -232,6 +233,7 @@ namespace UnityEngine
 		static object Fresh(Type type, GameObject owner, string name, int depth, HashSet<Type> path)
 		{
 			if (Placeholder.IsArt(type)) return Placeholder.Get(type, name);
+			if (type.GetCustomAttribute<SerializableAttribute>() != null && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
 			if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) return null;
 			GameObject child = new GameObject(name);
 			Headless.Reparent(child.transform, owner.transform);
