@@ -42,7 +42,7 @@ public class FarmTests
 
 	static int Farms() { return cPlayer.Instance.GetPlayerFarms(Crops, Corn).Count; }
 
-	/// <summary>Farm 1 to level 10 (which offers the next farm) and coins for the unlocks.</summary>
+	/// <summary>Coins, and farm 1 past level 10, which offers the next farm.</summary>
 	static void SecondFarmOffered(Game game, double coins)
 	{
 		cPlayer.Instance.AddCoins(coins);
@@ -173,10 +173,10 @@ public class FarmTests
 
 			cPlayer.Instance.AddCoins(1e6);
 			double coins = cPlayer.Instance.GetTotalCoins();
-			double cost = cFarm.Instance.GetUpgradeCost(2, 10, 1, 1d);
+			double cost = Math.Floor(cFarm.Instance.GetUpgradeCost(2, 10, 1));
 			Taps(game, "upgradeBtn");
 			Assert.Equal(12, cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level);
-			Assert.Equal(Math.Floor(coins - Math.Floor(cost)), Math.Floor(cPlayer.Instance.GetTotalCoins()));
+			Assert.Equal(coins - cost, cPlayer.Instance.GetTotalCoins());
 			Assert.Equal(2, cPlayer.Instance.SuperCash);
 			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Farmer>().Length);
 
@@ -184,8 +184,9 @@ public class FarmTests
 			Assert.Equal(62, cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level);
 			Assert.Equal(6, cPlayer.Instance.SuperCash);
 			Taps(game, "maxTxt", "upgradeBtn");
-			Assert.True(cFarm.Instance.GetUpgradeCost(cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level, 1, 1) > cPlayer.Instance.GetTotalCoins());
-			Assert.Equal("Level\n<size=20>" + cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level + "</size>", Line(game, "FarmPatch(Clone)/upgradeButton/UpgradeLevelText").Replace("\\n", "\n"));
+			int level = cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level;
+			Assert.True(cFarm.Instance.GetUpgradeCost(level, 1, 1) > cPlayer.Instance.GetTotalCoins());
+			Assert.Equal("Level\\n<size=20>" + level + "</size>", Line(game, "FarmPatch(Clone)/upgradeButton/UpgradeLevelText"));
 
 			Taps(game, "crossBtn");
 			Assert.DoesNotContain("Upgrade(Clone)", game.Screen().Split('\n')[0]);
