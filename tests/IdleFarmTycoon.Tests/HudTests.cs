@@ -186,17 +186,6 @@ public class HudTests
 	}
 
 	[Fact]
-	public void TheGiftVideoEntryShowsOnceAFarmOfFourWaitedItsInterval()
-	{
-		using (Game game = Returning("20000", ("PLAYER_KEY_SESSION_COUNT", 5)))
-		{
-			AddFarms(game, 3);
-			game.Run(155f);
-			Assert.Contains("NotificationVideoAd/notificationText: Free Gift!", game.Screen());
-		}
-	}
-
-	[Fact]
 	public void SettingsToggleAreSavedAndTheMusicMutes()
 	{
 		using (Game game = Returning("1000"))

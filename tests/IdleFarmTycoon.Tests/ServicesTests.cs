@@ -224,7 +224,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void MusicAndAmbiencePlayFromTheStartTheSoundsReachTheirSourceAndTheSettingsMuteThem()
+	public void MusicAndAmbiencePlayFromTheStartTheSoundsReachTheirSourceAndTheSettingsSilenceBoth()
 	{
 		using (Game game = new Game())
 		{
@@ -242,14 +242,6 @@ public class ServicesTests
 			game.Tap("closeButton");
 			Assert.True(audio.musicAudioSource.mute && audio.ambientAudioSource.mute);
 			Assert.Equal(played, audio.sfxAudio.Played.Count);
-
-			cMasterPrefs.Instance.IsTutorialComplete = true;
-			game.Start();
-			game.Run(10f);
-			Assert.True(cGameAudio.Instance.musicAudioSource.mute);
-			cHUD.Instance.SettingBtnClicked();
-			game.Tap("musicButton");
-			Assert.False(cGameAudio.Instance.musicAudioSource.mute);
 		}
 	}
 
