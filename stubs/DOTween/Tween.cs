@@ -80,11 +80,13 @@ namespace DG.Tweening
 		/// <summary>A target destroyed in the meantime (as DOTween's safe mode finds it: the tween can no longer set it).</summary>
 		internal bool TargetLost { get { return target is UnityEngine.Object o && o == null; } }
 
-		/// <summary>Runs a callback; an exception in it is logged and the tweens go on, as in DOTween's safe mode.</summary>
+		/// <summary>Runs a callback; an exception in it is logged and the tweens go on, as in DOTween's safe mode (which takes
+		/// care of a callback that meets a destroyed object with a warning).</summary>
 		internal static void Fire(TweenCallback callback)
 		{
 			if (callback == null) return;
 			try { callback(); }
+			catch (MissingReferenceException e) { Debug.LogWarning("DOTween safe mode: an error inside a tween callback was taken care of: " + e.Message); }
 			catch (Exception e)
 			{
 				Headless.Exceptions.Add(e);

@@ -12,11 +12,11 @@ namespace UnityEngine
 		public float speed = 1f;
 		[NonSerialized] string state = "";
 
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName) { ThrowIfDestroyed(); state = stateName; }
 
-		public void Play(string stateName, int layer) { state = stateName; }
+		public void Play(string stateName, int layer) { ThrowIfDestroyed(); state = stateName; }
 
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime) { ThrowIfDestroyed(); state = stateName; }
 	}
 
 	public class Animation : Behaviour, IEnumerable<AnimationState>

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object, GameObject, Component, Behaviour and MonoBehaviour: just enough of
-// Unity's rules (hierarchy, components, life cycle, destroyed objects comparing equal to null) for the game's
-// scripts to run headless. The frame loop that drives them is UnityEngine.Headless.
+// Unity's rules (hierarchy, components, life cycle, destroyed objects comparing equal to null, a destroyed Animator
+// throwing when played) for the game's scripts to run headless. The frame loop that drives them is UnityEngine.Headless.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +8,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Object
 	{
 		static int nextInstanceId = 1;
@@ -20,6 +25,12 @@ namespace UnityEngine
 		public int GetInstanceID() { return instanceId; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+
+		/// <summary>As the engine does when a script uses a destroyed object (a tween left over from the last scene).</summary>
+		internal void ThrowIfDestroyed()
+		{
+			if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+		}
 
 		public static bool operator ==(Object a, Object b)
 		{

@@ -93,9 +93,11 @@ public class MapTests
 	{
 		using (Game game = Player("20000000", 1))
 		{
+			game.Tap("tractorButton");
 			game.Tap("worldMapBtn");
 			game.Run(1f);
 
+			// the tractor is still on its way when the scene reloads: its tweens lose their objects
 			Assert.StartsWith("tapped", game.Tap("Tomatto/lockedStateGameObject/unlockButton"));
 			game.Run(6f);
 
