@@ -132,7 +132,7 @@ namespace UnityEngine
 			yield return go;
 			foreach (Transform child in go.transform.children.ToArray())
 			{
-				foreach (GameObject g in Walk(child.gameObject)) yield return g;
+				foreach (GameObject g in Walk(child.gameObjectRef)) yield return g;
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace UnityEngine
 			}
 		}
 
-		static bool IsRunning(MonoBehaviour b) { return !b.destroyed && b.enabledState && b.gameObject != null && b.gameObject.activeInHierarchy; }
+		static bool IsRunning(MonoBehaviour b) { return !b.destroyed && b.enabledState && b.gameObjectRef != null && b.gameObjectRef.activeInHierarchy; }
 
 		#region hierarchy
 
@@ -154,16 +154,16 @@ namespace UnityEngine
 			if (!go.isAsset) roots.Add(go);
 		}
 
-		internal static int RootIndex(Transform t) { return roots.IndexOf(t.gameObject); }
+		internal static int RootIndex(Transform t) { return roots.IndexOf(t.gameObjectRef); }
 
 		internal static void Reparent(Transform t, Transform newParent)
 		{
 			Transform old = t.parent;
 			if (old != null) old.children.Remove(t);
-			else roots.Remove(t.gameObject);
+			else roots.Remove(t.gameObjectRef);
 			t.SetParentRaw(newParent);
 			if (newParent != null) newParent.children.Add(t);
-			else if (!t.gameObject.isAsset) roots.Add(t.gameObject);
+			else if (!t.gameObjectRef.isAsset) roots.Add(t.gameObjectRef);
 		}
 
 		/// <summary>Brings the messages of a changed object's subtree in line with its active/enabled state.</summary>
@@ -218,7 +218,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+			GameObject source = original as GameObject ?? (original as Component)?.gameObjectRef;
 			if (source == null) return original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			suspendDepth++;
@@ -269,7 +269,7 @@ namespace UnityEngine
 			}
 			foreach (Transform child in source.transform.children)
 			{
-				GameObject childCopy = CopyHierarchy(child.gameObject, map);
+				GameObject childCopy = CopyHierarchy(child.gameObjectRef, map);
 				Reparent(childCopy.transform, copy.transform);
 			}
 			return copy;
@@ -281,7 +281,7 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy(Object obj, float delay)
 		{
-			if (obj is GameObject go && go.isAsset || obj is Component c && c.gameObject != null && c.gameObject.isAsset)
+			if (obj is GameObject go && go.isAsset || obj is Component c && c.gameObjectRef != null && c.gameObjectRef.isAsset)
 			{
 				Debug.LogError("Destroying assets is not permitted to avoid data loss.");
 				return;
@@ -325,7 +325,7 @@ namespace UnityEngine
 			{
 				if (component is MonoBehaviour b) SendDestroyMessages(b);
 				component.destroyed = true;
-				component.gameObject?.components.Remove(component);
+				component.gameObjectRef?.components.Remove(component);
 			}
 			else
 			{
@@ -351,7 +351,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
-			if (owner.gameObject == null || !owner.gameObject.activeInHierarchy)
+			if (owner.gameObjectRef == null || !owner.gameObjectRef.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
@@ -373,7 +373,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if (c.done) continue;
-				if (c.owner.destroyed || c.owner.gameObject == null || !c.owner.gameObject.activeInHierarchy)
+				if (c.owner.destroyed || c.owner.gameObjectRef == null || !c.owner.gameObjectRef.activeInHierarchy)
 				{
 					c.done = true;
 					continue;

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Object, GameObject, Component, Behaviour and MonoBehaviour: just enough of
-// Unity's rules (hierarchy, components, life cycle, destroyed objects comparing equal to null, a destroyed Animator
-// throwing when played) for the game's scripts to run headless. The frame loop that drives them is UnityEngine.Headless.
+// Unity's rules (hierarchy, components, life cycle, destroyed objects comparing equal to null, a destroyed component
+// throwing MissingReferenceException when used) for the game's scripts to run headless. The frame loop that drives
+// them is UnityEngine.Headless.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -65,8 +66,8 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+			GameObject go = target as GameObject ?? (target as Component)?.gameObjectRef;
+			if (go != null) go.transform.root.gameObjectRef.dontDestroyOnLoad = true;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Headless.Clone(original, null, false, null, null); }
@@ -155,7 +156,7 @@ namespace UnityEngine
 
 		public bool activeInHierarchy
 		{
-			get { return !isAsset && !destroyed && activeSelfState && (transformComponent.parent == null || transformComponent.parent.gameObject.activeInHierarchy); }
+			get { return !isAsset && !destroyed && activeSelfState && (transformComponent.parent == null || transformComponent.parent.gameObjectRef.activeInHierarchy); }
 		}
 
 		public string tag { get; set; } = "Untagged";
@@ -208,8 +209,8 @@ namespace UnityEngine
 
 		static void Collect<T>(Transform t, bool includeInactive, List<T> found)
 		{
-			if (!includeInactive && !t.gameObject.activeInHierarchy && !t.gameObject.isAsset) return;
-			found.AddRange(t.gameObject.GetComponents<T>());
+			if (!includeInactive && !t.gameObjectRef.activeInHierarchy && !t.gameObjectRef.isAsset) return;
+			found.AddRange(t.gameObjectRef.GetComponents<T>());
 			foreach (Transform child in t.children.ToArray()) Collect(child, includeInactive, found);
 		}
 
@@ -217,7 +218,7 @@ namespace UnityEngine
 		{
 			for (Transform t = transformComponent; t != null; t = t.parent)
 			{
-				T c = t.gameObject.GetComponent<T>();
+				T c = t.gameObjectRef.GetComponent<T>();
 				if (c != null) return c;
 			}
 			return default(T);
@@ -238,15 +239,15 @@ namespace UnityEngine
 	{
 		internal GameObject gameObjectRef;
 
-		public GameObject gameObject { get { return gameObjectRef; } }
+		public GameObject gameObject { get { ThrowIfDestroyed(); return gameObjectRef; } }
 
-		public Transform transform { get { return gameObjectRef?.transform; } }
+		public Transform transform { get { ThrowIfDestroyed(); return gameObjectRef?.transform; } }
 
 		public override string name { get { return gameObjectRef != null ? gameObjectRef.name : base.name; } set { if (gameObjectRef != null) gameObjectRef.name = value; else base.name = value; } }
 
-		public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
+		public T GetComponent<T>() { ThrowIfDestroyed(); return gameObjectRef.GetComponent<T>(); }
 
-		public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
+		public Component GetComponent(Type type) { ThrowIfDestroyed(); return gameObjectRef.GetComponent(type); }
 
 		public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
 

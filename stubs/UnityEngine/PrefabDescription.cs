@@ -118,7 +118,7 @@ namespace UnityEngine
 			{
 				FieldInfo f = SerializedCopy.FindField(component.GetType(), p.Name);
 				if (f == null) throw new InvalidOperationException(component.GetType().Name + " has no serialized field " + p.Name);
-				f.SetValue(component, ReadValue(f.FieldType, p.Value, root, component.gameObject, p.Name));
+				f.SetValue(component, ReadValue(f.FieldType, p.Value, root, component.gameObjectRef, p.Name));
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace UnityEngine
 				if (Placeholder.IsArt(type)) return Placeholder.Get(type, path);
 				Transform target = path == "" ? root.transform : root.transform.Find(path);
 				if (target == null) throw new InvalidOperationException("Prefab description: no object at path " + path);
-				return type == typeof(GameObject) ? target.gameObject : (object)target.GetComponent(type);
+				return type == typeof(GameObject) ? target.gameObjectRef : (object)target.GetComponent(type);
 			}
 			if (type.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(type, v.GetString()) : Enum.ToObject(type, v.GetInt32());
 			if (type == typeof(string)) return v.GetString();
@@ -214,7 +214,7 @@ namespace UnityEngine
 				{
 					if (current as Object == null && depth < MaxFillDepth && !path.Contains(type))
 					{
-						f.SetValue(component, Fresh(type, component.gameObject, f.Name, depth, path));
+						f.SetValue(component, Fresh(type, component.gameObjectRef, f.Name, depth, path));
 					}
 				}
 				else if (type == typeof(string))

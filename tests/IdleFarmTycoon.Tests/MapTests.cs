@@ -93,11 +93,14 @@ public class MapTests
 	{
 		using (Game game = Player("20000000", 1))
 		{
-			game.Tap("tractorButton");
+			cGameplay.Instance.FarmPatchViews[0].AssignManager(cManager.Instance.HireManager(ContinentID.Crops, RegionID.Corn, ManagerType.Farmer));
+			cGameplay.Instance.AssignTractorManager(cManager.Instance.HireManager(ContinentID.Crops, RegionID.Corn, ManagerType.Tractor));
+			cGameplay.Instance.AssignMiniVanManager(cManager.Instance.HireManager(ContinentID.Crops, RegionID.Corn, ManagerType.MiniVan));
+			game.Run(9f);
 			game.Tap("worldMapBtn");
 			game.Run(1f);
 
-			// the tractor is still on its way when the scene reloads: its tweens lose their objects
+			// the managed farm, tractor and van are at work when the scene reloads: their tweens lose their objects
 			Assert.StartsWith("tapped", game.Tap("Tomatto/lockedStateGameObject/unlockButton"));
 			game.Run(6f);
 
