@@ -24,16 +24,6 @@ public class FarmTests
 		return game;
 	}
 
-	/// <summary>Taps the buttons one after the other, a second apart.</summary>
-	static void Taps(Game game, params string[] buttons)
-	{
-		foreach (string button in buttons)
-		{
-			Assert.StartsWith("tapped", game.Tap(button));
-			game.Run(1f);
-		}
-	}
-
 	static string Line(Game game, string pathEnd)
 	{
 		foreach (string line in game.Screen().Split('\n')) if (line.Contains(pathEnd + ": ")) return line.Substring(line.IndexOf(": ") + 2);
@@ -46,7 +36,7 @@ public class FarmTests
 	static void SecondFarmOffered(Game game, double coins)
 	{
 		cPlayer.Instance.AddCoins(coins);
-		Taps(game, "FarmPatch(Clone)/upgradeButton", "x10Txt", "upgradeBtn", "crossBtn");
+		game.Taps("FarmPatch(Clone)/upgradeButton", "x10Txt", "upgradeBtn", "crossBtn");
 	}
 
 	[Fact]
@@ -58,7 +48,7 @@ public class FarmTests
 			double coins = cPlayer.Instance.GetTotalCoins();
 			Assert.Equal("300", Line(game, "unlockFarmPatchButton/costText"));
 
-			Taps(game, "unlockFarmPatchButton");
+			game.Taps("unlockFarmPatchButton");
 
 			Assert.Equal(2, Farms());
 			Assert.Equal(coins - 300, cPlayer.Instance.GetTotalCoins());
@@ -66,7 +56,7 @@ public class FarmTests
 			Assert.Equal(2, game.Screen().Split("FarmPatch(Clone)/farmNumberText").Length - 1);
 
 			coins = cPlayer.Instance.GetTotalCoins();
-			Taps(game, "unlockFarmPatchButton");
+			game.Taps("unlockFarmPatchButton");
 			Assert.Equal(2, Farms());
 			Assert.Equal(coins, cPlayer.Instance.GetTotalCoins());
 			Assert.Equal("Not Enough Coins!", Line(game, "messageText"));
@@ -93,13 +83,13 @@ public class FarmTests
 
 			string price = Line(game, "unlockFarmPatchSuperCashButton/superCashCostText");
 			Assert.NotNull(price);
-			Taps(game, "unlockFarmPatchSuperCashButton");
+			game.Taps("unlockFarmPatchSuperCashButton");
 			Assert.Equal(1, Farms());
 			Assert.Contains("Not Enough Gems", game.Screen());
 
 			double gems = cPlayer.Instance.SuperCash;
 			cPlayer.Instance.AddSuperCash(int.Parse(price));
-			Taps(game, "closeBtn", "unlockFarmPatchSuperCashButton");
+			game.Taps("closeBtn", "unlockFarmPatchSuperCashButton");
 			Assert.Equal(2, Farms());
 			Assert.Equal(gems, cPlayer.Instance.SuperCash);
 			Assert.Empty(Headless.Exceptions);
@@ -127,7 +117,7 @@ public class FarmTests
 		using (Game game = new Game())
 		{
 			game.Run(8f);
-			Taps(game, "TextBgImage", "unlockFarmPatchButton", "farmButton");
+			game.Taps("TextBgImage", "unlockFarmPatchButton", "farmButton");
 			game.Run(10f);
 			Assert.Equal("20", Line(game, "FarmPatch(Clone)/collectedAmountText"));
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<MiniVan>());
@@ -146,9 +136,9 @@ public class FarmTests
 	{
 		using (Game game = AfterTutorial())
 		{
-			Taps(game, "farmButton");
+			game.Taps("farmButton");
 			game.Run(10f);
-			Taps(game, "tractorButton");
+			game.Taps("tractorButton");
 			game.Run(15f);
 			double coins = cPlayer.Instance.GetTotalCoins();
 			string collected = Line(game, "tractor/tractorCollectedText");
@@ -167,28 +157,28 @@ public class FarmTests
 	{
 		using (Game game = AfterTutorial())
 		{
-			Taps(game, "FarmPatch(Clone)/upgradeButton", "x10Txt", "upgradeBtn");
+			game.Taps("FarmPatch(Clone)/upgradeButton", "x10Txt", "upgradeBtn");
 			Assert.Equal(2, cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level);
 			Assert.Equal("Not Enough Money!", Line(game, "messageText"));
 
 			cPlayer.Instance.AddCoins(1e6);
 			double coins = cPlayer.Instance.GetTotalCoins();
 			double cost = Math.Floor(cFarm.Instance.GetUpgradeCost(2, 10, 1));
-			Taps(game, "upgradeBtn");
+			game.Taps("upgradeBtn");
 			Assert.Equal(12, cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level);
 			Assert.Equal(coins - cost, cPlayer.Instance.GetTotalCoins());
 			Assert.Equal(2, cPlayer.Instance.SuperCash);
 			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Farmer>().Length);
 
-			Taps(game, "x50Txt", "upgradeBtn");
+			game.Taps("x50Txt", "upgradeBtn");
 			Assert.Equal(62, cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level);
 			Assert.Equal(6, cPlayer.Instance.SuperCash);
-			Taps(game, "maxTxt", "upgradeBtn");
+			game.Taps("maxTxt", "upgradeBtn");
 			int level = cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0].Level;
 			Assert.True(cFarm.Instance.GetUpgradeCost(level, 1, 1) > cPlayer.Instance.GetTotalCoins());
 			Assert.Equal("Level\\n<size=20>" + level + "</size>", Line(game, "FarmPatch(Clone)/upgradeButton/UpgradeLevelText"));
 
-			Taps(game, "crossBtn");
+			game.Taps("crossBtn");
 			Assert.DoesNotContain("Upgrade(Clone)", game.Screen().Split('\n')[0]);
 			Assert.Empty(Headless.Exceptions);
 		}
@@ -204,13 +194,13 @@ public class FarmTests
 			double coins = cPlayer.Instance.GetTotalCoins();
 			double cost = Math.Floor(cTractor.Instance.GetUpgradeCost(1, 10));
 
-			Taps(game, "tractorUpgradeButton", "x10Txt", "upgradeBtn", "blockerBtn");
+			game.Taps("tractorUpgradeButton", "x10Txt", "upgradeBtn", "blockerBtn");
 			Assert.Equal(11, cPlayer.Instance.GetTractorLevel());
 			Assert.Equal(coins - cost, cPlayer.Instance.GetTotalCoins());
 			Assert.Equal(gems + 15, cPlayer.Instance.SuperCash);
 			Assert.Equal("Level\\n<size=80>11</size>", Line(game, "tractorUpgradeButton/tractorLevelText"));
 
-			Taps(game, "miniVanUpgradeButton", "x50Txt", "upgradeBtn", "crossBtn");
+			game.Taps("miniVanUpgradeButton", "x50Txt", "upgradeBtn", "crossBtn");
 			Assert.Equal(51, cPlayer.Instance.GetMiniVanLevel());
 			Assert.Equal(gems + 15 + 45, cPlayer.Instance.SuperCash);
 			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<MiniVan>().Length);
@@ -224,12 +214,12 @@ public class FarmTests
 	{
 		Game game = AfterTutorial();
 		SecondFarmOffered(game, 2e6);
-		Taps(game, "unlockFarmPatchButton", "unlockFarmPatchButton", "unlockFarmPatchButton", "unlockFarmPatchButton");
+		game.Taps("unlockFarmPatchButton", "unlockFarmPatchButton", "unlockFarmPatchButton", "unlockFarmPatchButton");
 		Assert.Equal(5, Farms());
 		Assert.Equal("549K", Line(game, "unlockBarrierButton/unlockCostText"));
 		Assert.Equal("15m 0s", Line(game, "timerContainerGO/timerText"));
 		double coins = cPlayer.Instance.GetTotalCoins();
-		Taps(game, "unlockBarrierButton");
+		game.Taps("unlockBarrierButton");
 		Assert.Equal(coins - 549000, cPlayer.Instance.GetTotalCoins());
 		Assert.True(cPlayer.Instance.IsBarrierUnlocking());
 		return game;
@@ -247,7 +237,7 @@ public class FarmTests
 			PlayerPrefs.Save();
 			game.Start();
 			game.Run(10f);
-			Taps(game, "removeButton");
+			game.Taps("removeButton");
 
 			Assert.True(cPlayer.Instance.GetBarrierUnlock().IsUnlocked);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<rEmptyPatch>());
@@ -262,13 +252,13 @@ public class FarmTests
 	{
 		using (Game game = BridgeStarted())
 		{
-			Taps(game, "instantUnlockButton");
+			game.Taps("instantUnlockButton");
 			Assert.Contains("Not Enough Gems", game.Screen());
 			Assert.True(cPlayer.Instance.IsBarrierUnlocking());
 
 			cPlayer.Instance.AddSuperCash(15);
 			double gems = cPlayer.Instance.SuperCash;
-			Taps(game, "closeBtn", "instantUnlockButton");
+			game.Taps("closeBtn", "instantUnlockButton");
 
 			Assert.Equal(gems - 15, cPlayer.Instance.SuperCash);
 			Assert.StartsWith("tapped", game.Tap("removeButton"));
@@ -281,7 +271,7 @@ public class FarmTests
 		using (Game game = BridgeStarted())
 		{
 			Assert.Equal("-30m", Line(game, "reduceTimerButton/reduceTimerText"));
-			Taps(game, "reduceTimerButton");
+			game.Taps("reduceTimerButton");
 			game.Run(3f);
 
 			Assert.True(cPlayer.Instance.GetBarrierUnlockTime() <= cUtils.Instance.GetSystemTimeNow());
@@ -294,7 +284,7 @@ public class FarmTests
 	{
 		using (Game game = BridgeStarted())
 		{
-			Taps(game, "tractorUpgradeButton", "upgradeBtn", "crossBtn", "miniVanUpgradeButton", "x10Txt", "upgradeBtn", "crossBtn");
+			game.Taps("tractorUpgradeButton", "upgradeBtn", "crossBtn", "miniVanUpgradeButton", "x10Txt", "upgradeBtn", "crossBtn");
 			mPlayerFarm farm = cPlayer.Instance.GetPlayerFarms(Crops, Corn)[0];
 			farm.ManagerID = cManager.Instance.HireManager(Crops, Corn, ManagerType.Farmer).ID;
 			cGameplay.Instance.UpdatePlayerFarm(farm);
@@ -324,9 +314,9 @@ public class FarmTests
 		using (Game game = AfterTutorial())
 		{
 			UnityEngine.UI.ScrollRect view = UnityEngine.Object.FindObjectOfType<rGameplay>().gamePlayScrollRect;
-			Taps(game, "gameplayScrollDownButton");
+			game.Taps("gameplayScrollDownButton");
 			Assert.Equal(1f - (70 / 60f + 1) * 0.028571429f, view.verticalNormalizedPosition, 3);
-			Taps(game, "gameplayScrollUpButton");
+			game.Taps("gameplayScrollUpButton");
 			Assert.Equal(1f, view.verticalNormalizedPosition, 3);
 		}
 	}

@@ -27,6 +27,16 @@ public sealed class Game : IDisposable
 
 	public string Tap(string name) { return Host.Tap(name); }
 
+	/// <summary>Taps the buttons one after the other, a second apart; each must be there.</summary>
+	public void Taps(params string[] buttons)
+	{
+		foreach (string button in buttons)
+		{
+			Assert.StartsWith("tapped", Tap(button));
+			Run(1f);
+		}
+	}
+
 	public string Screen() { return Host.Screen(); }
 
 	public void Dispose()

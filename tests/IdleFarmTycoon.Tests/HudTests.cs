@@ -37,8 +37,6 @@ public class HudTests
 		}
 	}
 
-	static int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
-
 	[Fact]
 	public void RewardsAreCreditedAndTheHudTotalsFollow()
 	{
@@ -97,12 +95,12 @@ public class HudTests
 			Assert.Contains("DailyBonusCardView(Clone)/titleText: Daily Bonus Claimed!", game.Screen());
 			Assert.DoesNotContain("NotificationDailyBonus", game.Screen());
 			Assert.Equal(2, cMasterPrefs.Instance.DailyBonusClaimDay);
-			Assert.InRange(cMasterPrefs.Instance.DailyBonusClaimTime - Now, 86390, 86400);
+			Assert.InRange(cMasterPrefs.Instance.DailyBonusClaimTime - cUtils.Instance.GetSystemTimeNow(), 86390, 86400);
 
 			Restart(game);
 			Assert.DoesNotContain("DailyBonus(Clone)", game.Screen());
 
-			PlayerPrefs.SetInt("PLAYER_KEY_DAILY_BONUS_CLAIM_TIME", Now - 1);
+			PlayerPrefs.SetInt("PLAYER_KEY_DAILY_BONUS_CLAIM_TIME", cUtils.Instance.GetSystemTimeNow() - 1);
 			Restart(game);
 			Assert.Contains("DailyBonus(Clone)/rewardCells[0]/dayText: Claimed", game.Screen());
 			Assert.Contains("DailyBonus(Clone)/currentRward/dayText: Day 2", game.Screen());

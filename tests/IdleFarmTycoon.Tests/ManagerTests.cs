@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -41,8 +40,6 @@ public class ManagerTests
 		game.Start();
 		game.Run(4f);
 	}
-
-	static int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 
 	static double Coins { get { return cPlayer.Instance.GetTotalCoins(); } }
 
@@ -173,12 +170,12 @@ public class ManagerTests
 			Assert.Contains("managerBoostTimerText: ", game.Screen());
 
 			// The boosts end a few seconds after the next start.
-			int end = Now + 4;
+			int end = cUtils.Instance.GetSystemTimeNow() + 4;
 			for (int i = 0; i < 2; i++) PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_BOOST_TIME" + i, end);
 			Restart(game);
 			farm = cGameplay.Instance.FarmPatchViews[0];
 			Assert.Equal(0.4, farm.GetUpgradeCostFactor(), 6);
-			while (Now <= end) game.Run(0.2f);
+			while (cUtils.Instance.GetSystemTimeNow() <= end) game.Run(0.2f);
 			game.Run(1.1f);
 
 			Assert.Equal(1, farm.GetUpgradeCostFactor(), 6);
@@ -187,7 +184,7 @@ public class ManagerTests
 			Assert.Contains("managerBoostTimerText: 39m", game.Screen());
 			Assert.DoesNotContain("tapped", game.Tap("managerBoostBtn"));
 
-			for (int i = 0; i < 2; i++) PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_READY_TIME" + i, Now - 1);
+			for (int i = 0; i < 2; i++) PlayerPrefs.SetInt("PLAYER_MANAGER_KEY_READY_TIME" + i, cUtils.Instance.GetSystemTimeNow() - 1);
 			Restart(game);
 
 			Assert.Empty(Headless.Exceptions);

@@ -45,28 +45,19 @@ public class MarketTests
 
 	static double Coins { get { return cPlayer.Instance.GetTotalCoins(); } }
 
-	static void Tap(Game game, params string[] names)
-	{
-		foreach (string name in names)
-		{
-			Assert.StartsWith("tapped", game.Tap(name));
-			game.Run(1f);
-		}
-	}
-
 	[Fact]
 	public void GemMarketShowsPacksAndBoostCostsAndTheFirstVisitGivesAFreeBoost()
 	{
 		using (Game game = Farmer(3, 0))
 		{
-			Tap(game, "superCashStoreBtn");
+			game.Taps("superCashStoreBtn");
 			string screen = game.Screen();
 			Assert.Contains("supercashMarketItems[0]/cashAmountTxt: 80", screen);
 			Assert.Contains("supercashMarketItems[0]/priceTxt: $0.99", screen);
 			Assert.Contains("boosts/boost2/priceTxt: 120", screen);
 			Assert.Contains("freeBoostText: Free!", screen);
 
-			Tap(game, "boost0/marketBtn");
+			game.Taps("boost0/marketBtn");
 
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(1, cPremiumBoosts.Instance.FindInventoryBoost(0).Count);
@@ -81,13 +72,13 @@ public class MarketTests
 	{
 		using (Game game = Farmer(3, 0))
 		{
-			Tap(game, "superCashStoreBtn", "supercashMarketItems[1]/marketBtn");
+			game.Taps("superCashStoreBtn", "supercashMarketItems[1]/marketBtn");
 			Assert.Contains("messageText: Purchase Failed!", game.Screen());
 			Assert.Equal(0, Gems);
 
 			// paid at the store (the test's own call), refused by the receipt validation: nothing credited or left pending
 			Store.PayNextPurchaseForTest("receipt");
-			Tap(game, "supercashMarketItems[1]/marketBtn");
+			game.Taps("supercashMarketItems[1]/marketBtn");
 			Assert.Equal(0, Gems);
 			Assert.Empty(cMasterPrefs.Instance.PendingPurchase);
 
@@ -105,13 +96,13 @@ public class MarketTests
 		using (Game game = Farmer(3, 100))
 		{
 			cMasterPrefs.Instance.UnLockHudView(HudUnlockButtonType.Market);
-			Tap(game, "superCashStoreBtn", "boost0/marketBtn");
+			game.Taps("superCashStoreBtn", "boost0/marketBtn");
 			Assert.Contains("bodyTxt: Are you sure you want to buy a 2x Earinng Boost for 1h 0m in all farms?", game.Screen());
-			Tap(game, "confirmBtn");
+			game.Taps("confirmBtn");
 			Assert.Equal(50, Gems);
 			Assert.Contains("messageText: Boost Added to Inventory!", game.Screen());
 
-			Tap(game, "boost2/marketBtn", "confirmBtn");
+			game.Taps("boost2/marketBtn", "confirmBtn");
 			Assert.Contains("messageText: Not Enough Gems!", game.Screen());
 			Assert.Equal(50, Gems);
 
@@ -135,7 +126,7 @@ public class MarketTests
 			cPremiumBoosts.Instance.RewardFreeBoost(1);
 			double idle = cPlayer.Instance.GetIdleCash();
 			Assert.True(idle > 0);
-			Tap(game, "cashStoreBtn", "premiumBoostItemPrefab(Clone)/ItemButton");
+			game.Taps("cashStoreBtn", "premiumBoostItemPrefab(Clone)/ItemButton");
 
 			Assert.Equal(2, cGameplay.Instance.BoostMultiplier);
 			Assert.Equal(2 * idle, cPlayer.Instance.GetIdleCash(), 6);
@@ -145,7 +136,7 @@ public class MarketTests
 			Assert.Contains("activePremiumBoostItemPrefab(Clone)/timerText: ", screen);
 
 			double coins = Coins;
-			Tap(game, "premiumBoostItemPrefab(Clone)/ItemButton");
+			game.Taps("premiumBoostItemPrefab(Clone)/ItemButton");
 			game.Run(2f);
 
 			Assert.Empty(Headless.Exceptions);
@@ -162,16 +153,16 @@ public class MarketTests
 			cCoinMarket.Instance.Open();
 			game.Run(1f);
 			Assert.Contains("coins0/priceTxt: 20", game.Screen());
-			Tap(game, "coins0/marketBtn");
+			game.Taps("coins0/marketBtn");
 			Assert.Contains("ConfirmPurchase(Clone)/amountTxt: 54K", game.Screen());
-			Tap(game, "confirmButton");
+			game.Taps("confirmButton");
 			game.Run(2f);
 			Assert.Equal(80, Gems);
 			Assert.Equal(10 + 15 * 3600, Coins);
 
-			Tap(game, "coins2/marketBtn");
+			game.Taps("coins2/marketBtn");
 			Assert.Contains("titleTxt: Not Enough Gems", game.Screen());
-			Tap(game, "confirmBtn");
+			game.Taps("confirmBtn");
 
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(80, Gems);
@@ -185,7 +176,7 @@ public class MarketTests
 	{
 		using (Game game = Farmer(3, 0))
 		{
-			Tap(game, "starterPackBtn");
+			game.Taps("starterPackBtn");
 			string screen = game.Screen();
 			Assert.Contains("StarterPack(Clone)/priceTxt: $4.99", screen);
 			Assert.Contains("x10MutliplierCountTxt: x2", screen);
@@ -193,7 +184,7 @@ public class MarketTests
 			Assert.Contains("superCashTxt: 500", screen);
 			Assert.Contains("coinTxt: 1T", screen);
 			Assert.Contains("remainingTimeText: 4", screen);
-			Tap(game, "buyBtn");
+			game.Taps("buyBtn");
 			Assert.Contains("messageText: Purchase Failed!", game.Screen());
 			Assert.Equal(0, Gems);
 
@@ -214,9 +205,9 @@ public class MarketTests
 	{
 		using (Game game = Farmer(3, 0))
 		{
-			Tap(game, "boostBtn");
+			game.Taps("boostBtn");
 			Assert.Contains("boostButtonTxt: Free", game.Screen());
-			Tap(game, "boostAdButton");
+			game.Taps("boostAdButton");
 			game.Run(8f);
 			Assert.Equal(10 + 600 * 25, Coins);
 			Assert.Contains("boostButtonTxt: Next Spin in 2m 0s", game.Screen());
@@ -224,17 +215,17 @@ public class MarketTests
 
 			// the cooldown is over, as if two minutes had passed
 			PlayerPrefs.SetInt("LAST_SPIN_WHEEL_TIME", cUtils.Instance.GetSystemTimeNow() - 1);
-			Tap(game, "closeButton", "boostBtn");
+			game.Taps("closeButton", "boostBtn");
 			Assert.Contains("boostButtonTxt: Watch Ad to Spin", game.Screen());
 			Adunion4Unity.VideoResult = 1;
-			Tap(game, "boostAdButton");
+			game.Taps("boostAdButton");
 			game.Run(8f);
 			Assert.Equal(10 + 600 * 25, Coins);
 			Assert.Equal(0, Gems);
 			Assert.Equal(1, cGameplay.Instance.BoostMultiplier);
 
 			Adunion4Unity.VideoResult = 0;
-			Tap(game, "closeButton", "boostBtn", "boostAdButton");
+			game.Taps("closeButton", "boostBtn", "boostAdButton");
 			game.Run(9f);
 
 			Assert.Empty(Headless.Exceptions);
@@ -253,12 +244,12 @@ public class MarketTests
 			PlayerPrefs.SetInt("BOOST_2X_REWARD_AD_TIME", now);
 			game.Run(2f);
 			Assert.Contains("boostManagersText: Ads Get\\n500K", game.Screen());
-			Tap(game, "boostManagersBtn");
+			game.Taps("boostManagersBtn");
 			game.Run(2f);
 			Assert.Equal(500010, Coins);
 			Assert.InRange(PlayerPrefs.GetInt("CASH_REWARD_AD_TIME"), now + 120, now + 130);
 
-			Tap(game, "boost2XAdBtn", "confirmBtn");
+			game.Taps("boost2XAdBtn", "confirmBtn");
 			game.Run(2f);
 			MiniVan van = Object.FindObjectsOfType<MiniVan>()[0];
 			Assert.Equal(5f, van._speedScaleGlobal);
@@ -276,22 +267,22 @@ public class MarketTests
 		using (Game game = Farmer(4, 0))
 		{
 			game.Run(87f);
-			Tap(game, "Bird1(Clone)");
+			game.Taps("Bird1(Clone)");
 			Assert.Contains("VideoAd(Clone)/watchVideoText: Watch Video For", game.Screen());
-			Tap(game, "watchAdButton");
+			game.Taps("watchAdButton");
 			game.Run(2f);
-			Tap(game, "collectButton");
+			game.Taps("collectButton");
 			game.Run(2f);
 			Assert.True(Coins == 500010 || Gems > 0);
 			double coins = Coins, gems = Gems;
 
 			game.Run(60f);
-			Tap(game, "NotificationVideoAd/notificationButton");
+			game.Taps("NotificationVideoAd/notificationButton");
 			Assert.Contains("watchVideoText: A Gift for You", game.Screen());
-			Tap(game, "watchAdButton");
+			game.Taps("watchAdButton");
 			game.Run(2f);
 			Assert.Contains("VideoAd(Clone)/headerText: Reward!", game.Screen());
-			Tap(game, "collectButton");
+			game.Taps("collectButton");
 			game.Run(2f);
 
 			Assert.Empty(Headless.Exceptions);
