@@ -25,6 +25,19 @@ public sealed class Game : IDisposable
 
 	public void Run(float seconds) { Headless.Run(seconds); }
 
+	/// <summary>Saves a returning player (the tutorial done) with farms on Corn at these levels, none managed, for the next start.</summary>
+	public static void SaveFarms(params int[] levels)
+	{
+		PlayerPrefs.SetInt("IS_TUTORIAL_COMPLETE", 1);
+		PlayerPrefs.SetInt("PLAYER_REGION_KEY_FARM_COUNTCorn", levels.Length);
+		for (int i = 0; i < levels.Length; i++)
+		{
+			PlayerPrefs.SetInt("PLAYER_KEY_FARM_NUMBERCorn" + i, i + 1);
+			PlayerPrefs.SetInt("PLAYER_KEY_FARM_LEVELCorn" + i, levels[i]);
+			PlayerPrefs.SetInt("PLAYER_KEY_FARM_MANAGER_IDCorn" + i, -1);
+		}
+	}
+
 	public string Tap(string name) { return Host.Tap(name); }
 
 	/// <summary>Taps the buttons one after the other, a second apart; each must be there.</summary>

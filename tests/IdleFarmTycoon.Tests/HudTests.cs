@@ -10,11 +10,7 @@ public class HudTests
 	{
 		Game game = new Game();
 		game.Run(5f);
-		PlayerPrefs.SetInt("IS_TUTORIAL_COMPLETE", 1);
-		PlayerPrefs.SetInt("PLAYER_REGION_KEY_FARM_COUNTCorn", 1);
-		PlayerPrefs.SetInt("PLAYER_KEY_FARM_NUMBERCorn0", 1);
-		PlayerPrefs.SetInt("PLAYER_KEY_FARM_LEVELCorn0", 10);
-		PlayerPrefs.SetInt("PLAYER_KEY_FARM_MANAGER_IDCorn0", -1);
+		Game.SaveFarms(10);
 		PlayerPrefs.SetString("PLAYER_CONTINENT_KEY_CASH0", coins);
 		foreach (var value in saved) PlayerPrefs.SetInt(value.key, value.value);
 		Restart(game);

@@ -9,15 +9,10 @@ public class ManagerTests
 	{
 		Game game = new Game();
 		game.Run(2f);
-		PlayerPrefs.SetInt("IS_TUTORIAL_COMPLETE", 1);
 		PlayerPrefs.SetString("PLAYER_CONTINENT_KEY_CASH0", coins);
-		PlayerPrefs.SetInt("PLAYER_REGION_KEY_FARM_COUNTCorn", farms);
-		for (int i = 0; i < farms; i++)
-		{
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_NUMBERCorn" + i, i + 1);
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_LEVELCorn" + i, i == 0 ? 5 : 1);
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_MANAGER_IDCorn" + i, -1);
-		}
+		int[] levels = new int[farms];
+		for (int i = 0; i < farms; i++) levels[i] = i == 0 ? 5 : 1;
+		Game.SaveFarms(levels);
 		PlayerPrefs.Save();
 		game.Start();
 		game.Run(4f);

@@ -11,14 +11,8 @@ public class MapTests
 	{
 		Game game = new Game();
 		game.Run(3f);
-		PlayerPrefs.SetInt("IS_TUTORIAL_COMPLETE", 1);
 		PlayerPrefs.SetString("PLAYER_CONTINENT_KEY_CASH0", coins);
-		PlayerPrefs.SetInt("PLAYER_REGION_KEY_FARM_COUNTCorn", 4);
-		for (int i = 0; i < 4; i++)
-		{
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_NUMBERCorn" + i, i + 1);
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_LEVELCorn" + i, 2);
-		}
+		Game.SaveFarms(2, 2, 2, 2);
 		PlayerPrefs.SetInt("PLAYER_CONTINENT_REGION_KEY_COUNTCrop", regions);
 		for (int i = 1; i < regions; i++)
 		{

@@ -13,13 +13,9 @@ public class MarketTests
 		Game game = new Game();
 		game.Run(3f);
 		Headless.SendApplicationPause(true);
-		PlayerPrefs.SetInt("IS_TUTORIAL_COMPLETE", 1);
-		PlayerPrefs.SetInt("PLAYER_REGION_KEY_FARM_COUNTCorn", farms);
-		for (int i = 0; i < farms; i++)
-		{
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_NUMBERCorn" + i, i + 1);
-			PlayerPrefs.SetInt("PLAYER_KEY_FARM_LEVELCorn" + i, 2);
-		}
+		int[] levels = new int[farms];
+		for (int i = 0; i < farms; i++) levels[i] = 2;
+		Game.SaveFarms(levels);
 		if (managers)
 		{
 			string[] types = { "Farmer", "Tractor", "MiniVan" };
