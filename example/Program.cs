@@ -111,6 +111,7 @@ static class Program
 		Stopwatch clock = Stopwatch.StartNew();
 		double lastFrame = 0;
 		double waitUntil = 0;
+		bool paused = false; // a phone runs no frames for an app in the background
 		while (true)
 		{
 			string command;
@@ -128,8 +129,8 @@ static class Program
 						break;
 					case "tap": Console.WriteLine(Host.Tap(argument)); break;
 					case "screen": Console.WriteLine(Host.Screen()); break;
-					case "pause": Headless.SendApplicationPause(true); Console.WriteLine("paused"); break;
-					case "resume": Headless.SendApplicationPause(false); Console.WriteLine("resumed"); break;
+					case "pause": Headless.SendApplicationPause(true); paused = true; Console.WriteLine("paused"); break;
+					case "resume": Headless.SendApplicationPause(false); paused = false; Console.WriteLine("resumed"); break;
 					case "quit": PlayerPrefs.Save(); return 0;
 					default: Console.WriteLine("commands: wait S, tap NAME, screen, pause, resume, quit"); break;
 				}
@@ -144,7 +145,7 @@ static class Program
 			double now = clock.Elapsed.TotalSeconds;
 			if (now < lastFrame + step) Thread.Sleep(TimeSpan.FromSeconds(lastFrame + step - now));
 			now = clock.Elapsed.TotalSeconds;
-			Headless.RunFrame((float)Math.Min(now - lastFrame, 1.0 / 3.0));
+			if (!paused) Headless.RunFrame((float)Math.Min(now - lastFrame, 1.0 / 3.0));
 			lastFrame = now;
 		}
 	}

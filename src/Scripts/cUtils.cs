@@ -93,12 +93,14 @@ public class cUtils : Singleton<cUtils> {
 			return sign + (Math.Floor(amount * 100d) / 100d).ToString("0.##", CultureInfo.InvariantCulture);
 		}
 
-		int thousands = 0;
-		while (amount >= 1000d) {
-			amount /= 1000d;
-			thousands++;
-		}
-		amount = Math.Floor(amount * 100d) / 100d;
+		// from the shortest decimal text that gives the amount back ("8E+23", "1500"), so that the floor to cents
+		// works on the digits shown and not on a quotient that drifted just under them
+		string[] text = amount.ToString("R", CultureInfo.InvariantCulture).Split('E');
+		int point = text[0].IndexOf('.') < 0 ? text[0].Length : text[0].IndexOf('.');
+		int exponent = point - 1 + (text.Length > 1 ? int.Parse(text[1], CultureInfo.InvariantCulture) : 0);
+		int thousands = exponent / 3;
+		string digits = text[0].Replace(".", string.Empty).PadRight(exponent % 3 + 3, '0');
+		amount = double.Parse(digits.Substring(0, exponent % 3 + 3), CultureInfo.InvariantCulture) / 100d;
 
 		return sign + amount.ToString("0.##", CultureInfo.InvariantCulture) + GetCurrencySuffix(thousands);
 	}

@@ -219,6 +219,8 @@ public class ManagerTests
 			Hire(game, "tractorManagerButton");
 			Hire(game, "miniVanManagerButton");
 			Hire(game, "FarmPatch(Clone)/managerButton");
+			for (int i = 0; i < 3; i++) PlayerPrefs.SetString("PLAYER_MANAGER_KEY_BOOST_TYPE" + i, "WorkingSpeed");
+			Restart(game);
 			Assert.StartsWith("tapped", game.Tap("managersBtn"));
 			game.Run(1f);
 			string screen = game.Screen();
@@ -228,6 +230,8 @@ public class ManagerTests
 			}
 			Assert.Contains("contributionPercentage: 100.00 %", screen);
 			Assert.Contains("managerNameText: No Manager Assigned!", screen);
+			// the tractor's row comes before the farm's: the tractor loads, the farm farms, as the managers dialog says
+			Assert.True(screen.IndexOf("x Loading Speed Boost") >= 0 && screen.IndexOf("x Loading Speed Boost") < screen.IndexOf("x Farming Speed Boost"));
 
 			Adunion4Unity.VideoResult = 1;
 			Assert.StartsWith("tapped", game.Tap("activateAllBoostsButton"));

@@ -176,6 +176,7 @@ public class MapTests
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(ContinentID.GreenCrops, cPlayer.Instance.CurrentSelectedContinentID);
 			Assert.Equal("Green Corn", cPlayer.Instance.GetRegion(ContinentID.GreenCrops, RegionID.Corn).RegionName);
+			Assert.Equal(3125f, cPlayer.Instance.GetRegion(ContinentID.GreenCrops, RegionID.Corn).RegionMultiplier);
 			Assert.Equal(2, PlayerPrefs.GetInt("PLAYER_CONTINENT_KEY_COUNT"));
 			Assert.Contains("cashPanel/coinImg: [coin_1]", game.Screen());
 			Assert.Contains("cashText: 10", game.Screen());

@@ -168,6 +168,7 @@ public class cMap : Singleton<cMap>
             //need to unlock the corn region unlock info
             mRegion region = new mRegion();
             region.RegionName = cornRegionName;
+            region.RegionMultiplier = Singleton<cEconomyReader>.Instance.RegionUnlockInfoDictionary[regionDictionaryKey].RegionPrestigeList[0].RegionMultiplier;
             Singleton<cPlayer>.Instance.AddRegion(continentUnlockInfo.ContinentID, region);
 
             LoadCurrentContinent(continentID, RegionID.Corn);

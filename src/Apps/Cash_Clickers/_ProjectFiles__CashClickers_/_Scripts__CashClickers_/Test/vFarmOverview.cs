@@ -157,7 +157,7 @@ public class vFarmOverview
             {
                 boostDetails =  intValue + "x Loading Speed Boost";
 
-                if(managerModel.Type == ManagerType.Tractor)
+                if(managerModel.Type == ManagerType.Farmer)
                     boostDetails =  intValue + "x Farming Speed Boost";
             }
             else if(managerModel.BoostType == ManagerBoostType.MovementSpeed)
