@@ -99,8 +99,9 @@ public class cUtils : Singleton<cUtils> {
 		int point = text[0].IndexOf('.') < 0 ? text[0].Length : text[0].IndexOf('.');
 		int exponent = point - 1 + (text.Length > 1 ? int.Parse(text[1], CultureInfo.InvariantCulture) : 0);
 		int thousands = exponent / 3;
-		string digits = text[0].Replace(".", string.Empty).PadRight(exponent % 3 + 3, '0');
-		amount = double.Parse(digits.Substring(0, exponent % 3 + 3), CultureInfo.InvariantCulture) / 100d;
+		int digitsToCents = exponent % 3 + 3;
+		string digits = text[0].Replace(".", string.Empty).PadRight(digitsToCents, '0');
+		amount = double.Parse(digits.Substring(0, digitsToCents), CultureInfo.InvariantCulture) / 100d;
 
 		return sign + amount.ToString("0.##", CultureInfo.InvariantCulture) + GetCurrencySuffix(thousands);
 	}
