@@ -43,6 +43,7 @@ public static class Host
 			if (path != name && !path.EndsWith("/" + name)) continue;
 			Button button = go.GetComponent<Button>();
 			if (button == null || !button.IsInteractable()) continue;
+			if (go.GetComponentInParent<GraphicRaycaster>() == null) continue; // no canvas that takes clicks
 			try { button.onClick.Invoke(); }
 			catch (Exception e)
 			{

@@ -19,6 +19,7 @@ public class UICustomLayoutGroup : MonoBehaviour {
 		Vector2 size = Vector2.zero;
 		foreach (RectTransform child in toLayout)
 		{
+			if (child == target) continue;
 			size.x = Mathf.Max(size.x, child.rect.width * child.lossyScale.x);
 			size.y += child.rect.height * child.lossyScale.y;
         }

@@ -69,6 +69,9 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
+	/// <summary>On a Canvas, lets the event system deliver clicks to the buttons under it (the host's tap asks for it).</summary>
+	public class GraphicRaycaster : UIBehaviour { }
+
 	public class ScrollRect : UIBehaviour
 	{
 		[Serializable]

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,17 +8,20 @@ using Xunit;
 /// </summary>
 public class MarketTests
 {
-	/// <summary>A returning player (tutorial done) with this many farms and gems; with managers the farm earns idle cash.</summary>
-	static Game Farmer(int farms, double gems, bool managers = false)
+	/// <summary>A returning player (tutorial done) with this many farms at this level and gems; with managers (and the tractor
+	/// and the van at this level too) the farm earns idle cash.</summary>
+	static Game Farmer(int farms, double gems, bool managers = false, int level = 2)
 	{
 		Game game = new Game();
 		game.Run(3f);
 		Headless.SendApplicationPause(true);
 		int[] levels = new int[farms];
-		for (int i = 0; i < farms; i++) levels[i] = 2;
+		for (int i = 0; i < farms; i++) levels[i] = level;
 		Game.SaveFarms(levels);
 		if (managers)
 		{
+			PlayerPrefs.SetInt("PLAYER_REGION_TRACTOR_KEY_LEVELCrop0", level);
+			PlayerPrefs.SetInt("PLAYER_REGION_MINI_VAN_KEY_LEVELCrop0", level);
 			string[] types = { "Farmer", "Tractor", "MiniVan" };
 			for (int i = 0; i < 3; i++)
 			{
@@ -138,6 +142,21 @@ public class MarketTests
 			Assert.Empty(Headless.Exceptions);
 			Assert.InRange(Coins - coins, 2 * idle * 3600, 2 * idle * 3600 + 50);
 			Assert.Equal(0, cPremiumBoosts.Instance.FindInventoryBoost(1).Count);
+
+			// a day-long boost kept in the inventory says so when used
+			Headless.SendApplicationPause(true);
+			PlayerPrefs.SetInt("PREMIUM_BOOST_INVENTORY_COUNT", 1);
+			PlayerPrefs.SetInt("PREMIUM_BOOST_ID0", 0);
+			PlayerPrefs.SetInt("PREMIUM_BOOST_TYPE0", (int)BoostType.EarningMultiplier);
+			PlayerPrefs.SetFloat("PREMIUM_BOOST_TIME0", 86400f);
+			PlayerPrefs.SetFloat("PREMIUM_BOOST_MULTIPLIER0", 2f);
+			PlayerPrefs.SetInt("PREMIUM_BOOST_COUNT0", 1);
+			game.Start();
+			game.Run(5f);
+			game.Tap("cashStoreBtn");
+			game.Run(1f);
+			game.Tap("premiumBoostItemPrefab(Clone)/ItemButton");
+			Assert.Contains("PremiumBoostItemView(Clone)/timeText: 1 Days", game.Screen());
 		}
 	}
 
@@ -220,12 +239,19 @@ public class MarketTests
 			Assert.Equal(0, Gems);
 			Assert.Equal(1, cGameplay.Instance.BoostMultiplier);
 
+			// with no boost on, a watched spin pays cash or gems, never a multiplier
 			Adunion4Unity.VideoResult = 0;
-			game.Taps("closeButton", "boostBtn", "boostAdButton");
-			game.Run(9f);
+			for (int spin = 0; spin < 8; spin++)
+			{
+				double paid = Coins + Gems;
+				PlayerPrefs.SetInt("LAST_SPIN_WHEEL_TIME", cUtils.Instance.GetSystemTimeNow() - 1);
+				game.Taps("closeButton", "boostBtn", "boostAdButton");
+				game.Run(9f);
+				Assert.True(Coins + Gems > paid);
+				Assert.Equal(1, cGameplay.Instance.BoostMultiplier);
+			}
 
 			Assert.Empty(Headless.Exceptions);
-			Assert.True(Coins > 10 + 600 * 25 || Gems > 0 || cGameplay.Instance.BoostMultiplier > 1);
 			Assert.Contains("boostButtonTxt: Next Spin in", game.Screen());
 		}
 	}
@@ -254,23 +280,41 @@ public class MarketTests
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(1f, van._speedScaleGlobal);
 			Assert.InRange(PlayerPrefs.GetInt("BOOST_2X_REWARD_AD_TIME"), now + 180, now + 210);
+
+			// both offered again and left alone hide after their time; due once more, each is offered for its whole time
+			game.Run(20f);
+			now = cUtils.Instance.GetSystemTimeNow();
+			PlayerPrefs.SetInt("CASH_REWARD_AD_TIME", now);
+			PlayerPrefs.SetInt("BOOST_2X_REWARD_AD_TIME", now);
+			game.Run(22f);
+			Assert.True(PlayerPrefs.GetInt("CASH_REWARD_AD_TIME") >= now + 120 && PlayerPrefs.GetInt("BOOST_2X_REWARD_AD_TIME") >= now + 180);
+			PlayerPrefs.SetInt("CASH_REWARD_AD_TIME", now);
+			PlayerPrefs.SetInt("BOOST_2X_REWARD_AD_TIME", now);
+			game.Run(3f);
+			Assert.True(PlayerPrefs.GetInt("CASH_REWARD_AD_TIME") <= now && PlayerPrefs.GetInt("BOOST_2X_REWARD_AD_TIME") <= now);
 		}
 	}
 
 	[Fact]
 	public void TheBirdAndTheGiftOfferAVideoWhoseRewardIsCollectedAfterWatching()
 	{
-		using (Game game = Farmer(4, 0))
+		// an idle income whose cash rewards are more than the least one
+		using (Game game = Farmer(4, 0, true, 400))
 		{
 			game.Run(87f);
-			game.Taps("Bird1(Clone)");
+			Assert.StartsWith("tapped", game.Tap("Bird1(Clone)"));
+			Assert.StartsWith("no active button", game.Tap("Bird1(Clone)"));
+			game.Run(1f);
 			Assert.Contains("VideoAd(Clone)/watchVideoText: Watch Video For", game.Screen());
 			game.Taps("watchAdButton");
 			game.Run(2f);
-			game.Taps("collectButton");
-			game.Run(2f);
-			Assert.True(Coins == 500010 || Gems > 0);
+			string shown = game.Screen().Split('\n').Single(line => line.Contains("VideoAd(Clone)/rewardAmountText: "));
 			double coins = Coins, gems = Gems;
+			Assert.StartsWith("tapped", game.Tap("collectButton"));
+			Assert.EndsWith(": " + cUtils.Instance.GetUICurrency(Coins - coins + Gems - gems, true), shown);
+			game.Run(2f);
+			coins = Coins;
+			gems = Gems;
 
 			game.Run(60f);
 			game.Taps("NotificationVideoAd/notificationButton");

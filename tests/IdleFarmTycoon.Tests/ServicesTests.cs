@@ -242,6 +242,11 @@ public class ServicesTests
 			game.Tap("closeButton");
 			Assert.True(audio.musicAudioSource.mute && audio.ambientAudioSource.mute);
 			Assert.Equal(played, audio.sfxAudio.Played.Count);
+
+			// a looped sound can be started again once stopped
+			audio.PlaySfxInLoop(kAudio.SFX.FarmBG);
+			audio.StopSfxInLoop(kAudio.SFX.FarmBG);
+			audio.PlaySfxInLoop(kAudio.SFX.FarmBG);
 		}
 	}
 

@@ -8,7 +8,9 @@ public class StartTests
 	{
 		using (Game game = new Game())
 		{
-			game.Run(10f);
+			game.Run(2.5f);
+			Assert.True(Object.FindObjectOfType<rLoading>().logo.gameObject.activeSelf);
+			game.Run(7.5f);
 
 			Assert.Empty(Headless.Exceptions);
 			Assert.True(cLoading.Instance.loadingCompleted);

@@ -77,7 +77,7 @@ public class vPremiumBoostItemView
         viewRefs.boostIcon.SetNativeSize();
 
         TimeSpan time = TimeSpan.FromSeconds(boost.Time);
-        if(time.Days > 1)
+        if(time.Days >= 1)
         {
             viewRefs.timeText.text = string.Format("{0} Days", time.Days);
         }
@@ -87,7 +87,7 @@ public class vPremiumBoostItemView
         }
         else
         {
-            viewRefs.timeText.text = string.Format("{0} minutes", time.TotalMinutes);
+            viewRefs.timeText.text = string.Format("{0} minutes", (int)time.TotalMinutes);
         }
 
         viewRefs.titleText.text = string.Format("{0}x Income Boost", boost.Multiplier);

@@ -109,7 +109,7 @@ public class cBoost : Singleton<cBoost> {
 		float total = UnityEngine.Random.Range (0, largeProbability + superCashProbability + smallProbability);
 		if (total < largeProbability) {
 			returnIndex = GetCashRewardIndex (25, 35, 40);
-		} else if (total < largeProbability + superCashProbability) {
+		} else if (total < largeProbability + smallProbability) {
 			if (isBoostActive && boostFactor == boostFactors[2]) {
 				returnIndex = GetBoostRewardIndex (100, 0);
 			} else {

@@ -21,6 +21,7 @@ public class rBird : MonoBehaviour
 	}
 
 	public void BirdClicked () {
+		birdBtn.interactable = false;
 		birdAnimator ["Fly"].speed = 2;
 		if (sequence != null) {
 			sequence.Kill (false);

@@ -41,7 +41,7 @@ public class rBoost : MonoBehaviour
 	}
 
 	public void OnDisable () {
-		cUtils.OnEverySecond = (cUtils.GameTimer)Delegate.Remove(cUtils.OnEverySecond, new cUtils.GameTimer(UpdateButtonTime));
+		cUtils.OnEverySecond = (cUtils.GameTimer)Delegate.RemoveAll(cUtils.OnEverySecond, new cUtils.GameTimer(UpdateButtonTime));
 	}
 
 	public void SetAdButtonState(bool isClickable) {

@@ -259,7 +259,8 @@ public class cGameAudio : Singleton<cGameAudio>
         AudioSource audioSource = audioSourceDict[(int)soundClip];
 
         audioSource.Stop();
-        audioSourceDict[(int)soundClip] = null;
+        Destroy(audioSource);
+        audioSourceDict.Remove((int)soundClip);
     }
 
     public void PlaySoundAfterTime(kAudio.SFX soundClip, float startDelay, float time, float playAfterEvery)

@@ -57,10 +57,10 @@ public class cPlayfabGameData : Singleton<cPlayfabGameData> {
                 analyticsURLLive = dict[kPlayfabServer.kAnalyticsUrlLive] as string;
 
             UpdatePMSData();
-
-            LoadInterstitialAdsConfig(data);
-            LoadRewardedAdsConfig(data);
         }
+
+        LoadInterstitialAdsConfig(data);
+        LoadRewardedAdsConfig(data);
     }
 
     void UpdatePMSData() {

@@ -11,6 +11,7 @@ public class cRewardAd : Singleton<cRewardAd>
 {
     private Coroutine boost2XCoroutine;
     private bool boost2XBtnClicked;
+    private bool adRewardBtnShown;
     private ICurrencyReward currentReward;
     private readonly int initialAdDelay = 100;
     private readonly int adButtonVisibleTime = 20;
@@ -62,6 +63,11 @@ public class cRewardAd : Singleton<cRewardAd>
         if (farmCount >= 3 &&
             Singleton<cMasterPrefs>.Instance.GetCashRewardAdTime() <= Singleton<cUtils>.Instance.GetSystemTimeNow())
         {
+            if (adRewardBtnShown)
+            {
+                return;
+            }
+            adRewardBtnShown = true;
             currentReward = CreateCurrentReward();
             Singleton<cHUD>.Instance.ShowAdRewardBtn(adButtonVisibleTime);
             StartCoroutine(ScheduleAutoHide(adButtonVisibleTime));
@@ -147,6 +153,7 @@ public class cRewardAd : Singleton<cRewardAd>
         yield return new WaitForSeconds(delay);
         Singleton<cHUD>.Instance.HideAdRewardBtn();
         ScheduleAdRewardButton(nextAdDelay);
+        adRewardBtnShown = false;
 
     }
     #endregion
@@ -174,7 +181,10 @@ public class cRewardAd : Singleton<cRewardAd>
             Singleton<cMasterPrefs>.Instance.Get2XBoostRewardAdTime() <= Singleton<cUtils>.Instance.GetSystemTimeNow())
         {
             Singleton<cHUD>.Instance.Show2XBoostAdRewardBtn();
-            boost2XCoroutine = StartCoroutine(Schedule2XBoostAutoHideBtn(adButtonVisibleTime2XBoost));
+            if (boost2XCoroutine == null)
+            {
+                boost2XCoroutine = StartCoroutine(Schedule2XBoostAutoHideBtn(adButtonVisibleTime2XBoost));
+            }
         }
         else
         {
@@ -188,7 +198,6 @@ public class cRewardAd : Singleton<cRewardAd>
     /// </summary>
     public void ShowAdFor2XBoost()
     {
-        boost2XBtnClicked = true;
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             Singleton<cCommonDialog>.Instance.ShowCommonDialog("No Internet!", "Please connect to internet.", null, "OK", null, null);
@@ -201,6 +210,7 @@ public class cRewardAd : Singleton<cRewardAd>
             return;
         }
 
+        boost2XBtnClicked = true;
         Adunion4Unity.Instance.ShowVideoAd("24");
         Singleton<cAds>.Instance.ShowAd(OnRewardedVideoComplete2XBoost);
         Singleton<cAdjust>.Instance.SendEvent(AdjustEventType.BoostAdPlacement);
@@ -246,6 +256,7 @@ public class cRewardAd : Singleton<cRewardAd>
         Schedule2XBoostRewardButton(nextAdDelay2XBoost);
         SetGameSpeed(1);
         boost2XBtnClicked = false;
+        boost2XCoroutine = null;
 
     }
 
@@ -263,6 +274,7 @@ public class cRewardAd : Singleton<cRewardAd>
             Singleton<cHUD>.Instance.Hide2XBoostAdRewardBtn();
             Schedule2XBoostRewardButton(nextAdDelay2XBoost);
         }
+        boost2XCoroutine = null;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class vVideoAds
     {
         currentReward = reward;
         this.videoRewardType = videoRewardType;
-        GameObject refs = Singleton<cViewStack>.Instance.CreateView("VideoAd", GameState.GamePlay, Singleton<cVideoAds>.Instance.Close, ViewScreenType.FullScreenMenu, Layer.Top, true);
+        GameObject refs = Singleton<cViewStack>.Instance.CreateView("VideoAd", GameState.GamePlay, Singleton<cVideoAds>.Instance.CloseVideoAdView, ViewScreenType.FullScreenMenu, Layer.Top, true);
 
         videoAdsRefs = refs.GetComponent<rVideoAds>();
         Singleton<cAnimation>.Instance.PlayPunchAnimation(videoAdsRefs.uiContainer, 0.15f);
@@ -114,7 +114,7 @@ public class vVideoAds
     /// </summary>
     public void OnPressCollectBtn()
     {
-        Singleton<cVideoAds>.Instance.CollectReward(currentReward, 2);
+        Singleton<cVideoAds>.Instance.CollectReward(currentReward, videoRewardType == VideoRewardType.VideoDoubleReward ? 2 : 1);
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public class vButtonShine : MonoBehaviour {
     }
 
     private void OnDisable() {
-		StopCoroutine (PlayShineAnimation ());
+		StopAllCoroutines ();
     }
 
     public void PlayShine() {

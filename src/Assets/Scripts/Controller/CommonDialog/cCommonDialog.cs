@@ -138,7 +138,8 @@ public class cCommonDialog : Singleton<cCommonDialog>
         }
 
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.MenuClose);
-        Singleton<cAnimation>.Instance.PlayPunchAnimation(commonDialogReference.commonDialogUITransform, 0.1f, DestoryUIObjects);
+        GameObject closingDialog = commonDialog;
+        Singleton<cAnimation>.Instance.PlayPunchAnimation(commonDialogReference.commonDialogUITransform, 0.1f, () => GameObject.Destroy(closingDialog));
         commonDialogReference = null;
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Creates the views (prefabs from Resources) on their layer and keeps the stack of open views with their close callbacks.
@@ -118,6 +119,7 @@ public class cViewStack : Singleton<cViewStack>
         _canvasObject = new GameObject("Canvas", typeof(RectTransform));
         Canvas canvas = _canvasObject.AddComponent<Canvas>();
         canvas.renderMode = RenderMode.ScreenSpaceOverlay;
+        _canvasObject.AddComponent<GraphicRaycaster>();
 
         _layerParents = new Dictionary<Layer, Transform>();
         foreach (Layer layer in Enum.GetValues(typeof(Layer)))

@@ -73,6 +73,7 @@ public class cLanguage : Singleton<cLanguage> {
             Debug.Log("Loading language file from download");
             fileReader = File.OpenText(filePath);
             languageData = fileReader.ReadToEnd();
+            fileReader.Close();
             languageData = languageData.Replace("\\r\\n", "\n");
             languageData = languageData.Replace("\\t", "\t");
             languageData = languageData.Replace("\"", string.Empty);

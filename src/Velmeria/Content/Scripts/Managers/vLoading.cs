@@ -35,7 +35,7 @@ public class vLoading
     {
         yield return new WaitForSeconds(1.7f);
 
-        loadingRefs.logo.gameObject.SetActive(false);
+        loadingRefs.logo.gameObject.SetActive(true);
 
         Singleton<cAnimation>.Instance.PlayPunchAnimation(loadingRefs.logo.transform, 0.3f, 0.2f);
     }
