@@ -17,7 +17,7 @@ public class kUtils {
 	public const string kFarmerCapacitySpriteName = "farmerCapacity";
 
 	public static readonly double kMinHudCoinLimit = Math.Pow(10, 6);
-	public static readonly float kSecondsToMinutesConvertor = 1 * (0);
+	public static readonly float kSecondsToMinutesConvertor = 1f / 60f;
 	public static readonly float kSecondsToHoursConvertor = kSecondsToMinutesConvertor / 60f;
 
 	public const string kSupportMailTo = "mailto:support%40studio.example?subject=_AppName_%20Support&body=%0D%0A%0D%0A%0D%0A%0D%0A**********%0D%0A_Version_%20%7C%20_OS_%20%7C%20_Platform_%20%7C%20_DID_%20%7C%20_PlayfabID_";

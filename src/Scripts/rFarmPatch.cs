@@ -92,6 +92,14 @@ public class rFarmPatch : MonoBehaviour
     {
         cPlayer.OnPlayerCoinsChange -= CalculateUpgradeArrows;
     }
+
+    private void OnDestroy()
+    {
+        if (managerTweenSequence != null)
+        {
+            managerTweenSequence.Kill();
+        }
+    }
     public void SetManagerImage(ManagerRank managerRank, bool isManagerRemoved = false)
     {
         string iconName = "Manager_1";

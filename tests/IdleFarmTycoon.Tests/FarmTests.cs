@@ -234,12 +234,15 @@ public class FarmTests
 			// fifteen minutes later: the saved end time moved back, as a start after a while away finds it
 			Headless.SendApplicationPause(true);
 			PlayerPrefs.SetInt("PLAYER_KEY_BARRIER_UNLOCKCropsCorn", cPlayer.Instance.GetBarrierUnlockTime() - 900);
+			// forty minutes played while the bridge was on its way
+			PlayerPrefs.SetInt("PLAYER_KEY_BRIDGE_UNLOCK_DELTA_TIMECropsCorn", 2400);
 			PlayerPrefs.Save();
 			game.Start();
 			game.Run(10f);
 			game.Taps("removeButton");
 
 			Assert.True(cPlayer.Instance.GetBarrierUnlock().IsUnlocked);
+			Assert.Contains(UnityEngine.Analytics.Analytics.Sent, e => e.Key == "Bridge1_Upgrade_Time" && (string)e.Value["values"] == "60 mins");
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<rEmptyPatch>());
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<rUnlockBarrierPatch>());
 			Assert.Equal("274.5K", Line(game, "unlockFarmPatchButton/costText"));

@@ -86,6 +86,8 @@ public class ManagerTests
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(3900, Coins);
 			Assert.Equal(2, cManager.Instance.GetManagers(ContinentID.Crops, RegionID.Corn, ManagerType.Tractor).Count);
+			Assert.Equal(2, cManager.Instance.GetManagersCount(ContinentID.Crops, RegionID.Corn));
+			Assert.Equal(0, cManager.Instance.GetManagersCount(ContinentID.Crops, RegionID.Tomatto));
 			Assert.Equal(first.Name, cGameplay.Instance.PlayerTractorManager.Name);
 			Assert.Equal(first.BoostType, cGameplay.Instance.PlayerTractorManager.BoostType);
 		}

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -96,7 +98,15 @@ public class MapTests
 
 			// the managed farm, tractor and van are at work when the scene reloads: their tweens lose their objects
 			Assert.StartsWith("tapped", game.Tap("Tomatto/lockedStateGameObject/unlockButton"));
-			game.Run(6f);
+			// long enough for the farm manager's next action (every 6 to 15 s), which ends with its farm
+			TextWriter stderr = Console.Error;
+			StringWriter printed = new StringWriter();
+			Console.SetError(printed);
+			Debug.ShowLogs = true;
+			try { game.Run(16f); }
+			finally { Console.SetError(stderr); Debug.ShowLogs = false; }
+
+			Assert.DoesNotContain("type 'Button' has been destroyed", printed.ToString());
 
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(10000000d, cPlayer.Instance.GetTotalCoins(ContinentID.Crops));
@@ -162,6 +172,51 @@ public class MapTests
 	}
 
 	[Fact]
+	public void GameplayOpenedAgainInAnotherRegionTakesThatRegionsTractorAndVanManagers()
+	{
+		using (Game game = Player("20000000", 2))
+		{
+			cGameplay.Instance.AssignTractorManager(cManager.Instance.HireManager(ContinentID.Crops, RegionID.Corn, ManagerType.Tractor));
+			cGameplay.Instance.AssignMiniVanManager(cManager.Instance.HireManager(ContinentID.Crops, RegionID.Corn, ManagerType.MiniVan));
+			// Tomato has a farm and its own managers
+			cPlayer.Instance.AddPlayerFarm(ContinentID.Crops, RegionID.Tomatto, new mPlayerFarm(1, 1, -1));
+			int tractor = cManager.Instance.HireManager(ContinentID.Crops, RegionID.Tomatto, ManagerType.Tractor).ID;
+			int van = cManager.Instance.HireManager(ContinentID.Crops, RegionID.Tomatto, ManagerType.MiniVan).ID;
+			cPlayer.Instance.AssignTractorManager(ContinentID.Crops, RegionID.Tomatto, tractor);
+			cPlayer.Instance.AssignMiniVanManager(ContinentID.Crops, RegionID.Tomatto, van);
+
+			cGameplay.Instance.Close();
+			cPlayer.Instance.CurrentSelectedRegionID = RegionID.Tomatto;
+			cGameplay.Instance.Open();
+			game.Run(1f);
+
+			Assert.Equal(tractor, cGameplay.Instance.PlayerTractorManager.ID);
+			Assert.Equal(van, cGameplay.Instance.PlayerMiniVanManager.ID);
+			Assert.Empty(Headless.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void TheLastPlayTimeAndTheBridgeTimeAreTheSelectedRegions()
+	{
+		using (Game game = Player("20000000", 2, "Tomatto"))
+		{
+			int now = cUtils.Instance.GetSystemTimeNow();
+			PlayerPrefs.SetInt("PLAYER_KEY_LAST_GAME_PLAY_TIMECropsTomatto", now - 60);
+			PlayerPrefs.SetInt("PLAYER_KEY_BRIDGE_UNLOCK_DELTA_TIMECropsTomatto", 100);
+			PlayerPrefs.SetInt("PLAYER_KEY_LAST_GAME_PLAY_TIMECropsCorn", now - 3600);
+			PlayerPrefs.SetInt("PLAYER_KEY_BRIDGE_UNLOCK_DELTA_TIMECropsCorn", 600);
+			Assert.Equal(now - 60, cMasterPrefs.Instance.LastGamePlayTime);
+			Assert.Equal(100, cMasterPrefs.Instance.BridgeUnlockDeltaTime);
+
+			cPlayer.Instance.CurrentSelectedRegionID = RegionID.Corn;
+
+			Assert.Equal(now - 3600, cMasterPrefs.Instance.LastGamePlayTime);
+			Assert.Equal(600, cMasterPrefs.Instance.BridgeUnlockDeltaTime);
+		}
+	}
+
+	[Fact]
 	public void WithFiveRegionsTheNextContinentUnlocksWithItsFirstRegion()
 	{
 		using (Game game = Player("2e+24", 5))
@@ -175,6 +230,7 @@ public class MapTests
 
 			Assert.Empty(Headless.Exceptions);
 			Assert.Equal(ContinentID.GreenCrops, cPlayer.Instance.CurrentSelectedContinentID);
+			Assert.Equal(1e24, cPlayer.Instance.GetTotalCoins(ContinentID.Crops));
 			Assert.Equal("Green Corn", cPlayer.Instance.GetRegion(ContinentID.GreenCrops, RegionID.Corn).RegionName);
 			Assert.Equal(3125f, cPlayer.Instance.GetRegion(ContinentID.GreenCrops, RegionID.Corn).RegionMultiplier);
 			Assert.Equal(2, PlayerPrefs.GetInt("PLAYER_CONTINENT_KEY_COUNT"));

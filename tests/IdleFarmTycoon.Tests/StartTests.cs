@@ -21,6 +21,25 @@ public class StartTests
 	}
 
 	[Fact]
+	public void UnderALocaleWithADecimalCommaTheEconomyIsReadAsTheDataFileWritesIt()
+	{
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			using (Game game = new Game())
+			{
+				game.Run(10f);
+
+				Assert.Empty(Headless.Exceptions);
+				Assert.Equal(0.5, cEconomyReader.Instance.FarmLevelsList[0].FarmingSpeed);
+				Assert.Equal(3 * 1.05, cTractor.Instance.GetUpgradeCost(1, 1), 6);
+			}
+		}
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+	}
+
+	[Fact]
 	public void WhileTheTutorialIsUnfinishedEveryStartBeginsAfresh()
 	{
 		using (Game game = new Game())

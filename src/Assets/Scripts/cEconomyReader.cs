@@ -326,14 +326,14 @@ public class cEconomyReader : Singleton<cEconomyReader> {
 		if ((val.Length == 0) || (val == "-")) {
 			return 0;
 		} else {
-			return double.Parse (val);
+			return double.Parse (val, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	private float toFloat(string val){
 		if ((val.Length == 0) || (val == "-")) {
 			return 0;
 		} else {
-			return float.Parse (val);
+			return float.Parse (val, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	private int toInt(string val){

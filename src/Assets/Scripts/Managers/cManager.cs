@@ -198,7 +198,8 @@ public class cManager : Singleton<cManager>
         foreach(System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<mPlayerManager>> playerManagers in _playerManagerDictionary)
         {
             System.Collections.Generic.List<mPlayerManager> managers = playerManagers.Value;
-           count +=  managers.Count;
+            if (playerManagers.Key == continentsID + "-" + regionID)
+               count +=  managers.Count;
         }
 
         return count;

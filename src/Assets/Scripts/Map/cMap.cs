@@ -160,6 +160,7 @@ public class cMap : Singleton<cMap>
 
         if (totalCoins >= continentUnlockInfo.UnlockCost)
         {
+            Singleton<cPlayer>.Instance.SubtractCoins(continentUnlockInfo.UnlockCoinContinentID, continentUnlockInfo.UnlockCost);
             mContinent continent = new mContinent();
             continent.ContinentName = continentUnlockInfo.ContinentName;
             continent.Coins = 10.0d;

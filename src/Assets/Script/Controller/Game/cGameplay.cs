@@ -111,6 +111,7 @@ public class cGameplay : Singleton<cGameplay> {
         _isMiniVanAdded = false;
         _currentContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
         _currentRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
+        _playerTractorManager = _playerMiniVanManager = null;
         SetPlayerBoost();
         miniVansList = new List<MiniVan>();
         UpdateMiniVanObject();

@@ -189,6 +189,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 		{
 			_currentContinentID = value;
 			_playerPrefs.SetString("PLAYER_CURRENT_SELECTED_CONTINENT", _currentContinentID.ToString());
+			_lastGamePlayTime = _bridgeUnlockDeltaTime = -1;
 
 		}
 	}
@@ -213,6 +214,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 		{
 			_currentRegionID = value;
 			_playerPrefs.SetString("PLAYER_CURRENT_SELECTED_REGION", _currentRegionID.ToString());
+			_lastGamePlayTime = _bridgeUnlockDeltaTime = -1;
 
 		}
 	}
