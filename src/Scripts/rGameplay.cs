@@ -243,7 +243,7 @@ public class rGameplay : MonoBehaviour
 
     public void SetMinivanButtonState(bool isActive)
     {
-        miniVanManagerBoostButton.gameObject.SetActive(false);
+        miniVanManagerBoostButton.gameObject.SetActive(isActive);
     }
 
     public void UpdateMinivanManagerTimerText(string timeString)

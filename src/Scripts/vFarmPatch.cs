@@ -232,7 +232,7 @@ public class vFarmPatch {
 				{
 					ContinentID currentContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
 					RegionID currentRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
-					if(currentContinentID == ContinentID.Crops && currentRegionID == RegionID.Corn){
+					if(currentContinentID == ContinentID.Crops && currentRegionID == RegionID.Corn && playerFarmModel.Level - maxLevel < 10){
 						Singleton<cAnalytics>.Instance.SendEvent("ActivatedUser");
 						Singleton<cGameAnalytics>.Instance.SendDesignEvent("ActivatedUser");
 					}
@@ -260,9 +260,9 @@ public class vFarmPatch {
 		RemoveFarmerTutorialArrow();
 		float workCycleOffset = 0.75f/farmersList.Count;
 		float farmTimeOffset = 0.75f - workCycleOffset;
-		bool anyAnimationStarted = true; 
+		bool anyAnimationStarted = false; 
 		for(int i = 0; i < farmersList.Count; i++){
-			anyAnimationStarted &= farmersList[i].PlayFarmingAnimation(farmTimeOffset, userClicked);
+			anyAnimationStarted |= farmersList[i].PlayFarmingAnimation(farmTimeOffset, userClicked);
 			farmTimeOffset -= workCycleOffset;
 		}
 

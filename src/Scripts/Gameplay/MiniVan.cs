@@ -98,7 +98,8 @@ public class MiniVan : MonoBehaviour
         double currentMaxLoadAmount = _miniVanObject.LoadPerTransporter * _loadExtension;
         while (Singleton<cGameplay>.Instance.CanCollectHarvest() && _miniVanLoadAmount < currentMaxLoadAmount)
         {
-            FillFirstSack();
+            if ((float)(_miniVanLoadAmount / currentMaxLoadAmount) <= 0.6f)
+                FillFirstSack();
 
             yield return new WaitForSeconds(loadingTime);
             _miniVanLoadAmount += Singleton<cGameplay>.Instance.GetCollectedHarvest(_miniVanObject.LoadingSpeed);

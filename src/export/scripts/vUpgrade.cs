@@ -243,6 +243,8 @@ public class vUpgrade {
 
 		if(hideCoin == true) {
 			upgradeReferences.upgradeProperties[propertyIndex].coinImg.gameObject.SetActive(false);
+		} else {
+			upgradeReferences.upgradeProperties[propertyIndex].coinImg.gameObject.SetActive(true);
 		}
 
 		bool shouldShow = !string.Equals(valueUpgrade, "+0");

@@ -511,7 +511,7 @@ public class cPlayer : Singleton<cPlayer>
 	{
 		int continentIndex = (int)continentsID;
 		int regionIndex = (int)regionID;
-		cTractor.Instance.UpdateSuperCashOnUpgrade(tractorLevel, GetTractorLevel());
+		cTractor.Instance.UpdateSuperCashOnUpgrade(tractorLevel, GetTractorLevel(continentsID, regionID));
 		this._player.ContinentsList[continentIndex].RegionList[regionIndex].TractorLevel += tractorLevel;
 		
 		cMasterPrefs.Instance.SaveRegions(this._player.ContinentsList[continentIndex].ContinentName,
@@ -519,7 +519,7 @@ public class cPlayer : Singleton<cPlayer>
 		                                  
 		UpdateIdleCash();
 		
-		eMissionEvents.UpdateCollectionLevelMission(GetTractorLevel());
+		eMissionEvents.UpdateCollectionLevelMission(GetTractorLevel(continentsID, regionID));
 	}
 	
 	public mPlayerTractor GetPlayerTractorObject(ContinentID continentsID, RegionID regionID)
@@ -607,14 +607,14 @@ public class cPlayer : Singleton<cPlayer>
 	{
 		int continentIndex = (int)continentsID;
 		int regionIndex = (int)regionID;
-		cMiniVan.Instance.UpdateSuperCashOnUpgrade(miniVanLevel, GetMiniVanLevel());
+		cMiniVan.Instance.UpdateSuperCashOnUpgrade(miniVanLevel, GetMiniVanLevel(continentsID, regionID));
 		this._player.ContinentsList[continentIndex].RegionList[regionIndex].MiniVanLevel += miniVanLevel;
 		
 		cMasterPrefs.Instance.SaveRegions(this._player.ContinentsList[continentIndex].ContinentName,
 		                                  this._player.ContinentsList[continentIndex].RegionList);
 		UpdateIdleCash();
 		
-		eMissionEvents.UpdateShippingLevelMission(GetMiniVanLevel());
+		eMissionEvents.UpdateShippingLevelMission(GetMiniVanLevel(continentsID, regionID));
 	}
 	
 	public mPlayerMiniVan GetPlayerMiniVanObject(ContinentID continentsID, RegionID regionID)

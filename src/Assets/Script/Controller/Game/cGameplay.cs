@@ -125,6 +125,7 @@ public class cGameplay : Singleton<cGameplay> {
 
     public void Close() {
         cUtils.OnEverySecond -= OnTimerTick;
+        cUtils.OnEverySecond -= UpdateRemainingTime;
         gameplayView.Close();
     }
 
@@ -1214,6 +1215,7 @@ public class cGameplay : Singleton<cGameplay> {
         _playerBoost = Singleton<cMasterPrefs>.Instance.LoadBoost(_currentContinentID, _currentRegionID);
         Singleton<cHUD>.Instance.ManageBoostObjects(false);
         if (RemainingBoostTime > 0) {
+            cUtils.OnEverySecond -= UpdateRemainingTime;
             cUtils.OnEverySecond += UpdateRemainingTime;
             Singleton<cHUD>.Instance.UpdateBoostFactor(BoostMultiplier);
             Singleton<cHUD>.Instance.UpdateBoostTime(RemainingBoostTime);

@@ -109,7 +109,7 @@ public class vMap {
                 y = 0.20f;
                 break;
         }
-        mapRefereence.mapScrollRect.FocusOnPosition(x, y, 0.6f);
+        mapRefereence.mapScrollRect.FocusOnPosition(x, y, animate ? 0.6f : 0f);
     }
     
     void ManageContinentState()

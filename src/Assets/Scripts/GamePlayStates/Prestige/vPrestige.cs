@@ -4,6 +4,7 @@ using UnityEngine;
 public class vPrestige
 {
     List<rPrestigeCropItem> prestigeCropItems;
+    List<GameObject> prestigeEmptyItems = new List<GameObject>();
     GameObject prestigeObject;
     rPrestige prestigeReference;
 
@@ -40,6 +41,8 @@ public class vPrestige
         {
             GameObject.Destroy(prestigeCropItems[i].gameObject);
         }
+        prestigeEmptyItems.ForEach(GameObject.Destroy);
+        prestigeEmptyItems.Clear();
 
         prestigeCropItems = new List<rPrestigeCropItem>();
 
@@ -72,6 +75,7 @@ public class vPrestige
             {
                 GameObject prestigeCropItem = GameObject.Instantiate(Resources.Load("PrestigeEmptyCrop", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, prestigeReference.prestigeFarmParents);
                 prestigeCropItem.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
+                prestigeEmptyItems.Add(prestigeCropItem);
             }
         }
 
