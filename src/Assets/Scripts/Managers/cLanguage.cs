@@ -33,8 +33,8 @@ public class cLanguage : Singleton<cLanguage> {
 
         bool isValidStoredLanguage = false;
         foreach (int value in Enum.GetValues(typeof(GameLanguage))) {
-            GameLanguage category = (GameLanguage)value;
-            if (category.ToString().Equals(SavedLanguage)) {
+            GameLanguage language = (GameLanguage)value;
+            if (language.ToString().Equals(SavedLanguage)) {
                 isValidStoredLanguage = true;
                 break;
             }

@@ -8,7 +8,7 @@ using gs.sx2;
 /// </summary>
 public class cGameAudio : Singleton<cGameAudio>
 {
-    // assigned in Editor
+    // taken from the Audio prefab's rAudio in Open()
     public AudioSource musicAudioSource;
     public AudioSource ambientAudioSource;
     public AudioSource sfxAudio;
@@ -272,13 +272,13 @@ public class cGameAudio : Singleton<cGameAudio>
     {
         yield return new WaitForSeconds(startDelay);
 
-        float interval = 0;
+        float elapsedTime = 0;
 
-        while (interval < time)
+        while (elapsedTime < time)
         {
             Singleton<cGameAudio>.Instance.PlaySFX(soundClip);
 
-            interval += playAfterEvery;
+            elapsedTime += playAfterEvery;
 
             yield return new WaitForSeconds(playAfterEvery);
         }
