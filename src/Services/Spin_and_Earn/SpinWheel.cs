@@ -71,16 +71,16 @@ public class SpinWheel : MonoBehaviour
 		int animationCurveNumber = UnityEngine.Random.Range(0, animationCurves.Count);
 		float t=0;
 		float angle = 0;
-		float currentAngle = -1;
-		float tempT = -1;
+		float currentStep = -1;
+		float previousStep = -1;
 		while (timer < time) {
 			t = animationCurves[animationCurveNumber].Evaluate(timer / time);
 			angle = t *maxAngle;
 			transform.eulerAngles = new Vector3(0, 0, angle + startAngle);
 			timer += Time.deltaTime;
-			currentAngle = (int)(t * 30);
-			if (currentAngle != tempT) {
-				tempT = currentAngle;
+			currentStep = (int)(t * 30);
+			if (currentStep != previousStep) {
+				previousStep = currentStep;
 			}
 			yield return 0;
 		}

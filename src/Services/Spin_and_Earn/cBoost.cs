@@ -71,11 +71,11 @@ public class cBoost : Singleton<cBoost> {
 	IEnumerator SpinTheWheel(int index = -1) {
 		yield return null;
 		Singleton<cGameAudio> .Instance.PlaySFX (kAudio.SFX.SpinWheelWithReward);
-		int reward = GetRewardIndex();
+		int rewardIndex = GetRewardIndex();
 		if (index != -1) {
-			reward = index;
+			rewardIndex = index;
 		}
-		boostView.SpinWheel (boostFactors[reward], boostTypes[reward], SpinWheelRotationComplete);
+		boostView.SpinWheel (boostFactors[rewardIndex], boostTypes[rewardIndex], SpinWheelRotationComplete);
 		spinning = true;
 		Singleton<cAdjust>.Instance.SendEvent (AdjustEventType.SpinwheelAdPlacement);
 	}
@@ -129,8 +129,8 @@ public class cBoost : Singleton<cBoost> {
 		} else if (total < largeProbability + mediumProbability) {
 			returnIndex = 7;
 		} else {
-			float isSingleMedium = UnityEngine.Random.Range (0, 100);
-			if (isSingleMedium > 50) {
+			float singleMediumRoll = UnityEngine.Random.Range (0, 100);
+			if (singleMediumRoll > 50) {
 				returnIndex = 1;
 			} else {
 				returnIndex = 5;
@@ -184,8 +184,8 @@ public class cBoost : Singleton<cBoost> {
 		Close ();	
 	}
 
-	public void OnVideoAdComplete (int adComplete) {
-		if(adComplete == 0)
+	public void OnVideoAdComplete (int adResult) {
+		if(adResult == 0)
 		{
 			SpinWheel (); 
 		}

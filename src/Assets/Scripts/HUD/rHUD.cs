@@ -137,14 +137,14 @@ public class rHUD : MonoBehaviour {
 		Singleton<cAdjust> .Instance.SendEvent(AdjustEventType.BoostAdPlacement);
 	}
 
-	void OnRewardedVideoComplete(int onCompleted) {
-		StartCoroutine (GiveAdRewardVideoReward (onCompleted));
+	void OnRewardedVideoComplete(int adResult) {
+		StartCoroutine (GiveAdRewardVideoReward (adResult));
     }
 
-	IEnumerator GiveAdRewardVideoReward (int onComplete) {
+	IEnumerator GiveAdRewardVideoReward (int adResult) {
 		yield return null;
 
-		if (onComplete == 0) {
+		if (adResult == 0) {
 			Singleton <cRewardAd>.Instance.GiveAdReward();
 			Singleton<cHUD>.Instance.HideAdRewardBtn();
 		}

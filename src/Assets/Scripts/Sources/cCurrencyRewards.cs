@@ -35,7 +35,7 @@ public class SuperCashReward : ICurrencyReward
     public double Quantity { get; set; }
 
     /// <summary>
-    /// Gives the cash reward.
+    /// Gives the super cash reward.
     /// </summary>
     public void GiveReward()
     {

@@ -219,21 +219,21 @@ public class cRewardAd : Singleton<cRewardAd>
     /// <summary>
     /// Raises the rewarded video complete event.
     /// </summary>
-    /// <param name="onCompleted">On completed.</param>
-    private void OnRewardedVideoComplete2XBoost(int onCompleted)
+    /// <param name="adResult">Ad result.</param>
+    private void OnRewardedVideoComplete2XBoost(int adResult)
     {
-        StartCoroutine(GiveVideoAdReward2XBoost(onCompleted));
+        StartCoroutine(GiveVideoAdReward2XBoost(adResult));
     }
 
     /// <summary>
     /// // Give 2X boost reward and disable after time
     /// </summary>
     /// <returns>The video ad reward.</returns>
-    /// <param name="onComplete">On complete.</param>
-    IEnumerator GiveVideoAdReward2XBoost(int onComplete)
+    /// <param name="adResult">Ad result.</param>
+    IEnumerator GiveVideoAdReward2XBoost(int adResult)
     {
         yield return null;
-        if (onComplete == 0)
+        if (adResult == 0)
         {
             // Increase game speed to provide 2X boost
             SetGameSpeed(5);

@@ -141,14 +141,14 @@ public class cVideoAds : Singleton<cVideoAds>
         {
             rewardToDeliver = new TimeBasedCash();
 
-            float value1 = UnityEngine.Random.Range(0, TotalProbability(commonDeliveryReward));
-            float propCount1 = 0;
+            float commonValue = UnityEngine.Random.Range(0, TotalProbability(commonDeliveryReward));
+            float commonPropCount = 0;
 
 
             foreach (mVideoAdsReward model in commonDeliveryReward)
             {
-                propCount1 += model.Probability;
-                if (value1 < propCount1)
+                commonPropCount += model.Probability;
+                if (commonValue < commonPropCount)
                 {
                     if (videoRewardType == VideoRewardType.VideoSingleReward)
                     {
@@ -167,13 +167,13 @@ public class cVideoAds : Singleton<cVideoAds>
         {
             rewardToDeliver = new SuperCashReward();
 
-            float value2 = UnityEngine.Random.Range(0, TotalProbability(epicDeliveryReward));
-            float propCount2 = 0;
+            float epicValue = UnityEngine.Random.Range(0, TotalProbability(epicDeliveryReward));
+            float epicPropCount = 0;
 
             foreach (mVideoAdsReward model in epicDeliveryReward)
             {
-                propCount2 += model.Probability;
-                if (value2 < propCount2)
+                epicPropCount += model.Probability;
+                if (epicValue < epicPropCount)
                 {
                     if (videoRewardType == VideoRewardType.VideoSingleReward)
                     {
