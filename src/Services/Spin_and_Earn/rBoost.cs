@@ -36,7 +36,7 @@ public class rBoost : MonoBehaviour
 	public void OnEnable () {
 		int difference = nextSpinTime - Singleton<cUtils>.Instance.GetSystemTimeNow ();
 		if (difference <= 0) {
-			cUtils.OnEverySecond = (cUtils.GameTimer)Delegate.Combine(cUtils.OnEverySecond, new cUtils.GameTimer(UpdateButtonTime));
+			cUtils.OnEverySecond += UpdateButtonTime;
 		}
 	}
 
@@ -49,11 +49,11 @@ public class rBoost : MonoBehaviour
 		boostAdButton.interactable = isClickable;
 		if (isClickable) {
 			boostButtonTxt.text = "Watch Ad to Spin";
-			cUtils.OnEverySecond = (cUtils.GameTimer)Delegate.Remove(cUtils.OnEverySecond, new cUtils.GameTimer(UpdateButtonTime));
+			cUtils.OnEverySecond -= UpdateButtonTime;
 		} else {
 			int difference = nextSpinTime - Singleton<cUtils>.Instance.GetSystemTimeNow ();
 			boostButtonTxt.text = "Next Spin in " + Singleton<cUtils>.Instance.GetUITimeFormat (difference);
-			cUtils.OnEverySecond = (cUtils.GameTimer)Delegate.Combine(cUtils.OnEverySecond, new cUtils.GameTimer(UpdateButtonTime));
+			cUtils.OnEverySecond += UpdateButtonTime;
 		}
 	}
 
@@ -66,7 +66,7 @@ public class rBoost : MonoBehaviour
 	private void CloseButtonClicked () {
 		Singleton<cGameAudio>.Instance.PlaySFX (kAudio.SFX.ButtonClick);
 		Singleton<cBoost>.Instance.CloseButtonClicked ();
-		cUtils.OnEverySecond = (cUtils.GameTimer)Delegate.Remove(cUtils.OnEverySecond, new cUtils.GameTimer(UpdateButtonTime));
+		cUtils.OnEverySecond -= UpdateButtonTime;
 	}
 
 	public void UpdateButtonTime () {

@@ -75,7 +75,7 @@ public class vPremiumBoost
             if(boostRemainingTime > 0)
             {
                 AddActiveBoostCell(boost);
-                totalBoostTime += (float)boostRemainingTime;
+                totalBoostTime += boostRemainingTime;
             }
         }
         viewRefs.ManageActiveBoostState(totalBoostTime > 0);
@@ -114,7 +114,7 @@ public class vPremiumBoost
             if (activeBoostCells.ContainsKey(boost.BoostMultiplier))
             {
                 UpdateActiveBoostCellTimer(activeBoostCells[boost.BoostMultiplier], boost);
-                totalBoostTime += (float)boost.BoostRemainingTime;
+                totalBoostTime += boost.BoostRemainingTime;
             }
         }
         viewRefs.ManageActiveBoostState(totalBoostTime > 0);
@@ -130,7 +130,7 @@ public class vPremiumBoost
         {
             if (activeBoostCells.ContainsKey(boost.BoostMultiplier))
             {
-                totalBoostTime += (float)boost.BoostRemainingTime;
+                totalBoostTime += boost.BoostRemainingTime;
             }
         }
 

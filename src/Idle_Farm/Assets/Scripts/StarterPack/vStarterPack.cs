@@ -9,7 +9,7 @@ public class vStarterPack
 
     public void Open()
     {
-        starterPackObject = Singleton<cViewStack>.Instance.CreateView ("StarterPack", GameState.GamePlay, new Action(Singleton<cStarterPack>.Instance.Close), ViewScreenType.Dialog, Layer.Medium, false);
+        starterPackObject = Singleton<cViewStack>.Instance.CreateView ("StarterPack", GameState.GamePlay, Singleton<cStarterPack>.Instance.Close, ViewScreenType.Dialog, Layer.Medium, false);
         starterPackReference = starterPackObject.GetComponent<rStarterPack>();
 
         Singleton<cAnimation>.Instance.PlayPunchAnimation(starterPackReference.starterUITransform, 0.15f);
