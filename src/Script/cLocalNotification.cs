@@ -151,9 +151,9 @@ public class cLocalNotification : Singleton<cLocalNotification>
     {
         mBarrierUnlock barrierUnlock = Singleton<cPlayer>.Instance.GetBarrierUnlock();
 
-        int currentActiveFarmIndex = (Singleton<cPlayer>.Instance.GetPlayerFarms().Count + 1);
+        int nextFarmNumber = (Singleton<cPlayer>.Instance.GetPlayerFarms().Count + 1);
 
-        double barrierCost = Singleton<cFarm>.Instance.GetBarrierUnlockCost(currentActiveFarmIndex);
+        double barrierCost = Singleton<cFarm>.Instance.GetBarrierUnlockCost(nextFarmNumber);
 
         double nextFarmCost;
 
@@ -163,7 +163,7 @@ public class cLocalNotification : Singleton<cLocalNotification>
         }
         else
         {
-            nextFarmCost = Singleton<cFarm>.Instance.GetFarmUnlockCost(currentActiveFarmIndex);
+            nextFarmCost = Singleton<cFarm>.Instance.GetFarmUnlockCost(nextFarmNumber);
         }
 
         double idleCash = Singleton<cPlayer>.Instance.GetIdleCash();

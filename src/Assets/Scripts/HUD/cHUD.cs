@@ -360,8 +360,8 @@ public class cHUD : Singleton<cHUD> {
         hudView.Hide2XBoostAdRewardButton();
     }
 
-    public void UpdateTopPanelForSpinWheel(bool flag){
-		hudView.UpdateTopPanelForSpinWheel (flag);
+    public void UpdateTopPanelForSpinWheel(bool isSpinWheelOpen){
+		hudView.UpdateTopPanelForSpinWheel (isSpinWheelOpen);
 	}
 
 	public void AdjustBottomPanelForBanner (bool bannerShown, float size)

@@ -58,10 +58,10 @@ public class vUnlockFarmPatch {
         unlockFarmPatchReferences.SetUnlockSuperCashCost(supercash, showSupercash);
     }
 
-    public void SetUnlockButtonActive(bool flag) {
-        unlockFarmPatchReferences.unlockFarmPatchButton.gameObject.SetActive(flag);
+    public void SetUnlockButtonActive(bool isActive) {
+        unlockFarmPatchReferences.unlockFarmPatchButton.gameObject.SetActive(isActive);
 
-		if (!flag)
+		if (!isActive)
 			unlockFarmPatchReferences.unlockFarmPatchSuperCashButton.gameObject.SetActive (false);
     }
 

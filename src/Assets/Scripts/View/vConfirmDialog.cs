@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class vConfirmDialog
 {
-    private GameObject marketObject;
+    private GameObject confirmDialogObject;
     private rConfirmDialog confirmDialogRefference;
 
     public void Open(double amount, double price, MarketItemType itemType, string bundleID)
     {
-        marketObject = Singleton<cViewStack>.Instance.CreateView("ConfirmPurchase", GameState.GamePlay, Singleton<cConfirmDialog>.Instance.Close, ViewScreenType.Dialog, Layer.Medium, true);
-        confirmDialogRefference = marketObject.GetComponent<rConfirmDialog>();
+        confirmDialogObject = Singleton<cViewStack>.Instance.CreateView("ConfirmPurchase", GameState.GamePlay, Singleton<cConfirmDialog>.Instance.Close, ViewScreenType.Dialog, Layer.Medium, true);
+        confirmDialogRefference = confirmDialogObject.GetComponent<rConfirmDialog>();
         Singleton<cAnimation>.Instance.PlayPunchAnimation(confirmDialogRefference.confirmDialogUITransform, 0.15f);
         PopulateMarketItems(amount, price, itemType, bundleID);
     }
@@ -20,7 +20,7 @@ public class vConfirmDialog
 
     public void DestoryUIObjects()
     {
-        GameObject.Destroy(marketObject);
+        GameObject.Destroy(confirmDialogObject);
         confirmDialogRefference = null;
     }
 

@@ -45,8 +45,8 @@ public class cDailyBonus : Singleton<cDailyBonus>
 
     public void CheckForDailyBonus()
     {
-        int currentTime = Singleton<cMasterPrefs>.Instance.DailyBonusClaimTime;
-        int remainingTime = Singleton<cUtils>.Instance.GetRemainingTime(currentTime);
+        int claimTime = Singleton<cMasterPrefs>.Instance.DailyBonusClaimTime;
+        int remainingTime = Singleton<cUtils>.Instance.GetRemainingTime(claimTime);
         if (remainingTime <= 0)
         {
             Singleton<cDailyBonus>.Instance.Open();
@@ -83,8 +83,7 @@ public class cDailyBonus : Singleton<cDailyBonus>
 
     private void GiveDailyBonusReward(mDailyBonus model)
     {
-        DailyBonusRewardType rewardType = model.Type;
-        switch (rewardType)
+        switch (model.Type)
         {
             case DailyBonusRewardType.Bundle:
                 Singleton<cHUD>.Instance.AnimateReward(model.Amount, RewardType.SuperCash);

@@ -188,9 +188,9 @@ public class vHUD
 		}
 	}
 
-	public void ManageTopPanel(bool isHide)
+	public void ManageTopPanel(bool isActive)
 	{
-		hudReferences.topPanel.SetActive(isHide);
+		hudReferences.topPanel.SetActive(isActive);
 	}
 
 	public void ManageBottomPanel(bool isActive)
@@ -198,9 +198,9 @@ public class vHUD
 		hudReferences.bottomPanel.SetActive(isActive);
 	}
 
-	public void ManageTopRightPanel(bool isHide)
+	public void ManageTopRightPanel(bool isActive)
 	{
-		hudReferences.topRightPanel.SetActive(isHide);
+		hudReferences.topRightPanel.SetActive(isActive);
 	}
 
 	public void ShowTopHudElements(bool showSuperCash,bool showCash = true)
@@ -561,9 +561,9 @@ public class vHUD
 	}
 	#endregion
 
-	public void UpdateTopPanelForSpinWheel(bool flag)
+	public void UpdateTopPanelForSpinWheel(bool isSpinWheelOpen)
 	{
-		if (flag)
+		if (isSpinWheelOpen)
 		{
 			hudReferences.topPanelBg.color = Color.black;
 		}
@@ -573,7 +573,7 @@ public class vHUD
 		}
 	}
 
-	#region first subscription pop up
+	#region banner
 
 	public void AdjustBottomPanelForBanner(bool bannerShown, float size)
 	{

@@ -62,7 +62,7 @@ public class rTutorial : MonoBehaviour
 			Singleton<cGameAnalytics>.Instance.SendDesignEvent("TutorialStep" + stepNumber);
 		}
 
-		if(stepNumber == 7)
+		if(stepNumber == (int)kTutorialStep.PurchaseApprovalMessage)
 		{
 			PMSServerController.SharedInstance().SendEvent(PMSEventName.tutorialComplete);
 			PMSUserData.sharedData().setTutorialMode(false);
