@@ -96,8 +96,7 @@ public class cMissions : Singleton<cMissions>
             return;
         }
 
-        int currentMissionId = CurrentMissionID;
-        CurrentMission = FindMissionByID(currentMissionId);
+        CurrentMission = FindMissionByID(CurrentMissionID);
         if(CurrentMission.Progress >= 1)
         {
             CurrentMission.State.Completed = true;

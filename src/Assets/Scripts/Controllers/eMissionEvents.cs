@@ -18,7 +18,7 @@ public static class eMissionEvents
     /// </summary>
     public static void UpdateUpgradeFarmMission(int farmNumber, int level)
     {
-        cMissions.Instance.UpdateMissions(MissionCategory.UpgradeFarm, (double)level, (double)farmNumber);
+        cMissions.Instance.UpdateMissions(MissionCategory.UpgradeFarm, level, farmNumber);
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
 
     // RESOURCE EVENTS
     /// <summary>
-    /// Sends data to GameAnalytics when a resource INFLOW event occurs
+    /// Sends data to GameAnalytics when a resource OUTFLOW event occurs
     /// </summary>
     /// <param name="currency">The string representing currency type. Example: "Gems"/"Coins"</param>
     /// <param name="amount">Float value representing amount of currency</param>
@@ -50,7 +50,7 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
 
     /// <summary>
     /// <para>
-    /// Sends data to GameAnalytics when a Gems INFLOW event occurs
+    /// Sends data to GameAnalytics when a Gems OUTFLOW event occurs
     /// </para>
     /// <para>
     /// You will get ResourceFlowType = sink event in GA dashboard. 
@@ -65,7 +65,7 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
     }
 
     /// <summary>
-    /// Sends data to GameAnalytics when a resource OUTFLOW event occurs
+    /// Sends data to GameAnalytics when a resource INFLOW event occurs
     /// </summary>
     /// <param name="currency">The string representing currency type. Example: "Gems"/"Coins"</param>
     /// <param name="amount">Float value representing amount of currency</param>
@@ -78,7 +78,7 @@ public class cGameAnalytics : Singleton<cGameAnalytics>
 
     /// <summary>
     /// <para>
-    /// Sends data to GameAnalytics when a Gems OUTFLOW event occurs
+    /// Sends data to GameAnalytics when a Gems INFLOW event occurs
     /// </para>
     /// <para>
     /// You will get ResourceFlowType = source event in GA dashboard. 

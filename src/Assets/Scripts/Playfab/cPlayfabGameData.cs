@@ -84,7 +84,7 @@ public class cPlayfabGameData : Singleton<cPlayfabGameData> {
 			if (dict.ContainsKey(kPlayfabServer.kInterstatialInterval)) {
 				float interval = float.Parse(dict[kPlayfabServer.kInterstatialInterval] as string, CultureInfo.InvariantCulture.NumberFormat);
                 int minFarmCount = Convert.ToInt32(dict[kPlayfabServer.kInterstatialMinFarmCount]);
-                Singleton<cAds>.Instance.SetInterstatialDelayTime(interstitialEnable,(float)interval, minFarmCount);
+                Singleton<cAds>.Instance.SetInterstatialDelayTime(interstitialEnable, interval, minFarmCount);
 			}
         }
     }
@@ -100,19 +100,19 @@ public class cPlayfabGameData : Singleton<cPlayfabGameData> {
 
 			if (dict.ContainsKey(kPlayfabServer.kGiftIntervalKey)) {
                 Dictionary<string, object> giftInteval = dict[kPlayfabServer.kGiftIntervalKey] as Dictionary<string, object>;
-                int minOne = Convert.ToInt32(giftInteval[kPlayfabServer.kMinIntervalKey]);
-                int maxOne = Convert.ToInt32(giftInteval[kPlayfabServer.kMaxIntervalKey]);
-                Singleton<cMasterPrefs>.Instance.SetGiftMinSpawnTime(minOne);
-                Singleton<cMasterPrefs>.Instance.SetGiftMaxSpawnTime(maxOne);
+                int giftMinInterval = Convert.ToInt32(giftInteval[kPlayfabServer.kMinIntervalKey]);
+                int giftMaxInterval = Convert.ToInt32(giftInteval[kPlayfabServer.kMaxIntervalKey]);
+                Singleton<cMasterPrefs>.Instance.SetGiftMinSpawnTime(giftMinInterval);
+                Singleton<cMasterPrefs>.Instance.SetGiftMaxSpawnTime(giftMaxInterval);
 			}
 
 			if (dict.ContainsKey(kPlayfabServer.kBirdIntervalKey)) {
 				Dictionary<string, object> birdInterval = dict[kPlayfabServer.kBirdIntervalKey] as Dictionary<string, object>;
 
-                int minTwo = Convert.ToInt32(birdInterval[kPlayfabServer.kMinIntervalKey]);
-                int maxTwo = Convert.ToInt32(birdInterval[kPlayfabServer.kMaxIntervalKey]);
-                Singleton<cMasterPrefs>.Instance.SetBirdMinSpawnTime(minTwo);
-                Singleton<cMasterPrefs>.Instance.SetBirdMaxSpawnTime(maxTwo);
+                int birdMinInterval = Convert.ToInt32(birdInterval[kPlayfabServer.kMinIntervalKey]);
+                int birdMaxInterval = Convert.ToInt32(birdInterval[kPlayfabServer.kMaxIntervalKey]);
+                Singleton<cMasterPrefs>.Instance.SetBirdMinSpawnTime(birdMinInterval);
+                Singleton<cMasterPrefs>.Instance.SetBirdMaxSpawnTime(birdMaxInterval);
 			}
         }
     }
