@@ -16,8 +16,8 @@ public class vDailyBonusCardView
 
     public void Open(Sprite icon, mDailyBonus bonus)
     {
-        GameObject obj = Singleton<cViewStack>.Instance.CreateView("DailyBonusCardView", GameState.GamePlay, Close, ViewScreenType.Dialog, Layer.Medium, false);
-        viewRefs = obj.GetComponent<rDailyBonusCardView>();
+        GameObject cardViewObject = Singleton<cViewStack>.Instance.CreateView("DailyBonusCardView", GameState.GamePlay, Close, ViewScreenType.Dialog, Layer.Medium, false);
+        viewRefs = cardViewObject.GetComponent<rDailyBonusCardView>();
         SetUpDialog();
         PopulateData(icon, bonus);
      }

@@ -687,7 +687,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	private Dictionary<string, mManagerCount> LoadPlayerManagersCount()
 	{
 		var count = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_COUNT", 0);
-		var _playerManagerCountDictionary = new Dictionary<string, mManagerCount>();
+		var playerManagerCountDictionary = new Dictionary<string, mManagerCount>();
 		for(int i=0; i< count; i++)
 		{
 			var managerCount = new mManagerCount();
@@ -695,10 +695,10 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 			managerCount.FarmManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT" + i, managerCount.FarmManagerCount);
 			managerCount.TractorManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT" + i, managerCount.TractorManagerCount);
 			managerCount.MinivanManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT" + i, managerCount.MinivanManagerCount);
-			_playerManagerCountDictionary.Add(ContinentRegionID, managerCount);
+			playerManagerCountDictionary.Add(ContinentRegionID, managerCount);
 		}
 
-		return _playerManagerCountDictionary;
+		return playerManagerCountDictionary;
 	}
 
 	private void SavePlayerManagersCount(Dictionary<string, mManagerCount> managersDictionary)

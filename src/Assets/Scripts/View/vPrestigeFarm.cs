@@ -42,7 +42,7 @@ public class vPrestigeFarm
             this.prestigeFarmReference.currentIncomeMultiplierTxt.text = unlockInfo.RegionPrestigeList[index].RegionMultiplier + "x";
             this.prestigeFarmReference.updatedIncomeMultiplierTxt.text = unlockInfo.RegionPrestigeList[index + 1].RegionMultiplier + "x";
 
-            this.prestigeFarmReference.prestigeCashRewardTxt.text = 200.ToString();
+            this.prestigeFarmReference.prestigeCashRewardTxt.text = kGame.kPrestigeSuperCashReward.ToString();
             this.prestigeFarmReference.prestigePriceTxt.text = cUtils.Instance.GetUICurrency(unlockInfo.RegionPrestigeList[index + 1].UnlockCost);
 
             this.prestigeFarmReference.continentID = continentID;

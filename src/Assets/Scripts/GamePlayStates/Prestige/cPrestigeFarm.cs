@@ -48,7 +48,7 @@ public class cPrestigeFarm : Singleton<cPrestigeFarm>
             regionValue.RegionMultiplier = regionUnlockInformation.RegionPrestigeList[index + 1].RegionMultiplier;
             Singleton<cPlayer>.Instance.UpdateRegion(continentID,regionID,regionValue);
 
-            Singleton<cPlayer>.Instance.AddSuperCash(200);
+            Singleton<cPlayer>.Instance.AddSuperCash(kGame.kPrestigeSuperCashReward);
             Singleton<cPlayer>.Instance.SubtractCoins(continentID, regionUnlockInformation.RegionPrestigeList[index+1].UnlockCost);
 
             LoadCurrentContinent(continentID, regionID);

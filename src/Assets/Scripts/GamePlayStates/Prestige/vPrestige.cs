@@ -73,9 +73,9 @@ public class vPrestige
 
             if (continent.RegionList.Count > 4)
             {
-                GameObject prestigeCropItem = GameObject.Instantiate(Resources.Load("PrestigeEmptyCrop", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, prestigeReference.prestigeFarmParents);
-                prestigeCropItem.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
-                prestigeEmptyItems.Add(prestigeCropItem);
+                GameObject prestigeEmptyItem = GameObject.Instantiate(Resources.Load("PrestigeEmptyCrop", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, prestigeReference.prestigeFarmParents);
+                prestigeEmptyItem.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
+                prestigeEmptyItems.Add(prestigeEmptyItem);
             }
         }
 
