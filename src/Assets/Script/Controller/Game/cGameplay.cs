@@ -183,18 +183,18 @@ public class cGameplay : Singleton<cGameplay> {
         double unlockBarrierCost = Singleton<cFarm>.Instance.GetBarrierUnlockCost(_currentContinentID, _currentRegionID, (playerFarms.Count + 1));
         mBarrierUnlock barrierUnlock = Singleton<cPlayer>.Instance.GetBarrierUnlock();
         for (int i = 0; i < playerFarms.Count; i++) {
-            mPlayerFarm mFarm = playerFarms[i];
-            if (mFarm.FarmNumber == 1) {
-                farmPatchOneLevel = mFarm.Level;
+            mPlayerFarm playerFarm = playerFarms[i];
+            if (playerFarm.FarmNumber == 1) {
+                farmPatchOneLevel = playerFarm.Level;
             } else {
-                maxFarmPatchNumber = Mathf.Max(maxFarmPatchNumber, mFarm.FarmNumber);
+                maxFarmPatchNumber = Mathf.Max(maxFarmPatchNumber, playerFarm.FarmNumber);
             }
-            AddFarmPatch(mFarm, false);
+            AddFarmPatch(playerFarm, false);
             //Add Empty patch after Barrier too.
-            if (mFarm.FarmNumber % 5 == 0 && mFarm.FarmNumber != 30) {
+            if (playerFarm.FarmNumber % 5 == 0 && playerFarm.FarmNumber != kGame.kMaxFarmCount) {
                 // no empty patch after the last farm while its barrier is still locked
                 if (i != playerFarms.Count - 1 || barrierUnlock.IsUnlocked) {
-                    int nextFarmNumber = mFarm.FarmNumber + 1; // calculate next farm number
+                    int nextFarmNumber = playerFarm.FarmNumber + 1; // calculate next farm number
                     AddEmptyPatch(nextFarmNumber);
                 }
             }
@@ -217,7 +217,7 @@ public class cGameplay : Singleton<cGameplay> {
             #region PERFORMNCE_MODIFICATION
 
             // updating the unlock button activeness if there are 30 farms or 1 farm unlocked AND its level is less than 10
-            if (playerFarms.Count >= 30 || (playerFarms.Count == 1 && farmPatchOneLevel < 10)) {
+            if (playerFarms.Count >= kGame.kMaxFarmCount || (playerFarms.Count == 1 && farmPatchOneLevel < 10)) {
                 SetUnlockFarmButtonActive(false);
             } else {
                 SetUnlockFarmButtonActive(true);
@@ -247,9 +247,9 @@ public class cGameplay : Singleton<cGameplay> {
         if (unlockCost > Singleton<cPlayer>.Instance.SuperCash) return;
         Singleton<cPlayer>.Instance.SubtractSuperCash(unlockCost);
 
-        int farmIndex = Singleton<cPlayer>.Instance.GetPlayerFarms(_currentContinentID, _currentRegionID).Count + 1;
+        int nextFarmNumber = Singleton<cPlayer>.Instance.GetPlayerFarms(_currentContinentID, _currentRegionID).Count + 1;
         Singleton<cGameAnalytics>.Instance.SendGemsResourceSinkEvent((float)unlockCost, "AddFarm"
-            , string.Concat("Farm", farmIndex));
+            , string.Concat("Farm", nextFarmNumber));
 
         UnlockFarmPatch();
     }
@@ -289,7 +289,7 @@ public class cGameplay : Singleton<cGameplay> {
 
             #region PERFORMNCE_MODIFICATION
 
-            if (currentFarmCount == 1 || currentFarmCount >= 30) {
+            if (currentFarmCount == 1 || currentFarmCount >= kGame.kMaxFarmCount) {
                 SetUnlockFarmButtonActive(false);
             }
 
@@ -357,8 +357,8 @@ public class cGameplay : Singleton<cGameplay> {
 
         AddEmptyPatch(Singleton<cPlayer>.Instance.GetPlayerFarms(_currentContinentID, _currentRegionID).Count + 1);
 
-        int farmIndex = Singleton<cPlayer>.Instance.GetPlayerFarms(_currentContinentID, _currentRegionID).Count + 1;
-        double unlockCost = Singleton<cFarm>.Instance.GetFarmUnlockCost(_currentContinentID, _currentRegionID, farmIndex);
+        int nextFarmNumber = Singleton<cPlayer>.Instance.GetPlayerFarms(_currentContinentID, _currentRegionID).Count + 1;
+        double unlockCost = Singleton<cFarm>.Instance.GetFarmUnlockCost(_currentContinentID, _currentRegionID, nextFarmNumber);
 
         if (unlockFarmPatchView != null) {
             SetUnlockFarmButtonActive(true);
@@ -368,7 +368,7 @@ public class cGameplay : Singleton<cGameplay> {
             unlockFarmPatchView.Open(unlockCost);
         }
 
-        int unlockedBridgeIndex = (farmIndex - 1) / 5;
+        int unlockedBridgeIndex = (nextFarmNumber - 1) / 5;
         // Analytics Events - Bridge Unlock
         string gaKey = string.Concat("UnlockBridge", unlockedBridgeIndex);
         Singleton<cAnalytics>.Instance.SendEvent(gaKey);
@@ -422,8 +422,8 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public bool UpgradeFarm(mPlayerFarm playerFarmModel, int maxLevel, double upgradeCostMultiplier) {
-        if ((playerFarmModel.Level + maxLevel) > 800) {
-            maxLevel = 800 - playerFarmModel.Level;
+        if ((playerFarmModel.Level + maxLevel) > kGame.kMaxFarmLevel) {
+            maxLevel = kGame.kMaxFarmLevel - playerFarmModel.Level;
         }
         double upgradeCost = Singleton<cFarm>.Instance.GetUpgradeCost(playerFarmModel.Level, maxLevel, playerFarmModel.FarmNumber, upgradeCostMultiplier);
         upgradeCost = System.Math.Floor(upgradeCost);
@@ -454,9 +454,7 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public void HandleNewPatchInstalledUnlocks(int farmPatchNumber) {
-        bool isCornUnlocked = IsCornUnlocked();
-
-        Singleton<cHUD>.Instance.HandleHudUnlocks(farmPatchNumber, isCornUnlocked);
+        Singleton<cHUD>.Instance.HandleHudUnlocks(farmPatchNumber, IsCornUnlocked());
     }
 
     public void HandleFirstPatchLevelUpUnlocks(int farmLevel) {
@@ -480,9 +478,9 @@ public class cGameplay : Singleton<cGameplay> {
                 || player.GetRegionPrestigeIndex() > 0;
     }
 
-    public void SetUnlockFarmButtonActive(bool flag) {
+    public void SetUnlockFarmButtonActive(bool isActive) {
         if (unlockFarmPatchView != null) {
-            unlockFarmPatchView.SetUnlockButtonActive(flag);
+            unlockFarmPatchView.SetUnlockButtonActive(isActive);
         }
     }
 
@@ -588,8 +586,8 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public bool UpgradeTractorLevel(int upgradeLevel) {
-        if ((_tractor.Level + upgradeLevel) > 2000) {
-            upgradeLevel = 2000 - _tractor.Level;
+        if ((_tractor.Level + upgradeLevel) > kGame.kMaxTractorLevel) {
+            upgradeLevel = kGame.kMaxTractorLevel - _tractor.Level;
         }
         double upgradeCost = Singleton<cTractor>.Instance.GetUpgradeCost(_tractor.Level, upgradeLevel, _tractorUpgradeCostMultiplier);
         upgradeCost = System.Math.Floor(upgradeCost);
@@ -630,24 +628,24 @@ public class cGameplay : Singleton<cGameplay> {
         gameplayView.UpdateTractorCollectedAmount(collectedAmount);
         gameplayView.ManageTractorFillbar(false);
         if (tractorFarmIndex < farmPatchViews.Count && collectedAmount < GetTractorLoadCapacity()) {
-            double loadingPosX = 0.9940830469131470;
-            float walkingPosX = kDistanceToCover;
+            double loadingDistance = kTractor.FARM_DISTANCE;
+            float walkingDistance = kDistanceToCover;
             if (tractorFarmIndex == 0) {
-                loadingPosX = 0.9989236593246460;
+                loadingDistance = kTractor.FIRST_FARM_DISTANCE;
                 _tractorWorkScale = 1f * _tractorWorkScaleGlobal;
             } else if (tractorFarmIndex % 5 == 0) {
-                loadingPosX *= 2;
-                walkingPosX *= 2;
+                loadingDistance *= 2;
+                walkingDistance *= 2;
             }
-            float movementDuration = (float)Singleton<cTractor>.Instance.GetMovementTime(loadingPosX, _tractor.MovementSpeed);
+            float movementDuration = (float)Singleton<cTractor>.Instance.GetMovementTime(loadingDistance, _tractor.MovementSpeed);
             if (tractorFarmIndex == 0) {
-                walkingPosX = -220;
+                walkingDistance = -220;
             }
             movementDuration /= _tractorMovementBoost;
-            gameplayView.PlayTractorAnimation(walkingPosX, movementDuration, 0, false, _tractorWorkScale);
+            gameplayView.PlayTractorAnimation(walkingDistance, movementDuration, 0, false, _tractorWorkScale);
         } else if (tractorFarmIndex >= farmPatchViews.Count || collectedAmount >= GetTractorLoadCapacity()) {
-            double returnPosX = Singleton<cTractor>.Instance.GetDistance(tractorFarmIndex);
-            float movementDuration = (float)Singleton<cTractor>.Instance.GetMovementTime(returnPosX, _tractor.MovementSpeed);
+            double returnDistance = Singleton<cTractor>.Instance.GetDistance(tractorFarmIndex);
+            float movementDuration = (float)Singleton<cTractor>.Instance.GetMovementTime(returnDistance, _tractor.MovementSpeed);
             float loadingDuration = (float)(collectedAmount / _tractor.LoadingSpeed);
             movementDuration /= _tractorMovementBoost;
             loadingDuration /= _tractorLoadingBoost;
@@ -742,15 +740,14 @@ public class cGameplay : Singleton<cGameplay> {
 
     public void MiniVanButtonClicked() {
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.ButtonClick);
-        bool wasMiniVanStarted = StartMiniVan();
-        if (wasMiniVanStarted) {
+        if (StartMiniVan()) {
             ProductManagementSDK.PMSServerController.SharedInstance().SendEvent(ProductManagementSDK.PMSEventName.TapShipping, CurrentRegionID.ToString() + " - Lvl " + _miniVan.Level, 0, 0, string.Empty);
         }
     }
 
     public bool StartMiniVan() {
         RemoveMiniVanTutorialArrow();
-        Singleton<cHUD>.Instance.RemoveTutorialStep(5);
+        Singleton<cHUD>.Instance.RemoveTutorialStep((int)kTutorialStep.MiniVanUnlockedDialog);
         bool wasMiniVanStarted = true;
         for (int i = 0; i < miniVansList.Count; i++) {
             if (_playerMiniVan.ManagerID == -1 && !miniVansList[i].isAnimating) {
@@ -784,8 +781,8 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public bool UpgradeMiniVanLevel(int upgradeLevel) {
-        if ((_miniVan.Level + upgradeLevel) > 2000) {
-            upgradeLevel = 2000 - _miniVan.Level;
+        if ((_miniVan.Level + upgradeLevel) > kGame.kMaxMiniVanLevel) {
+            upgradeLevel = kGame.kMaxMiniVanLevel - _miniVan.Level;
         }
         double upgradeCost = Singleton<cMiniVan>.Instance.GetUpgradeCost(_miniVan.Level, upgradeLevel, _minivanUpgradeBoostMultiplier);
         upgradeCost = System.Math.Floor(upgradeCost);
@@ -825,8 +822,8 @@ public class cGameplay : Singleton<cGameplay> {
     public void ManageMiniVans() {
         UpdateMiniVanObject();
         if (farmPatchViews.Count > 0) {
-            int minivanFarmsToStart = _miniVan.TransportersCount - miniVansList.Count;
-            for (int i = 0; i < minivanFarmsToStart; i++) {
+            int miniVansToAdd = _miniVan.TransportersCount - miniVansList.Count;
+            for (int i = 0; i < miniVansToAdd; i++) {
                 AddMiniVan();
             }
         }
@@ -840,10 +837,10 @@ public class cGameplay : Singleton<cGameplay> {
         miniVan.SetPositionOffset(miniVansList.Count);
         miniVan.transform.localPosition += offset;
         if (miniVansList.Count > 0) {
-            MiniVan mi = miniVansList[0];
-            miniVan.WalkingSpeed = mi.WalkingSpeed;
-            miniVan.LoadingSpeed = mi.LoadingSpeed;
-            miniVan.LoadExtension = mi.LoadExtension;
+            MiniVan firstMiniVan = miniVansList[0];
+            miniVan.WalkingSpeed = firstMiniVan.WalkingSpeed;
+            miniVan.LoadingSpeed = firstMiniVan.LoadingSpeed;
+            miniVan.LoadExtension = firstMiniVan.LoadExtension;
         }
         miniVansList.Add(miniVan);
     }
@@ -1172,8 +1169,8 @@ public class cGameplay : Singleton<cGameplay> {
         Singleton<cGameAnalytics>.Instance.SendDesignEvent(new string[] { "AdPlacement", "Barrier" });
     }
 
-    public void OnVideoAdComplete(int adComplete) {
-        if (adComplete == 0) {
+    public void OnVideoAdComplete(int adResult) {
+        if (adResult == 0) {
             Singleton<cPlayer>.Instance.ReduceBarrierUnlockTime(30 * 60, 0); // Reducing 30 mins.
             if (Singleton<cPlayer>.Instance.GetBarrierUnlockTime() - Singleton<cUtils>.Instance.GetSystemTimeNow() > 0) {
                 unlockBarrierPatchView.UpdateState(UnlockBarrierState.Active);
@@ -1282,14 +1279,14 @@ public class cGameplay : Singleton<cGameplay> {
 
     public void OnGameplayScroll(Vector2 value) {
         float scrollableAmount = GetGameplayScrollableAmount();
-        if (scrollableAmount < 0.114285715f && value.y < scrollableAmount) {
+        if (scrollableAmount < kGame.kMinGameplayScrollableValue && value.y < scrollableAmount) {
             HideGameplayScrollArrows();
             return;
         }
 
         bool upActive;
         float barrierTillScroll = value.y - scrollableAmount;
-        if (value.y < 0.010f && barrierTillScroll < 0.028571429f) {
+        if (value.y < kGame.kMinGameplayButtonValue && barrierTillScroll < kGame.kGameplayRegionScrollOffset) {
             upActive = false;
         } else {
             upActive = true;
@@ -1297,7 +1294,7 @@ public class cGameplay : Singleton<cGameplay> {
 
         barrierTillScroll = scrollableAmount - value.y;
         bool downActive;
-        if (barrierTillScroll < 0.028571429f) {
+        if (barrierTillScroll < kGame.kGameplayRegionScrollOffset) {
             downActive = false;
         } else {
             downActive = true;
@@ -1314,7 +1311,7 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     private float GetGameplayScrollableAmount() {
-        return (farmPatchViews.Count * (70 / 60f) + 1) * 0.028571429f;
+        return (farmPatchViews.Count * (70 / 60f) + 1) * kGame.kGameplayRegionScrollOffset;
     }
 
     #endregion SCROLL_FUNCTIONALITY
