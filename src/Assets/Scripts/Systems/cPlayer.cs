@@ -223,15 +223,15 @@ public class cPlayer : Singleton<cPlayer>
 
 	public float GetRegionMultiplierInfo(string continentName, string regionName)
 	{
-		string tmpRegionName = continentName + "-" + regionName;
+		string regionKey = continentName + "-" + regionName;
 		if (this._regionUnlockInfoDictionary == null)
 		{
 			this._regionUnlockInfoDictionary = cEconomyReader.Instance.RegionUnlockInfoDictionary;
 		}
 		
-		if (this._regionUnlockInfoDictionary.ContainsKey(tmpRegionName))
+		if (this._regionUnlockInfoDictionary.ContainsKey(regionKey))
 		{
-			return this._regionUnlockInfoDictionary[tmpRegionName].RegionPrestigeList[0].RegionMultiplier;
+			return this._regionUnlockInfoDictionary[regionKey].RegionPrestigeList[0].RegionMultiplier;
 		}
 		return 1;
 	}
@@ -297,10 +297,10 @@ public class cPlayer : Singleton<cPlayer>
 
 	public double GetRegionUnlockCost(ContinentID continentsID, RegionID regionID)
 	{
-		string tmpRegionName = continentsID + "-" + regionID;
-		if (this._regionUnlockInfoDictionary.ContainsKey(tmpRegionName))
+		string regionKey = continentsID + "-" + regionID;
+		if (this._regionUnlockInfoDictionary.ContainsKey(regionKey))
 		{
-			return this._regionUnlockInfoDictionary[tmpRegionName].RegionPrestigeList[0].UnlockCost;
+			return this._regionUnlockInfoDictionary[regionKey].RegionPrestigeList[0].UnlockCost;
 		}
 		
 		return -1;
@@ -308,11 +308,11 @@ public class cPlayer : Singleton<cPlayer>
 
 	public string GetRegionName(ContinentID continentsID, RegionID regionID)
 	{
-		string tmpRegionName = continentsID + "-" + regionID;
+		string regionKey = continentsID + "-" + regionID;
 		
-		if (this._regionUnlockInfoDictionary.ContainsKey(tmpRegionName))
+		if (this._regionUnlockInfoDictionary.ContainsKey(regionKey))
 		{
-			return this._regionUnlockInfoDictionary[tmpRegionName].RegionName;
+			return this._regionUnlockInfoDictionary[regionKey].RegionName;
 		}
 		
 		return string.Empty;
@@ -321,11 +321,11 @@ public class cPlayer : Singleton<cPlayer>
 	
 	public mRegionUnlockInfo GetRegionUnlockInfo(ContinentID continentsID, RegionID regionID)
 	{
-		string tmpRegionName = continentsID + "-" + regionID;
+		string regionKey = continentsID + "-" + regionID;
 		
-		if (this._regionUnlockInfoDictionary.ContainsKey(tmpRegionName))
+		if (this._regionUnlockInfoDictionary.ContainsKey(regionKey))
 		{
-			return this._regionUnlockInfoDictionary[tmpRegionName];
+			return this._regionUnlockInfoDictionary[regionKey];
 		}
 		
 		return null;
@@ -718,8 +718,7 @@ public class cPlayer : Singleton<cPlayer>
 			totalExtraction = totalTransportation;
 		}
 		
-		double idleCash = ((totalExtraction / 10) * boostMultiplier);
-		return idleCash;
+		return ((totalExtraction / 10) * boostMultiplier);
 	}
 
 	public double GetMaximumIdleCashInContinent()
@@ -790,19 +789,19 @@ public class cPlayer : Singleton<cPlayer>
 	{
 		get
 		{
-			int minBoostsInverseTime = 0;
+			int minimumRemainingTime = 0;
 			foreach (mPlayerPremiumBoost tmpBoost in ActivePremiumBoosts)
 			{
-				if (minBoostsInverseTime == 0)
+				if (minimumRemainingTime == 0)
 				{
-					minBoostsInverseTime = tmpBoost.BoostRemainingTime;
+					minimumRemainingTime = tmpBoost.BoostRemainingTime;
 				}
 				else if (tmpBoost.BoostRemainingTime > 0)
 				{
-					minBoostsInverseTime = Mathf.Min(tmpBoost.BoostRemainingTime, minBoostsInverseTime);
+					minimumRemainingTime = Mathf.Min(tmpBoost.BoostRemainingTime, minimumRemainingTime);
 				}
 			}
-			return minBoostsInverseTime;
+			return minimumRemainingTime;
 		}
 	}
 
@@ -865,9 +864,7 @@ public class cPlayer : Singleton<cPlayer>
 	
 	private void CheckForTomatoCropUnlock()
 	{
-		bool isNewCropUnlocked = IsNewCropUnlocked();
-		
-		if (!isNewCropUnlocked &&
+		if (!IsNewCropUnlocked() &&
 		    !tutorialInProgress &&
 		    cMasterPrefs.Instance.IsTutorialComplete)
 		{
@@ -895,7 +892,6 @@ public class cPlayer : Singleton<cPlayer>
 
 	private mPlayerMission LoadMissionProgress(int id)
 	{
-		var mission = cMasterPrefs.Instance.LoadMissionState(id);
-		return mission;
+		return cMasterPrefs.Instance.LoadMissionState(id);
 	}
 }
