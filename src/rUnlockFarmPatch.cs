@@ -21,8 +21,8 @@ public class rUnlockFarmPatch : MonoBehaviour
         coinImg.sprite = cUtils.Instance.GetCoinSprite ();
         unlockFarmPatchButton.onClick.AddListener(UnlockFarmPatchButtonClicked);
         unlockFarmPatchSuperCashButton.onClick.AddListener (UnlockFarmPatchSuperCashButtonClicked);
-        int unlockedFarmsCount = cPlayer.Instance.GetPlayerFarms (cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID).Count + 1;
-        int bgIndex = Mathf.CeilToInt ((float)unlockedFarmsCount / 5);
+        int nextFarmNumber = cPlayer.Instance.GetPlayerFarms (cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID).Count + 1;
+        int bgIndex = Mathf.CeilToInt ((float)nextFarmNumber / 5);
         grassBGImage.sprite = Resources.Load ("grass_bg_" + bgIndex, typeof(Sprite)) as Sprite;
         tractorPathImage.sprite = Resources.Load ("tractor_path_" + bgIndex, typeof(Sprite)) as Sprite;
     }
@@ -45,10 +45,10 @@ public class rUnlockFarmPatch : MonoBehaviour
         cGameAudio.Instance.PlaySFX (kAudio.SFX.ButtonClick);
         if (tutorialArrow != null) {
             RemoveTutorialArrow ();
-            cHUD.Instance.RemoveTutorialStep (2);
+            cHUD.Instance.RemoveTutorialStep ((int)kTutorialStep.UnlockFarm);
         }
-        int unlockedFarmsCount = cPlayer.Instance.GetPlayerFarms (cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID).Count + 1;
-        var eventData = "Currency - Coins, Farm - " + cGameplay.Instance.CurrentRegionID.ToString() + "-" + unlockedFarmsCount;
+        int nextFarmNumber = cPlayer.Instance.GetPlayerFarms (cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID).Count + 1;
+        var eventData = "Currency - Coins, Farm - " + cGameplay.Instance.CurrentRegionID.ToString() + "-" + nextFarmNumber;
         if (cPlayer.Instance.GetTotalCoins (cPlayer.Instance.CurrentSelectedContinentID) >= unlockCost) {
             cGameplay.Instance.UnlockFarmPatchUsingCoins (unlockCost);
             cGameAudio.Instance.PlaySFX (kAudio.SFX.CashCollect);
@@ -63,8 +63,8 @@ public class rUnlockFarmPatch : MonoBehaviour
     void UnlockFarmPatchSuperCashButtonClicked()
     {
         cGameAudio.Instance.PlaySFX (kAudio.SFX.ButtonClick);
-        int unlockedFarmsCount = cPlayer.Instance.GetPlayerFarms (cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID).Count + 1;
-        var eventData = "Currency - Gems, Farm - " + cGameplay.Instance.CurrentRegionID.ToString() + "-" + unlockedFarmsCount;
+        int nextFarmNumber = cPlayer.Instance.GetPlayerFarms (cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID).Count + 1;
+        var eventData = "Currency - Gems, Farm - " + cGameplay.Instance.CurrentRegionID.ToString() + "-" + nextFarmNumber;
         if (cPlayer.Instance.SuperCash >= unlockSuperCashCost) {
             cGameplay.Instance.UnlockFarmPatchUsingSuperCash (unlockSuperCashCost);
             cGameAudio.Instance.PlaySFX (kAudio.SFX.CashCollect);
@@ -77,7 +77,7 @@ public class rUnlockFarmPatch : MonoBehaviour
 
     public void AddTutorialArrow()
     {
-        tutorialArrow = (GameObject)Instantiate (
+        tutorialArrow = Instantiate (
             Resources.Load ("TutorialArrow", typeof(GameObject)) as GameObject, 
             new Vector3 (0, 20f, 0), Quaternion.identity, 
             unlockFarmPatchButton.transform);

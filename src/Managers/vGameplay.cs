@@ -489,10 +489,9 @@ public class vGameplay
 
 	public MiniVan AddMiniVan ()
 	{
-		GameObject miniVanPrefab = GameObject.Instantiate (Resources.Load ("MiniVan", typeof(GameObject)) as GameObject);
-		miniVanPrefab.transform.SetParent (gameplayReferences.miniVanParent, false);
-		MiniVan miniVanReference = miniVanPrefab.GetComponent<MiniVan> ();
-		return miniVanReference;
+		GameObject miniVanObject = GameObject.Instantiate (Resources.Load ("MiniVan", typeof(GameObject)) as GameObject);
+		miniVanObject.transform.SetParent (gameplayReferences.miniVanParent, false);
+		return miniVanObject.GetComponent<MiniVan> ();
 	}
 
 	public void UpdateMiniVanUpgradeButton (int level, double cost)
@@ -526,10 +525,10 @@ public class vGameplay
 	{
 		float y = UnityEngine.Random.Range (-200f, 200f);
 
-		GameObject birdPrefab = GameObject.Instantiate (Resources.Load ("Bird1")) as GameObject;
-		birdPrefab.transform.SetParent (gameplayReferences.birdsParrent);
-		birdPrefab.transform.localScale = Vector3.one * 0.4f;
-		birdPrefab.transform.localPosition = new Vector3 (400, y, 0);
+		GameObject birdObject = GameObject.Instantiate (Resources.Load ("Bird1")) as GameObject;
+		birdObject.transform.SetParent (gameplayReferences.birdsParrent);
+		birdObject.transform.localScale = Vector3.one * 0.4f;
+		birdObject.transform.localPosition = new Vector3 (400, y, 0);
 	}
 
 	public void GiveBirdKillReward(Vector3 position, double reward)

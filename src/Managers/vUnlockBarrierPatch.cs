@@ -41,7 +41,7 @@ public class vUnlockBarrierPatch
 
 	public void RemoveBridge ()
 	{
-		ParticleSystem dustParticle = GameObject.Instantiate (Resources.Load<ParticleSystem>("FarmPatchDust")) as ParticleSystem;
+		ParticleSystem dustParticle = GameObject.Instantiate (Resources.Load<ParticleSystem>("FarmPatchDust"));
 		dustParticle.transform.position = GetParticlePostion ();
 		dustParticle.transform.localScale = Vector3.one;
 		dustParticle.Play ();

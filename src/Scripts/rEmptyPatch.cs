@@ -23,11 +23,11 @@ public class rEmptyPatch : MonoBehaviour
         var siblingIndex = transform.parent.GetSiblingIndex() + 1; // remember sibling index of the parent farm patch
 
         // calculate local position relative to grand parent (farm patch view parent)
-        Vector3 x = bridge.localPosition + transform.localPosition + transform.parent.localPosition;
+        Vector3 bridgeLocalPosition = bridge.localPosition + transform.localPosition + transform.parent.localPosition;
 
         bridge.SetParent(transform.parent.parent, true); // move to the grand parent, keeping world position
 
-        bridge.localPosition = x;
+        bridge.localPosition = bridgeLocalPosition;
 
         bridge.SetSiblingIndex(siblingIndex); // restore sibling index change
 

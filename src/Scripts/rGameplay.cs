@@ -265,15 +265,15 @@ public class rGameplay : MonoBehaviour
     {
     }
 
-    void UpgradeTractorArrows(int _upgradeNextLevel)
+    void UpgradeTractorArrows(int upgradeLevel)
     {
-        if (_upgradeNextLevel > 10)
+        if (upgradeLevel > 10)
         {
             tractorUpgradeArrowsImgs[1].gameObject.SetActive(true);
             tractorUpgradeArrowsImgs[0].gameObject.SetActive(true);
             tractorUpgradeArrows.gameObject.SetActive(true);
         }
-        else if (_upgradeNextLevel > 0)
+        else if (upgradeLevel > 0)
         {
             tractorUpgradeArrowsImgs[1].gameObject.SetActive(false);
             tractorUpgradeArrowsImgs[0].gameObject.SetActive(true);
@@ -286,15 +286,15 @@ public class rGameplay : MonoBehaviour
             tractorUpgradeArrows.gameObject.SetActive(false);
         }
     }
-    void UpgradeMinivanArrows(int _upgradeNextLevel)
+    void UpgradeMinivanArrows(int upgradeLevel)
     {
-        if (_upgradeNextLevel > 10)
+        if (upgradeLevel > 10)
         {
             minivanUpgradeArrowsImgs[1].gameObject.SetActive(true);
             minivanUpgradeArrowsImgs[0].gameObject.SetActive(true);
             minivanUpgradeArrows.gameObject.SetActive(true);
         }
-        else if (_upgradeNextLevel > 0)
+        else if (upgradeLevel > 0)
         {
             minivanUpgradeArrowsImgs[1].gameObject.SetActive(false);
             minivanUpgradeArrowsImgs[0].gameObject.SetActive(true);
