@@ -18,28 +18,28 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	private List<mPlayerPremiumBoost> _playerPremiumBoostInventory;
 
     #endregion
-    private int _nextManagerID = -1;
-	private double _superCash = -1;
+    private int _nextManagerID = kMasterPrefs.INT_NOT_INITIALIZED;
+	private double _superCash = kMasterPrefs.DOUBLE_NOT_INITIALIZED;
 	private ContinentID _currentContinentID = ContinentID.None;
 	private RegionID _currentRegionID = RegionID.None;
-	private int _lastGamePlayTime = -1;
+	private int _lastGamePlayTime = kMasterPrefs.INT_NOT_INITIALIZED;
 	private bool _isMusicOn;
 	private bool _isSoundOn;
 	private bool _isNotificationOn;
-	private int _currentNewpaperIndex = -1;
-	private int _currentRateUsShowCount = -1;
+	private int _currentNewpaperIndex = kMasterPrefs.INT_NOT_INITIALIZED;
+	private int _currentRateUsShowCount = kMasterPrefs.INT_NOT_INITIALIZED;
 	private bool _isRateUsComplete;
 	private bool _isTutorialComplete;
 	private bool _storySeen;
 	private bool _isDataCleared;
-	private int _sessionCount = -1;
-	private int _dailyBonusTime = -1;
-	private int _dailyBonusClaimDay = -1;
-	private int _bridgeUnlockDeltaTime = -1;
+	private int _sessionCount = kMasterPrefs.INT_NOT_INITIALIZED;
+	private int _dailyBonusTime = kMasterPrefs.INT_NOT_INITIALIZED;
+	private int _dailyBonusClaimDay = kMasterPrefs.INT_NOT_INITIALIZED;
+	private int _bridgeUnlockDeltaTime = kMasterPrefs.INT_NOT_INITIALIZED;
 	private int _gemsPurchaseCount = -1;
 	private int _coinsPurchaseCount = -1;
 	private bool _gameAnalyticsInitialSourceSent;
-	private int _currentMissionId = -1;
+	private int _currentMissionId = kMasterPrefs.INT_NOT_INITIALIZED;
 	
 	#region Initialize & Clean-Up
 	public override void Initialize()
@@ -154,7 +154,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{ 
 		get
 		{
-			if (_superCash == -1)
+			if (_superCash == kMasterPrefs.DOUBLE_NOT_INITIALIZED)
 			{
 				_superCash = _playerPrefs.GetDouble("PLAYER_KEY_SUPER_CASH", 0);
 			}
@@ -189,7 +189,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 		{
 			_currentContinentID = value;
 			_playerPrefs.SetString("PLAYER_CURRENT_SELECTED_CONTINENT", _currentContinentID.ToString());
-			_lastGamePlayTime = _bridgeUnlockDeltaTime = -1;
+			_lastGamePlayTime = _bridgeUnlockDeltaTime = kMasterPrefs.INT_NOT_INITIALIZED;
 
 		}
 	}
@@ -214,7 +214,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 		{
 			_currentRegionID = value;
 			_playerPrefs.SetString("PLAYER_CURRENT_SELECTED_REGION", _currentRegionID.ToString());
-			_lastGamePlayTime = _bridgeUnlockDeltaTime = -1;
+			_lastGamePlayTime = _bridgeUnlockDeltaTime = kMasterPrefs.INT_NOT_INITIALIZED;
 
 		}
 	}
@@ -240,7 +240,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{
 		get
 		{
-			if(_nextManagerID == -1)
+			if(_nextManagerID == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_nextManagerID = _playerPrefs.GetInt("PLAYER_KEY_NEXT_MANAGER_ID", 1);
 			}
@@ -289,7 +289,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{
 		get
 		{
-			if (_lastGamePlayTime == -1)
+			if (_lastGamePlayTime == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_lastGamePlayTime = _playerPrefs.GetInt("PLAYER_KEY_LAST_GAME_PLAY_TIME" + CurrentContinentID+CurrentRegionID, Singleton<cUtils>.Instance.GetSystemTimeNow());
 			}
@@ -380,7 +380,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{ 
 		get
 		{
-			if (_currentNewpaperIndex == -1)
+			if (_currentNewpaperIndex == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_currentNewpaperIndex = _playerPrefs.GetInt("PLAYER_KEY_NEWSPAPER_INDEX", 0);
 			}
@@ -402,7 +402,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{ 
 		get
 		{
-			if (_currentRateUsShowCount == -1)
+			if (_currentRateUsShowCount == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_currentRateUsShowCount = _playerPrefs.GetInt("PLAYER_RATE_US_SHOW_COUNT", 0);
 			}
@@ -531,7 +531,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{ 
 		get
 		{
-			if (_dailyBonusTime == -1)
+			if (_dailyBonusTime == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_dailyBonusTime = _playerPrefs.GetInt("PLAYER_KEY_DAILY_BONUS_CLAIM_TIME", int.MaxValue);
 			}
@@ -553,7 +553,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{ 
 		get
 		{
-			if (_dailyBonusClaimDay == -1)
+			if (_dailyBonusClaimDay == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_dailyBonusClaimDay = _playerPrefs.GetInt("PLAYER_KEY_DAILY_BONUS_CLAIM_DAY", 1);
 			}
@@ -575,7 +575,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{
 		get
 		{
-			if (_bridgeUnlockDeltaTime == -1)
+			if (_bridgeUnlockDeltaTime == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_bridgeUnlockDeltaTime = _playerPrefs.GetInt("PLAYER_KEY_BRIDGE_UNLOCK_DELTA_TIME" + CurrentContinentID + CurrentRegionID, 0);
 			}
@@ -1628,7 +1628,7 @@ public class cMasterPrefs: Singleton<cMasterPrefs>
 	{
 		get
 		{
-			if (_currentMissionId == -1)
+			if (_currentMissionId == kMasterPrefs.INT_NOT_INITIALIZED)
 			{
 				_currentMissionId = _playerPrefs.GetInt("PLAYER_CURRENT_MISSION_ID", 0);
 			}
