@@ -496,7 +496,7 @@ public class cEconomyReader : Singleton<cEconomyReader> {
 	}
 
 	private void LoadFarmCostInfo(string[] elements){
-		int maxSizeAllowed = 30;
+		int maxSizeAllowed = kGame.kMaxFarmCount;
 		mCostFactors costFactor = new mCostFactors (maxSizeAllowed);
 		costFactor.StartLevel = toInt (elements [0]);
 		costFactor.EndLevel = toInt (elements [1]);

@@ -3,33 +3,31 @@ using ProductManagementSDK;
 public class cFarmManagers : Singleton<cFarmManagers> {
 	#region Private Member
 	private vFarmManagers farmManagers;
-	private vFarmPatch _playerFarmModel;
+	private vFarmPatch _playerFarmPatch;
 	private ManagerType _type;
 	#endregion Private Member
 	/// <summary>
 	/// open farm managers by passing vFarmPatch. 
 	/// (this method will be used to show farm manager module).
 	/// </summary>
-	/// <param name="playerFarmModel">Player farm model.</param>
-	public void Open(ManagerType type, vFarmPatch playerFarmModel = null){
+	/// <param name="playerFarmPatch">Player farm patch.</param>
+	public void Open(ManagerType type, vFarmPatch playerFarmPatch = null){
 		farmManagers = new vFarmManagers ();
-		farmManagers.Open (type, playerFarmModel);
+		farmManagers.Open (type, playerFarmPatch);
 		_type = type;
-		_playerFarmModel = playerFarmModel;
+		_playerFarmPatch = playerFarmPatch;
 		if (type == ManagerType.Farmer) {
 			string assignedString = "unassigned";
-			if (playerFarmModel.playerManager != null) {
-				ManagerRank rank = playerFarmModel.playerManager.Rank;
-				assignedString = rank.ToString() + " " +playerFarmModel.playerManager.BoostType.ToString();
+			if (playerFarmPatch.playerManager != null) {
+				assignedString = playerFarmPatch.playerManager.Rank.ToString() + " " +playerFarmPatch.playerManager.BoostType.ToString();
 			}
-			string dataSent = cGameplay.Instance.CurrentRegionID.ToString () + " - Lvl " + playerFarmModel.playerFarmModel.Level + 
-				" - Farm" + playerFarmModel.playerFarmModel.FarmNumber + " " +  assignedString; 
+			string dataSent = cGameplay.Instance.CurrentRegionID.ToString () + " - Lvl " + playerFarmPatch.playerFarmModel.Level + 
+				" - Farm" + playerFarmPatch.playerFarmModel.FarmNumber + " " +  assignedString; 
 			PMSServerController.SharedInstance ().SendEvent (PMSEventName.UIOpenFarmManager,dataSent);
 		} else if (type == ManagerType.Tractor) {
 			string assignedString = "unassigned";
 			if (cGameplay.Instance.PlayerTractorManager != null) {
-				ManagerRank rank = cGameplay.Instance.PlayerTractorManager.Rank;
-				assignedString = rank.ToString() + " " + cGameplay.Instance.PlayerTractorManager.BoostType.ToString ();
+				assignedString = cGameplay.Instance.PlayerTractorManager.Rank.ToString() + " " + cGameplay.Instance.PlayerTractorManager.BoostType.ToString ();
 			}
 			string dataSent = cGameplay.Instance.CurrentRegionID.ToString () + " - Lvl " + cGameplay.Instance.PlayerTractor.Level + " " +  assignedString; 
 			PMSServerController.SharedInstance ().SendEvent (PMSEventName.UIOpenCollectionManager,dataSent);
@@ -51,18 +49,16 @@ public class cFarmManagers : Singleton<cFarmManagers> {
 		if(farmManagers != null) {
 			if (_type == ManagerType.Farmer) {
 				string assignedString = "Unassigned";
-				if (_playerFarmModel.playerManager != null) {
-					ManagerRank rank = _playerFarmModel.playerManager.Rank;
-					assignedString = rank.ToString () + " " + _playerFarmModel.playerManager.BoostType.ToString ();
+				if (_playerFarmPatch.playerManager != null) {
+					assignedString = _playerFarmPatch.playerManager.Rank.ToString () + " " + _playerFarmPatch.playerManager.BoostType.ToString ();
 				}
-				string dataSent = cGameplay.Instance.CurrentRegionID.ToString () + " - Lvl " + _playerFarmModel.playerFarmModel.Level +
-								  " - Farm" + _playerFarmModel.playerFarmModel.FarmNumber + " " + assignedString; 
+				string dataSent = cGameplay.Instance.CurrentRegionID.ToString () + " - Lvl " + _playerFarmPatch.playerFarmModel.Level +
+								  " - Farm" + _playerFarmPatch.playerFarmModel.FarmNumber + " " + assignedString; 
 				PMSServerController.SharedInstance ().SendEvent (PMSEventName.UIClosedFarmManager, dataSent);
 			} else if (_type == ManagerType.Tractor) {
 				string assignedString = "Unassigned";
 				if (cGameplay.Instance.PlayerTractorManager != null) {
-					ManagerRank rank = cGameplay.Instance.PlayerTractorManager.Rank;
-					assignedString = rank.ToString () + " " + cGameplay.Instance.PlayerTractorManager.BoostType.ToString ();
+					assignedString = cGameplay.Instance.PlayerTractorManager.Rank.ToString () + " " + cGameplay.Instance.PlayerTractorManager.BoostType.ToString ();
 				}
 				string dataSent = cGameplay.Instance.CurrentRegionID.ToString () + " - Lvl " + cGameplay.Instance.PlayerTractor.Level + " " + assignedString; 
 				PMSServerController.SharedInstance ().SendEvent (PMSEventName.UIClosedCollectionManager, dataSent);

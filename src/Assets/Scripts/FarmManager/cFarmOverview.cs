@@ -55,8 +55,8 @@ public class cFarmOverview : Singleton<cFarmOverview>
         mPlayerManager[] assignedManagers = GetAllAssignedManagers();
         foreach (mPlayerManager manager in assignedManagers)
         {
-            float remainingReadyTime = Singleton<cUtils>.Instance.GetTimeDifference(manager.BoostTime, Singleton<cUtils>.Instance.GetSystemTimeNow());
-            if (remainingReadyTime <= 0)
+            float remainingBoostTime = Singleton<cUtils>.Instance.GetTimeDifference(manager.BoostTime, Singleton<cUtils>.Instance.GetSystemTimeNow());
+            if (remainingBoostTime <= 0)
             {
                 return true;
             }

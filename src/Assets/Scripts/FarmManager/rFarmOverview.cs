@@ -19,18 +19,18 @@ public class rFarmOverview : MonoBehaviour
         coinImg.sprite = Singleton<cUtils>.Instance.GetCoinSprite();
     }
 
-    public void OnRewardedVideoComplete(int onCompleted)
+    public void OnRewardedVideoComplete(int adResult)
     {
 
-        StartCoroutine(GiveManagersBoostVideoReward(onCompleted));
+        StartCoroutine(GiveManagersBoostVideoReward(adResult));
 
     }
 
-    IEnumerator GiveManagersBoostVideoReward(int onComplete)
+    IEnumerator GiveManagersBoostVideoReward(int adResult)
     {
         yield return null;
 
-        if (onComplete == 0)
+        if (adResult == 0)
         {
             Singleton<cFarmOverview>.Instance.ActivateAll();
 

@@ -39,9 +39,9 @@ public class rFarmOverviewCell : MonoBehaviour
 
 	void ManageBoostProgress(float value, float maxValue)
 	{
-		bool status = value > 0f;
-		if(managerBoostTimeSlider.gameObject.activeSelf != status)
-			managerBoostTimeSlider.gameObject.SetActive(status);
+		bool isActive = value > 0f;
+		if(managerBoostTimeSlider.gameObject.activeSelf != isActive)
+			managerBoostTimeSlider.gameObject.SetActive(isActive);
 		
 		managerBoostTimeSlider.Value = value;
 		managerBoostTimeSlider.MaxValue = maxValue;

@@ -127,7 +127,7 @@ public class vFarmOverview
                     break;
             }
 
-            rowObject.managerNameText.text = managerModel.Name.ToString();
+            rowObject.managerNameText.text = managerModel.Name;
             rowObject.managerRankText.text = managerModel.Rank.ToString();
 
             SetManagerBoostInfo(rowObject, managerModel);
@@ -146,30 +146,30 @@ public class vFarmOverview
 
         string boostDetails;
         float boostFactor = cManager.Singleton.GetManagerBoostFactor(managerModel.Type, managerModel.Rank, managerModel.BoostType);
-        int intValue = (int) boostFactor;
+        int boostInPercentage = (int) boostFactor;
         if(managerModel.BoostType == ManagerBoostType.UpgradeCost)
         {
-            boostDetails =  "-" + intValue + "% Upgrade Cost";
+            boostDetails =  "-" + boostInPercentage + "% Upgrade Cost";
         }
         else
         {
             if(managerModel.BoostType == ManagerBoostType.WorkingSpeed)
             {
-                boostDetails =  intValue + "x Loading Speed Boost";
+                boostDetails =  boostInPercentage + "x Loading Speed Boost";
 
                 if(managerModel.Type == ManagerType.Farmer)
-                    boostDetails =  intValue + "x Farming Speed Boost";
+                    boostDetails =  boostInPercentage + "x Farming Speed Boost";
             }
             else if(managerModel.BoostType == ManagerBoostType.MovementSpeed)
             {
                 boostDetails =  boostFactor + "x Walking Speed Boost";
 
                 if(managerModel.Type == ManagerType.Tractor)
-                    boostDetails =  intValue + "x Movement Speed Boost";
+                    boostDetails =  boostInPercentage + "x Movement Speed Boost";
             }
             else
             {
-                boostDetails =  intValue + "x Load Expansion";
+                boostDetails =  boostInPercentage + "x Load Expansion";
             }
         }
 
@@ -178,7 +178,7 @@ public class vFarmOverview
 
     rFarmOverviewCell GetCellObject(mFarmOverview manager)
     {
-        GameObject row = GameObject.Instantiate(viewRefs.overViewCellPrefab) as GameObject;
+        GameObject row = GameObject.Instantiate(viewRefs.overViewCellPrefab);
         row.SetActive(true);
         row.transform.SetParent(viewRefs.scrollRectContent, false);
 

@@ -221,25 +221,25 @@ public class cManager : Singleton<cManager>
         return baseCost;
     }
 
-    private double GetCostMuliplier(int managerCount, ManagerType type)
+    private double GetCostMuliplier(int managerIndex, ManagerType type)
     {
         System.Collections.Generic.List<mManagerCost> managerCostList = Singleton<cEconomyReader>.Instance.ManagerCostList;
-        if (managerCount >=managerCostList.Count)
+        if (managerIndex >=managerCostList.Count)
         {
-            managerCount = managerCostList.Count-1;
+            managerIndex = managerCostList.Count-1;
         }
         double multiplier = 1f;
         if (type == ManagerType.Farmer)
         {
-            multiplier = managerCostList[managerCount].FarmManagerMultiplier;
+            multiplier = managerCostList[managerIndex].FarmManagerMultiplier;
         }
         else if (type == ManagerType.Tractor)
         {
-            multiplier = managerCostList[managerCount].TractorManagerMultiplier;
+            multiplier = managerCostList[managerIndex].TractorManagerMultiplier;
         }
         else if (type == ManagerType.MiniVan)
         {
-            multiplier = managerCostList[managerCount].MinivanManagerMultiplier;
+            multiplier = managerCostList[managerIndex].MinivanManagerMultiplier;
         }
 
         return multiplier;
@@ -289,10 +289,10 @@ public class cManager : Singleton<cManager>
 
     private mPlayerManager GetNextManager(mPlayerManager playerManager)
     {
-        bool isFirstLevelTomatoFarm = Singleton<cGameplay>.Instance.CurrentContinentID == ContinentID.Crops && Singleton<cGameplay>.Instance.CurrentRegionID == RegionID.Corn;
-        bool isFirstFarmManager = isFirstLevelTomatoFarm && playerManager.Type == ManagerType.Farmer && GetManagers(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, ManagerType.Farmer).Count == 0;
-        bool isFirstMinivanManager = isFirstLevelTomatoFarm && playerManager.Type == ManagerType.MiniVan && GetManagers(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, ManagerType.MiniVan).Count == 0;
-        bool isFirstTractorManager = isFirstLevelTomatoFarm && playerManager.Type == ManagerType.Tractor && GetManagers(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, ManagerType.Tractor).Count == 0;
+        bool isFirstLevelCornFarm = Singleton<cGameplay>.Instance.CurrentContinentID == ContinentID.Crops && Singleton<cGameplay>.Instance.CurrentRegionID == RegionID.Corn;
+        bool isFirstFarmManager = isFirstLevelCornFarm && playerManager.Type == ManagerType.Farmer && GetManagers(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, ManagerType.Farmer).Count == 0;
+        bool isFirstMinivanManager = isFirstLevelCornFarm && playerManager.Type == ManagerType.MiniVan && GetManagers(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, ManagerType.MiniVan).Count == 0;
+        bool isFirstTractorManager = isFirstLevelCornFarm && playerManager.Type == ManagerType.Tractor && GetManagers(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, ManagerType.Tractor).Count == 0;
         mManagerLevel managerLevel = GetManagerLevel(playerManager.Type);
         float managerRankRandom = UnityEngine.Random.Range(0f, 100f);
         playerManager.Rank = ManagerRank.Junior;
