@@ -185,15 +185,15 @@ public class rFarmPatch : MonoBehaviour
 
     public void CalculateUpgradeArrows()
     {
-        int _upgradeNextLevel = -2;
-        Singleton<cFarm>.Instance.GetUpgradeCost(Singleton<cPlayer>.Instance.GetTotalCoins(), farmPatchView.playerFarmModel.Level, farmPatchView.playerFarmModel.FarmNumber, farmPatchView.GetUpgradeCostFactor(), out _upgradeNextLevel);
-        if (_upgradeNextLevel > 10)
+        int maxLevel = -2;
+        Singleton<cFarm>.Instance.GetUpgradeCost(Singleton<cPlayer>.Instance.GetTotalCoins(), farmPatchView.playerFarmModel.Level, farmPatchView.playerFarmModel.FarmNumber, farmPatchView.GetUpgradeCostFactor(), out maxLevel);
+        if (maxLevel > 10)
         {
             upgradeArrowsImgs[1].gameObject.SetActive(true);
             upgradeArrowsImgs[0].gameObject.SetActive(true);
             upgradeArrows.gameObject.SetActive(true);
         }
-        else if (_upgradeNextLevel > 0)
+        else if (maxLevel > 0)
         {
             upgradeArrowsImgs[1].gameObject.SetActive(false);
             upgradeArrowsImgs[0].gameObject.SetActive(true);

@@ -94,8 +94,7 @@ public class vFarmPatch {
 		farmPatchReferences.CalculateUpgradeArrows();
 
 		// Initialize Fammers:
-		int farmersCount = _farmModel.FarmersCount; 
-		AddFarmers(farmersCount);
+		AddFarmers(_farmModel.FarmersCount);
 		if(playerFarmModel.FarmNumber == 1 && playerFarmModel.Level == 1){
 			AddFarmerTutorialArrow();
 
@@ -137,10 +136,10 @@ public class vFarmPatch {
 
 
 	private int GetFarmPatchYOffset(){
-		int val = GetFarmRegionNumber();
-		if(val == 5){
+		int farmRegionNumber = GetFarmRegionNumber();
+		if(farmRegionNumber == 5){
 			return -25;
-		} else if(val == 6){
+		} else if(farmRegionNumber == 6){
 			return -50;
 		}
 		return 0;
@@ -197,9 +196,7 @@ public class vFarmPatch {
 
 	public void AddHarvestToCart()
 	{
-		bool isTractorAdded = Singleton<cGameplay>.Instance.isTractorAdded;
-
-		if(!isTractorAdded){
+		if(!Singleton<cGameplay>.Instance.isTractorAdded){
 			Singleton<cGameplay>.Instance.AddTractor();
 			Singleton<cGameplay>.Instance.AddTractorTutorialArrow();
 

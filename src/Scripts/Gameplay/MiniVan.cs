@@ -138,7 +138,7 @@ public class MiniVan : MonoBehaviour
     {
         float unloadingTime = (float)(_miniVanLoadAmount / _miniVanObject.LoadingSpeed) / _loadingSpeed;
         unloadingTime /= _speedScale;
-        var moveTime = (float)(10f / _miniVanObject.WalkingSpeed);
+        var moveTime = 10f / _miniVanObject.WalkingSpeed;
         moveTime /= _walkingSpeed;
 
         currentSequence = DOTween.Sequence().AppendCallback(() =>
@@ -239,7 +239,7 @@ public class MiniVan : MonoBehaviour
         Remove2xEffect();
         animator.speed = _speedScale;
 
-        var moveTime = (float)(10f / _miniVanObject.WalkingSpeed);
+        var moveTime = 10f / _miniVanObject.WalkingSpeed;
         amountObject.SetActive(false);
         ManageMinivanFillbar(false);
 

@@ -144,7 +144,7 @@ public class vUpgrade {
 
 		UpdatePropertyField(4, "Farming Capacity", farmerCapacityStr, farmerCapacityUpgradeStr, kUtils.kFarmerCapacitySpriteName, ManagerType.Farmer);
 		
-		if(level >= 800) {
+		if(level >= kGame.kMaxFarmLevel) {
 			upgradeReferences.upgradeBtn.gameObject.SetActive(false);
 			upgradeReferences.nextBoostLevelTxt.gameObject.SetActive(false);
 			upgradeReferences.upgradeArrowImg.gameObject.SetActive(false);
@@ -185,8 +185,8 @@ public class vUpgrade {
 			upgradeReferences.UpdateUpgradeButtonState(true);
 		}
 
-		if(level + _upgradeNextLevel > 2000) {
-			_upgradeNextLevel = 2000 - level;
+		if(level + _upgradeNextLevel > kGame.kMaxTractorLevel) {
+			_upgradeNextLevel = kGame.kMaxTractorLevel - level;
 		}
 
 		upgradeReferences.upgradeFillBarImg.fillAmount = GetFillAmount(tractor.NextBoostLevel, tractor.LastBoostLevel, level);
@@ -219,7 +219,7 @@ public class vUpgrade {
 				
 		upgradeReferences.upgradeProperties[4].gameObject.SetActive(false);
 		
-		if(level >= 2000) {
+		if(level >= kGame.kMaxTractorLevel) {
 			upgradeReferences.upgradeBtn.gameObject.SetActive(false);
 			upgradeReferences.nextBoostLevelTxt.gameObject.SetActive(false);
 			upgradeReferences.upgradeArrowImg.gameObject.SetActive(false);
@@ -282,8 +282,8 @@ public class vUpgrade {
 			upgradeReferences.upgradeCost.color = Color.white;
 			upgradeReferences.UpdateUpgradeButtonState(true);
 		}
-		if(level + _upgradeNextLevel > 2000) {
-			_upgradeNextLevel = 2000 - level;
+		if(level + _upgradeNextLevel > kGame.kMaxMiniVanLevel) {
+			_upgradeNextLevel = kGame.kMaxMiniVanLevel - level;
 		}
 		upgradeReferences.upgradeFillBarImg.fillAmount = GetFillAmount(minivan.NextBoostLevel, minivan.LastBoostLevel, level);
 		upgradeReferences.upgradeNextLevelFillBarImg.fillAmount = GetFillAmount(minivan.NextBoostLevel, minivan.LastBoostLevel, level + _upgradeNextLevel);
@@ -317,7 +317,7 @@ public class vUpgrade {
 		string walkingSpeedUpgradeStr = "+" + Singleton<cUtils>.Instance.GetUICurrency(_walkingSpeedUpgrade);
 		UpdatePropertyField(4, "Walking Speed", walkingSpeedStr, walkingSpeedUpgradeStr, kUtils.kFarmerWalkingSpeedSpriteName, ManagerType.Farmer, true);
 
-		if(level >= 2000) {
+		if(level >= kGame.kMaxMiniVanLevel) {
 			upgradeReferences.upgradeBtn.gameObject.SetActive(false);
 			upgradeReferences.nextBoostLevelTxt.gameObject.SetActive(false);
 			upgradeReferences.upgradeArrowImg.gameObject.SetActive(false);
@@ -329,24 +329,23 @@ public class vUpgrade {
 		int totalLevelSlotSize = nextAmount - lastAmount;
 		int levelFromLastSlot = currentLevel - (lastAmount);
 
-		float _fillAmount = ((float)levelFromLastSlot / (float)(totalLevelSlotSize));
-		return _fillAmount;
+		return (float)levelFromLastSlot / totalLevelSlotSize;
 	}
 
 	public void UpgradeBtnClicked() {
-		bool isUpgradeBtnActive = false;
+		bool upgraded = false;
 		if(currentSelectedType == ManagerType.Farmer) {
-            isUpgradeBtnActive = _farmPatchView.UpgradeButtonClicked(_upgradeNextLevel);
+            upgraded = _farmPatchView.UpgradeButtonClicked(_upgradeNextLevel);
 		} else if(currentSelectedType == ManagerType.Tractor) {
-			isUpgradeBtnActive = Singleton<cGameplay>.Instance.UpgradeTractorLevel(_upgradeNextLevel);
+			upgraded = Singleton<cGameplay>.Instance.UpgradeTractorLevel(_upgradeNextLevel);
 		}else if(currentSelectedType == ManagerType.MiniVan) {
-			isUpgradeBtnActive = Singleton<cGameplay>.Instance.UpgradeMiniVanLevel(_upgradeNextLevel);
+			upgraded = Singleton<cGameplay>.Instance.UpgradeMiniVanLevel(_upgradeNextLevel);
 		}
 		ResetView();
 
         RemoveUpgradeTutorialArrow();
 
-		if(isUpgradeBtnActive) {
+		if(upgraded) {
 			Singleton<cAnimation>.Instance.PlayPunchAnimation(upgradeReferences.upgradeArrowImg.transform, 0.3f);
 			Singleton<cParticles>.Instance.PlayCoinsSpendingAnimation(upgradeReferences.upgradeBtn.transform.position);
 			AnimatePropertyUpgrades();
@@ -373,7 +372,7 @@ public class vUpgrade {
     public void AddUpgradeTutorialArrow() {
 		if(upgradeTutorialArrow == null) {
 			upgradeTutorialArrow = GameObject.Instantiate(Resources.Load("TutorialArrow", typeof(GameObject))
-		        as GameObject, Vector3.zero, Quaternion.identity, upgradeReferences.upgradeBtn.transform) as GameObject;
+		        as GameObject, Vector3.zero, Quaternion.identity, upgradeReferences.upgradeBtn.transform);
 
 				RectTransform _rectTransform = upgradeTutorialArrow.GetComponent<RectTransform>();
 				_rectTransform.localPosition = Vector3.zero;
@@ -403,7 +402,7 @@ public class vUpgrade {
 				int farmNumber = _farmPatchView.playerFarmModel.FarmNumber;
 
 				if(farmNumber == 1 && level > 1) {
-					 Singleton<cHUD>.Instance.ShowTutorialStep(7, true);
+					 Singleton<cHUD>.Instance.ShowTutorialStep((int)kTutorialStep.PurchaseApprovalMessage, true);
 					Singleton<cMasterPrefs>.Instance.IsTutorialComplete = true;
 					Singleton<cAnalytics>.Instance.ResetBridgeUnlockDeltaTime();
 				}

@@ -73,9 +73,9 @@ public class cMiniVan : Singleton<cMiniVan>
         int levelIndex = currentLevel - 1;
 
         int maxCount = levelIndex + maxLevel;
-        if (maxCount >= 2000)
+        if (maxCount >= kGame.kMaxMiniVanLevel)
         {
-            maxCount = 1999;
+            maxCount = kGame.kMaxMiniVanLevel - 1;
         }
 
         double upgradeCost = 0.0f;
@@ -94,7 +94,7 @@ public class cMiniVan : Singleton<cMiniVan>
         maxLevel = 0;
         double totalUpgradeCost = 0;
         double upgradeCost = this.GetUpgradeCost(currentLevel, 1, managerCostMultiplier);
-        while (playerCoins >= (totalUpgradeCost + upgradeCost) && currentLevel < 2000)
+        while (playerCoins >= (totalUpgradeCost + upgradeCost) && currentLevel < kGame.kMaxMiniVanLevel)
         {
             totalUpgradeCost += upgradeCost;
             currentLevel++;
@@ -113,7 +113,7 @@ public class cMiniVan : Singleton<cMiniVan>
 
     public void UpdateSuperCashOnUpgrade(int upgradeLevel, int currentLevel)
     {
-        if (currentLevel >= 2000)
+        if (currentLevel >= kGame.kMaxMiniVanLevel)
         {
             return;
         }
@@ -123,14 +123,14 @@ public class cMiniVan : Singleton<cMiniVan>
 
         int superCash = 0;
         int boostLevel = currentLevel + upgradeLevel;
-        if (boostLevel > 2000)
+        if (boostLevel > kGame.kMaxMiniVanLevel)
         {
-            boostLevel = 2000;
+            boostLevel = kGame.kMaxMiniVanLevel;
         }
 
         while (levelModel.NextBoostLevel <= boostLevel)
         {
-            superCash += 15;
+            superCash += kGame.kMiniVanNextBoostLevelReward;
             levelIndex = levelModel.NextBoostLevel - 1;
             levelModel = this._miniVansLevels[levelIndex];
         }

@@ -28,8 +28,8 @@ public class cFarm : Singleton<cFarm>
 
     public double GetTotalExtraction(int farmNumber, int levelNumber, ContinentID continentID, RegionID regionID)
     {
-		if(levelNumber > 800) levelNumber = 800;
-		if(farmNumber > 30) farmNumber = 30;
+		if(levelNumber > kGame.kMaxFarmLevel) levelNumber = kGame.kMaxFarmLevel;
+		if(farmNumber > kGame.kMaxFarmCount) farmNumber = kGame.kMaxFarmCount;
         
         int levelIndex = levelNumber-1;
         int farmIndex = farmNumber-1;
@@ -40,14 +40,12 @@ public class cFarm : Singleton<cFarm>
         double farmingSpeed = GetFarmingSpeed(workerCapacity);
         double distance = GetTotalDistance(farm.WalkingTime, farm.WalkingSpeed);
 
-        double val = (workerCapacity / ((workerCapacity / farmingSpeed) + (distance / farm.WalkingSpeed)) * farm.FarmersCount);
-        return val;
+        return (workerCapacity / ((workerCapacity / farmingSpeed) + (distance / farm.WalkingSpeed)) * farm.FarmersCount);
     }
 
     public double GetTotalDistance(double walkingTime, int walkingSpeed)
     {
-        double val = (walkingTime * walkingSpeed);
-        return val;
+        return (walkingTime * walkingSpeed);
     }
 
     public double GetWorkerCapacity(int farmIndex, double defaultWorkerCapacity)
@@ -57,8 +55,8 @@ public class cFarm : Singleton<cFarm>
 
     public double GetWorkerCapacity(int farmIndex, double defaultWorkerCapacity, ContinentID continentID, RegionID regionID)
     {
-        double val = _farmCapacityList[farmIndex];
-        double workerCapacity = val * defaultWorkerCapacity * cPlayer.Singleton.GetRegionMultiplier(continentID, regionID);
+        double farmCapacity = _farmCapacityList[farmIndex];
+        double workerCapacity = farmCapacity * defaultWorkerCapacity * cPlayer.Singleton.GetRegionMultiplier(continentID, regionID);
         
         return workerCapacity;
     }
@@ -70,8 +68,8 @@ public class cFarm : Singleton<cFarm>
 
     public mFarm GetFarmObject(int farmNumber, int levelNumber)
     {
-		if(levelNumber > 800) levelNumber = 800;
-		if(farmNumber > 30) farmNumber = 30;
+		if(levelNumber > kGame.kMaxFarmLevel) levelNumber = kGame.kMaxFarmLevel;
+		if(farmNumber > kGame.kMaxFarmCount) farmNumber = kGame.kMaxFarmCount;
         
         mFarm model = new mFarm();
         int levelIndex = levelNumber-1;
@@ -97,7 +95,7 @@ public class cFarm : Singleton<cFarm>
         int maxIndex = baseIndex + maxLevel;
         if(maxIndex >= kGame.kMaxFarmLevel) maxIndex = kGame.kMaxFarmLevel - 1;
 
-		if(farmNumber>30) farmNumber = 30;
+		if(farmNumber>kGame.kMaxFarmCount) farmNumber = kGame.kMaxFarmCount;
 
 		double totalCost = 0;
 		mCostFactors costFactor = null;

@@ -11,9 +11,9 @@ public class mPlayerMiniVan {
 		_managerID = -1;
 	}
 
-	public mPlayerMiniVan(mPlayerMiniVan tractor) {
-		_level = tractor.Level;
-		_managerID = tractor.ManagerID;
+	public mPlayerMiniVan(mPlayerMiniVan miniVan) {
+		_level = miniVan.Level;
+		_managerID = miniVan.ManagerID;
 	}
 
 	public mPlayerMiniVan(int level, int managerID) {

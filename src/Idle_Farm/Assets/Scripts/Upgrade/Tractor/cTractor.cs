@@ -97,9 +97,9 @@ public class cTractor : Singleton<cTractor>
         int endLevel = startLevel + maxLevel;
 
         // stop overloading
-        if (endLevel >= 2000)
+        if (endLevel >= kGame.kMaxTractorLevel)
         {
-            endLevel = 1999;
+            endLevel = kGame.kMaxTractorLevel - 1;
         }
 
         double totalCost = 0;
@@ -120,7 +120,7 @@ public class cTractor : Singleton<cTractor>
         double totalCost = 0;
         double upgradeCost = GetUpgradeCost(currentLevel, 1, managerCostFactor);
 
-        while (playerCoins >= totalCost + upgradeCost && currentLevel < 2000)
+        while (playerCoins >= totalCost + upgradeCost && currentLevel < kGame.kMaxTractorLevel)
         {
             totalCost += upgradeCost;
             currentLevel += 1;
@@ -153,14 +153,14 @@ public class cTractor : Singleton<cTractor>
         int newLevel = currentLevel + upgradeLevel;
 
         // Making sure to go to the max level item to get the super cash reward.
-        if (newLevel > 2000)
+        if (newLevel > kGame.kMaxTractorLevel)
         {
-            newLevel = 1999;
+            newLevel = kGame.kMaxTractorLevel - 1;
         }
 
         while (tractor.NextBoostLevel <= newLevel)
         {
-            totalSuperCashRewarded += 15;
+            totalSuperCashRewarded += kGame.kTractorNextBoostLevelReward;
             tractorIndex = tractor.NextBoostLevel - 1;
             tractor = _tractorLevelList[tractorIndex];
         }
